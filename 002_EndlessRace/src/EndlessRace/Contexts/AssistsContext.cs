@@ -1,0 +1,7 @@
+namespace EndlessRace.Contexts {
+	public class AssistsContext : BaseVisibilityContext {
+		public AssistsContext() {
+			
+		}
+	}
+}

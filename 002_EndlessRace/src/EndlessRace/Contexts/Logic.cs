@@ -1,0 +1,7 @@
+namespace EndlessRace.Contexts
+{
+    /// <summary>
+    /// Takes no arguments, so hide handlers get no sender or reason.
+    /// </summary>
+    public delegate void HideDelegate();
+}

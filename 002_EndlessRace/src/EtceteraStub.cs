@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEditor;
+using System;
+
+
+public class EtceteraStub
+{
+    public static event Action<string> alertButtonClickedEvent;
+}

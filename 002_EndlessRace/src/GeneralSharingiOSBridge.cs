@@ -1,0 +1,6 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class GeneralSharingiOSBridge
+{
+}

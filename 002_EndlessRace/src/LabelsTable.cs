@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LabelsTable : MonoBehaviour{
+	
+	public UILabel[] labels;
+	
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// No working example yet.
+/// </summary>
+public class SamsungIAPEventListener : BaseInAppEventListener {
+	
+}

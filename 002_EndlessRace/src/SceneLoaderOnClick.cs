@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SceneLoaderOnClick : MonoBehaviour {
+    public string sceneName = "GarageScene";
+
+    private void OnClick() {
+        LoadingController.LoadLevel(sceneName, false);
+    }
+}

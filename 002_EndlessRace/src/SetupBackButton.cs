@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class SetupBackButton : MonoBehaviour
+{
+	public GameObject BackButton;
+
+	public GameObject targetActivateMotionButton;
+
+	public GameObject targetDisabledPanel;
+
+	public GameObject targetDisabledPanelActivateMotionButton;
+
+	public GameObject targetDisabledButton;
+
+	public GameObject parentPanelToDisable;
+
+	/// <summary>
+	/// Copies this button's targets into the back button's ReplacePanel, so the back button returns
+	/// to the panels this button names. BackButton must carry a ReplacePanel.
+	/// </summary>
+	private void OnClick()
+	{
+		ReplacePanel component = (ReplacePanel)this.BackButton.GetComponent(typeof(ReplacePanel));
+		component.targetActivateMotionButton = this.targetActivateMotionButton;
+		component.targetDisabledPanel = this.targetDisabledPanel;
+		component.targetDisabledPanelActivateMotionButton = this.targetDisabledPanelActivateMotionButton;
+		component.targetDisabledButton = this.targetDisabledButton;
+		component.parentPanelToDisable = this.parentPanelToDisable;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No working example yet.
+/// </summary>
+public class StoreKitAdapter : BaseInAppAdapter {
+	
+}

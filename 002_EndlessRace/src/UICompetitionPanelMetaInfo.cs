@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UICompetitionPanelMetaInfo : MonoBehaviour
+{
+	public UILabel RemainLabel;
+	public UILabel TargetLabel;
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class WatchReplaysButtonController : MonoBehaviour {
+
+    public void OnClick()
+    {
+    }
+}

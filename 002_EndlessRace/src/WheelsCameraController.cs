@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class WheelsCameraController : BaseUpgradesCameraController
+{
+	private Transform LPoint;
+	private Transform RPoint;
+	public string LPointName = "LPoint";
+	public string RPointName = "RPoint";
+
+	private void Start()
+	{
+		if (this.Pedestals.Length == 0)
+		{
+			Debug.LogWarning("Fill RotateObjects  in ExhaustCameraController");
+		}
+	}
+
+	/// <summary>
+	/// The spin direction is chosen from the camera's yaw relative to LPoint. For example, a camera
+	/// at 90 with LPoint at 30 gives 60, which turns upward.
+	/// </summary>
+	public override void InitRotating()
+	{
+		base.InitRotating();
+		// Each pedestal needs children named LPointName and RPointName, or later reads throw.
+		LPoint = currentPedestal.transform.Find(LPointName);
+		RPoint = currentPedestal.transform.Find(RPointName);
+		float num = base.Camera3d.transform.eulerAngles.y - LPoint.eulerAngles.y;
+		if (0f <= num && num <= 180f)
+		{
+			pedestalRotate.SetRotationDir(Vector3.up);
+		}
+		else
+		{
+			pedestalRotate.SetRotationDir(Vector3.down);
+		}
+	}
+
+	protected override void HandleRotateState()
+	{
+		base.HandleRotateState();
+		// No 360 wrap is applied. For example, 359 against 1 gives 358, not 2.
+		float angle = Mathf.Abs(LPoint.transform.rotation.eulerAngles.y - this.YCamAngle);
+		float angle2 = Mathf.Abs(RPoint.transform.rotation.eulerAngles.y - this.YCamAngle);
+		base.SlowDownPedestalRotation(angle);
+		base.SlowDownPedestalRotation(angle2);
+		// Rotation stops once either side is within 1 degree of the camera yaw.
+		if (angle < 1f || angle2 < 1f)
+		{
+			pedestalRotate.RotationSpeed = 0f;
+		}
+	}
+}
