@@ -4,6 +4,7 @@ using UnityEngine;
 [Serializable]
 public partial class Rotate : MonoBehaviour
 {
+	public float speed;
 	public Rotate() { speed = 1f; }
 
 	virtual public void  Update() {

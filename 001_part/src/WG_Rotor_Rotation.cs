@@ -4,6 +4,7 @@ using UnityEngine;
 [Serializable]
 public partial class WG_Rotor_Rotation : MonoBehaviour
 {
+	public float i;
 	public WG_Rotor_Rotation() {}
 	virtual public void  Update() {
 		// Scaling by deltaTime gives i degrees per second about local X.
