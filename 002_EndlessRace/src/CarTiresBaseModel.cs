@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Alrezo.BelnoRex;
 using SimpleSQL;
 
 /// <summary>

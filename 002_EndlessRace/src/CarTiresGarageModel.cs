@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using EndlessRace.Cars;
-using Alrezo.BelnoRex;
 using EndlessRace.Garage.GUI;
 using UnityEngine;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using EndlessRace.Scripts;
-using EndlessRace.Gameplay;
 
 public class CarUIBind : MonoBehaviour {
 

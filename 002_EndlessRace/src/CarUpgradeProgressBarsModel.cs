@@ -1,4 +1,3 @@
-using Alrezo.BelnoRex;
 using SimpleSQL;
 using UnityEngine;
 using EndlessRace;
@@ -33,13 +32,13 @@ public class CarUpgradeProgressBarsModel : SqliteDataAccessModel
 		dbManager.CreateTable<EndlessRace.CarUpgradeProgressBars> ();
 	}
 	
-	public CarUpgradeProgressBars QueryInitialCarUpgradeProgressBars (PlayerCar car)
+	public CarUpgradeProgressBars QueryInitialCarUpgradeProgressBars (EndlessRace.Cars.PlayerCar car)
 	{
 		// Returns the stored base bars without any stage bonus applied.
 		return QueryFirstRecordByColumnValue<EndlessRace.CarUpgradeProgressBars> ("CarId", car.Id.ToString ());
 	}
 	
-	public CarUpgradeProgressBars QueryCarUpgradeProgressBarForCar (PlayerCar car)
+	public CarUpgradeProgressBars QueryCarUpgradeProgressBarForCar (EndlessRace.Cars.PlayerCar car)
 	{
 		// Joins the per-car factors with the installed stage of each upgrade.
 		string sql = "SELECT upbars.Engine as UpBarsEngineFactor, stages.Engine as InstalledEngineStage, " +
@@ -66,7 +65,7 @@ public class CarUpgradeProgressBarsModel : SqliteDataAccessModel
 		return progress;
 	}
 
-	public QuerySet QueryCarUpgradeParamters (PlayerCar car) {
+	public QuerySet QueryCarUpgradeParamters (EndlessRace.Cars.PlayerCar car) {
 		string sql = "SELECT upbars.Engine as UpBarsEngineFactor, stages.Engine as InstalledEngineStage, " +
 			" upbars.Suspension as UpBarsSuspensionFactor, stages.Suspension as InstalledSuspensionStage, " +
 			" upbars.Transmission as UpBarsTransmissionFactor, stages.Transmission as InstalledTransmissionStage " +

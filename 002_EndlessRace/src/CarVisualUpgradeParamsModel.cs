@@ -1,4 +1,3 @@
-using Alrezo.BelnoRex;
 using SimpleSQL;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using SimpleSQL;
-using Alrezo.BelnoRex;
 using EndlessRace.Cars;
 using EndlessRace.Contexts;
 

@@ -1,5 +1,3 @@
-using FentaRa.Core;
-using EndlessRace.Phys;
 
 /// <summary>
 /// Distance race: finishing the target distance completes the competition, and every backpack item

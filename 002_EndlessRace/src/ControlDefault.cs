@@ -1,5 +1,3 @@
-using FentaRa.Core;
-using EndlessRace.Scripts;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,4 @@
 using Assets._Common.Scripts;
-using Assets._Common.Scripts.Optimization;
-using Cop;
-using EndlessRace.Gameplay;
 using UnityEngine;
 
 /// <summary>

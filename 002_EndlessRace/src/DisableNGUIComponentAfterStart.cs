@@ -1,4 +1,3 @@
-using EndlessRace.Controllers.UserInterface;
 using UnityEngine;
 
 /// <summary>

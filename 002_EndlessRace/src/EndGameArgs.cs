@@ -11,7 +11,8 @@ public class EndGameArgs : MonoBehaviour {
 	public enum Type {
 		FreeRide,
 		Competition,
-		Quest
+		Quest,
+		Heles
 	}
 
 	public Type type;

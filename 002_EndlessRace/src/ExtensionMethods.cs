@@ -116,7 +116,7 @@ public static class ExtensionMethods
 		}
 	}
 
-	public static void SaveToPersistentDataPath<T>(T obj, string fileName = "")
+	public static void SaveToPersistentDataPath<T>(this T obj, string fileName = "")
 	{
 		if (String.IsNullOrEmpty(fileName)) 
 		{

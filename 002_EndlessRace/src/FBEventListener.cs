@@ -1,7 +1,4 @@
 using UnityEngine;
-using VoxelBusters.Utility;
-using VoxelBusters.AssetStoreProductUtility;
-using Demonixis.ToolboxV2;
 using EndlessRace.Common;
 
 /// <summary>

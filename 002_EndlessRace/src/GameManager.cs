@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Assets._RoadFighter.Scripts;
 
 
 public class GameManager : MonoBehaviour
@@ -229,7 +228,7 @@ public class GameManager : MonoBehaviour
     {
         endGameArgs = args;
 
-        if (Player.death.type == Death.Type.None)
+        if (Player.death.type == Death.Type.Alive)
             Player.death.GoDead(false);
     }
 

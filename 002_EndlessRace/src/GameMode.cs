@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Assets._RoadFighter.Scripts.Utils;
 
 
 public class GameMode : MonoBehaviour

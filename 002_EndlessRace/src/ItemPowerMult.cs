@@ -1,5 +1,4 @@
 using UnityEngine;
-using EndlessRace.AI;
 
 public class ItemPowerMult: ItemBase
 {

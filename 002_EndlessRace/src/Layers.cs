@@ -21,3 +21,14 @@ public enum MyLayerIndex
 	Obstacles = 28,
 	Runner = 31
 }
+
+/// <summary>
+/// Layer numbers of the obstacle kinds a collision is checked against. The game has a single
+/// obstacle layer, MyLayerIndex.Obstacles (28), which every kind uses.
+/// </summary>
+public enum Layers
+{
+	ObstacleHuge = (int)MyLayerIndex.Obstacles,
+	ObstacleDirection = (int)MyLayerIndex.Obstacles,
+	ObstacleContact = (int)MyLayerIndex.Obstacles
+}

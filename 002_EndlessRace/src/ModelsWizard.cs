@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alrezo.BelnoRex;
 using SimpleSQL;
 using EndlessRace.Cars;
 

@@ -1,5 +1,3 @@
-using JalsaLor.Chartboost;
-using Alrezo.BelnoRex;
 using UnityEngine;
 
 /// <summary>

@@ -22,7 +22,7 @@ public class PauseBackground : MonoBehaviour
     {
         if (bgTexture != null)
         {
-            if (state == GameManager.PauseState.Resumed && k >= 1)
+            if (state == GameManager.PauseState.Normal && k >= 1)
             {
                 if (bgTexture.mainTexture != null)
                 {
@@ -34,12 +34,12 @@ public class PauseBackground : MonoBehaviour
             {
                 bgTexture.mainTexture = screenMaster.Take();
             }      
-            if (state == GameManager.PauseState.Resumed && k == 1)
+            if (state == GameManager.PauseState.Normal && k == 1)
             {
                 bgTexture.gameObject.SetActive(false);
             }
 
-            if (state == GameManager.PauseState.Resumed && k != 1)
+            if (state == GameManager.PauseState.Normal && k != 1)
             {
                 bgTexture.gameObject.SetActive(true);
                 // While resuming, the backdrop fades out as k rises, and while pausing it fades

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets._RoadFighter.Scripts;
 
 /// <summary>
 /// Caches components as statics; only one Player is live at a time and the last to wake wins.

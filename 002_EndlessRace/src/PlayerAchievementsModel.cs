@@ -306,7 +306,7 @@ public class PlayerAchievementsModel : SqliteDataAccessModel {
 			UpdateCount("achv_garage_12", 1);
 		}
 
-		public void UpgradeToMaximumOneParameterOfYourCar(PlayerCar car) {
+		public void UpgradeToMaximumOneParameterOfYourCar(EndlessRace.Cars.PlayerCar car) {
 			CarInstalledUpgrades installedUpgrades;
 			bool result = QueryCarInstalledUpgrades(car, out installedUpgrades);
 			if (result && (installedUpgrades.Body >= BodyStagesCount  ||
@@ -334,7 +334,7 @@ public class PlayerAchievementsModel : SqliteDataAccessModel {
  			if (result.Count == installedUpgradesCount) { UpdateCount("achv_garage_18", 1); }
 		}
 
-		public void UpgradeToTheMaximumOneOfYourCar(PlayerCar car) {
+		public void UpgradeToTheMaximumOneOfYourCar(EndlessRace.Cars.PlayerCar car) {
 			UpgradeToTheMaximumYourCars(1);
 		}
 		public void UpgradeToTheMaximum2YourCars() {
@@ -404,7 +404,7 @@ public class PlayerAchievementsModel : SqliteDataAccessModel {
 			return ach.IsAchieved();
 		}
 
-		public void UpgradeAnyCarParameterTo5Stage(PlayerCar car) {
+		public void UpgradeAnyCarParameterTo5Stage(EndlessRace.Cars.PlayerCar car) {
 			CarInstalledUpgrades installedUpgrades;
 			bool result = QueryCarInstalledUpgrades(car, out installedUpgrades);
 			if (result && (installedUpgrades.Body >= 5  ||
@@ -415,7 +415,7 @@ public class PlayerAchievementsModel : SqliteDataAccessModel {
 			}
 
 		}
-		public void UpgradeAllCarParametersTo5Stage(PlayerCar car) {
+		public void UpgradeAllCarParametersTo5Stage(EndlessRace.Cars.PlayerCar car) {
 			CarInstalledUpgrades installedUpgrades;
 			bool result = QueryCarInstalledUpgrades(car, out installedUpgrades);
 			if (result && ( 
@@ -427,7 +427,7 @@ public class PlayerAchievementsModel : SqliteDataAccessModel {
 			}
 		}
 
-		public void UpgradeEngineToMaximumOneOfYourCars(PlayerCar car) {
+		public void UpgradeEngineToMaximumOneOfYourCars(EndlessRace.Cars.PlayerCar car) {
 			CarInstalledUpgrades installedUpgrades;
 			bool result = QueryCarInstalledUpgrades(car, out installedUpgrades);
 			if (result && (installedUpgrades.Engine >= EngineStagesCount)) { 
@@ -436,7 +436,7 @@ public class PlayerAchievementsModel : SqliteDataAccessModel {
 
 		}
 
-		private bool QueryCarInstalledUpgrades(PlayerCar car, out CarInstalledUpgrades installedUpgrades) {
+		private bool QueryCarInstalledUpgrades(EndlessRace.Cars.PlayerCar car, out CarInstalledUpgrades installedUpgrades) {
 			string query = "SELECT * FROM CarInstalledUpgrades WHERE CarId = ?";
 			bool success;
 			installedUpgrades = dbManager.QueryFirstRecord<CarInstalledUpgrades>(out success, query, car.Id);

@@ -9,11 +9,11 @@ using UnityEngine;
 /// </summary>
 public class PlayerCarBaseModel : SqliteDataAccessModel
 {
-	protected PlayerCar InitialSelectedCar;
+	protected EndlessRace.Cars.PlayerCar InitialSelectedCar;
 	
 	public override void InitTable() 
     {
-		dbManager.CreateTable<PlayerCar>();
+		dbManager.CreateTable<EndlessRace.Cars.PlayerCar>();
 	}
 
 	public override void DropIndex() 
@@ -23,9 +23,9 @@ public class PlayerCarBaseModel : SqliteDataAccessModel
 		dbManager.Execute(query);
 	}
 
-	public PlayerCar QuerySelectedCar() 
+	public EndlessRace.Cars.PlayerCar QuerySelectedCar() 
     {
-		return QueryFirstRecordByColumnValue<PlayerCar>("Id", PlayerSettingsModel.Instance.SelectedCarId.ToString());
+		return QueryFirstRecordByColumnValue<EndlessRace.Cars.PlayerCar>("Id", PlayerSettingsModel.Instance.SelectedCarId.ToString());
 	}
 }
 
@@ -62,7 +62,7 @@ public class PlayerCarModel : PlayerCarBaseModel {
 		CarsInfo = ViewModel.RootGarage.ModelCarVisualUpgradeParams.CarInfo;
 
 		PlayerCarUI = ViewModel.RootGarage.PlayerCarUI;
-		PlayerCarUI.Cars = QueryAll<PlayerCar>();
+		PlayerCarUI.Cars = QueryAll<EndlessRace.Cars.PlayerCar>();
 		PlayerCarUI.IsVisible = false;
 		ActivateCoverOrCar();
 
@@ -89,10 +89,10 @@ public class PlayerCarModel : PlayerCarBaseModel {
 	}
 
 	public void ReloadCarsInSelectMenu() {
-		LoadCarsInSelectCarMenu(QueryAll<PlayerCar>());
+		LoadCarsInSelectCarMenu(QueryAll<EndlessRace.Cars.PlayerCar>());
 	}
 
-	private void LoadCarsInSelectCarMenu(List<PlayerCar> cars) {
+	private void LoadCarsInSelectCarMenu(List<EndlessRace.Cars.PlayerCar> cars) {
 		PlayerCarViewContext carViewContext = ViewModel.RootGarage.PlayerCarUI;
 		carViewContext.CarsTable.Clear();
 		// A stub item at both ends pads the list around the real cars.

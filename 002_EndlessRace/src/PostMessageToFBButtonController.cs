@@ -1,4 +1,3 @@
-using Alrezo.BelnoRex;
 
 /// <summary>
 /// Posts onto the wall of a user's profile that he earned an achievement.

@@ -19,6 +19,8 @@ public class QuestBase : MonoBehaviour
 		Accomplished = 1,
 		Failed = 2,
 		Active = 3,
+		Suceeded = 4,
+		Undefined = 5,
 	}
 	
 	public bool isAccomplished { get; private set; }

@@ -25,7 +25,7 @@ public class QuestEffect : QuestBase
 	void OnEffect(PlayerEffect e, PlayerEffectController.Status status)
 	{
 		if (!objective.effect.HasValue || e.type != objective.effect) return;
-		if (status == PlayerEffectController.Status.Active) {
+		if (status == PlayerEffectController.Status.Added) {
 			targetEffect = true;
 			timestamp = Time.time;
 		}

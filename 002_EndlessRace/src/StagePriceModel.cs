@@ -1,4 +1,3 @@
-using Alrezo.BelnoRex;
 using SimpleSQL;
 using UnityEngine;
 using EndlessRace.Cars;
@@ -38,7 +37,7 @@ public class StagePriceModel : SqliteDataAccessModel {
 		dbManager.Execute (sql);
 	}
 	
-	public EndlessRace.Cars.StagePrice QueryStagePrice (PlayerCar car, int stageId){
+	public EndlessRace.Cars.StagePrice QueryStagePrice (EndlessRace.Cars.PlayerCar car, int stageId){
 		return QueryRecordByTwoColumnValues<EndlessRace.Cars.StagePrice> ("CarId",
 		                                                                  car.Id.ToString(),
 		                                                                 "StageId",
@@ -48,7 +47,7 @@ public class StagePriceModel : SqliteDataAccessModel {
 	/// <summary>
 	/// BETWEEN is inclusive on both ends. For example, from 2 to 4 sums stages 2, 3 and 4.
 	/// </summary>
-	public StagePriceSum QueryStagePriceSum (PlayerCar car, int fromStageId, int toStageId){
+	public StagePriceSum QueryStagePriceSum (EndlessRace.Cars.PlayerCar car, int fromStageId, int toStageId){
 		string sql = "SELECT SUM(Engine) as Engine, " +
 			"SUM(Suspension) as Suspension, " +
 			"SUM(Transmission) as Transmission, " +

@@ -358,7 +358,7 @@ public class StatisticsController : MonoBehaviour {
     }
 
     void OnEffect(PlayerEffect e, PlayerEffectController.Status status) {
-        if (status == PlayerEffectController.Status.Getting) {
+        if (status == PlayerEffectController.Status.Added) {
             watchingEffects.Add(e);
         }
         else if (status == PlayerEffectController.Status.RemovingSoon && watchingEffects.Contains(e)) {

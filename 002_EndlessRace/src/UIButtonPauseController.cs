@@ -34,7 +34,7 @@ public class UIButtonPauseController : MonoBehaviour
         if (Player.IsActive())
         {
             // Does nothing when the game is already paused or the player has died.
-            if (Player.manager.paused || Player.death.type != DeathReason.type.none)
+            if (Player.manager.paused || Player.death.type != Death.Type.Alive)
 			{
 				return;
 			}

@@ -1,4 +1,3 @@
-using EndlessRace.Common.UI;
 using UnityEngine;
 
 public class UICarNumberController : MonoBehaviour
@@ -38,7 +37,7 @@ public class UICarNumberController : MonoBehaviour
         // A car with no stored number shows "123".
         string carNumber = PlayerPrefs.HasKey("CarNumber" + curCarInfo.CarId) ? PlayerPrefs.GetString("CarNumber" + curCarInfo.CarId) : "123";
         TempNumberString = carNumber;
-        curCarInfo.CarNumberLabel.text = carNumber;
+        CarNumberLabel.text = carNumber;
 		foreach (var label in curCarInfo.NumberMeshes)
 			label.text = carNumber;
 		

@@ -1,5 +1,4 @@
 using System.Collections;
-using EndlessRace.Common.UI;
 using UnityEngine;
 
 public class UILotteryController : MonoBehaviour

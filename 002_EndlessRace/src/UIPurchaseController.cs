@@ -1,4 +1,3 @@
-using EndlessRace.Common.UI;
 using UnityEngine;
 
 public class UIPurchaseController : MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using EndlessRace.Cars;
-using EndlessRace.Game.Resources;
 using EndlessRace.Game.GUI;
 
 /// <summary>
@@ -14,7 +13,7 @@ public class UpgradeSetup : OnDestroyObserver
 	Drivetrain drivetrain;
 	Axles axles;
 	DamageCounter damageCounter;
-	private PlayerCar car;
+	private EndlessRace.Cars.PlayerCar car;
 	
 	// Exhaust apply coefficient
 	public float exhaustCoefficient = 1.05f;

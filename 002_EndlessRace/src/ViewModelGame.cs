@@ -1,7 +1,5 @@
-using EndlessRace.GUI;
 using EndlessRace.Common;
 using EndlessRace.Contexts;
-using NguiContextManager;
 using EndlessRace.Game.GUI;
 using EZData;
 

@@ -1,4 +1,4 @@
-// Engine stand-in (UnityEngine.GameObject): components, activity and the scene's object list.
+// Engine stand-in (UnityEngine.GameObject): components, activity, tag/layer, Find and SendMessage over the scene's object list.
 using System;
 using System.Collections.Generic;
 
@@ -7,15 +7,22 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		bool _activeSelf = true;
+		internal bool keepOnLoad, asset;
+		internal bool _activeSelf = true;
+
+		public string tag = "Untagged";
+		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
 			this.name = name;
-			AddComponent<Transform>();
-			Host.objects.Add(this);
+			Transform t = new Transform();
+			t._gameObject = this;
+			components.Add(t);
+			if (Host.prefabDepth > 0) asset = true;
+			else Host.objects.Add(this);
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
@@ -24,12 +31,24 @@ namespace UnityEngine
 
 		public bool activeInHierarchy
 		{
-			get { return _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+			get { return _activeSelf && !asset && (ReferenceEquals(transform.parent, null) || transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		public T AddComponent<T>() where T : Component, new()
+		public bool CompareTag(string tag) { return this.tag == tag; }
+
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+
+		/// <summary>Adds the component, after those its [RequireComponent] attributes ask for; a MonoBehaviour wakes now
+		/// (or when Host.Build returns, or when the object becomes active).</summary>
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(Type type)
 		{
-			T c = new T();
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (Type req in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+					if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);
+			Component c = (Component)Activator.CreateInstance(type, true);
 			c._gameObject = this;
 			components.Add(c);
 			MonoBehaviour mb = c as MonoBehaviour;
@@ -44,12 +63,94 @@ namespace UnityEngine
 			return null;
 		}
 
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components)
+				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+			return null;
+		}
+
+		public T[] GetComponents<T>() where T : class
+		{
+			List<T> list = new List<T>();
+			foreach (Component c in components)
+				if (!c.destroyed && c is T) list.Add(c as T);
+			return list.ToArray();
+		}
+
+		public Component[] GetComponents(Type type)
+		{
+			List<Component> list = new List<Component>();
+			foreach (Component c in components)
+				if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
+			return list.ToArray();
+		}
+
+		/// <summary>First match on this object or its descendants (depth first), active objects only.</summary>
+		public T GetComponentInChildren<T>() where T : class
+		{
+			T[] all = GetComponentsInChildren<T>(false);
+			return all.Length > 0 ? all[0] : null;
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class
+		{
+			List<T> list = new List<T>();
+			Collect(this, includeInactive, list);
+			return list.ToArray();
+		}
+
+		static void Collect<T>(GameObject go, bool includeInactive, List<T> list) where T : class
+		{
+			if (!includeInactive && !go.activeInHierarchy) return;
+			foreach (Component c in go.components)
+				if (!c.destroyed && c is T) list.Add(c as T);
+			foreach (Transform t in go.transform.children.ToArray()) Collect(t.gameObject, includeInactive, list);
+		}
+
 		public void SetActive(bool value)
 		{
 			if (_activeSelf == value) return;
 			bool was = activeInHierarchy;
 			_activeSelf = value;
 			if (was != activeInHierarchy) Host.ActivityChanged(this, !was);
+		}
+
+		/// <summary>Calls the method on every MonoBehaviour of this (active) object, disabled ones too, as Unity does.</summary>
+		public void SendMessage(string methodName) { Host.Send(this, methodName, null, false); }
+		public void SendMessage(string methodName, object value) { Host.Send(this, methodName, value, true); }
+
+		/// <summary>An active object by name; a name with '/' is a path of names up the hierarchy ("/A/B" from a root).</summary>
+		public static GameObject Find(string name)
+		{
+			string[] parts = name.Split('/');
+			bool fromRoot = parts[0] == "";
+			int first = fromRoot ? 1 : 0;
+			foreach (GameObject go in Host.objects.ToArray())
+			{
+				if (go.destroyed || !go.activeInHierarchy) continue;
+				Transform t = go.transform;
+				int i = parts.Length - 1;
+				while (i >= first && t != null && t.name == parts[i]) { t = t.parent; i--; }
+				if (i < first && (!fromRoot || t == null)) return go;
+			}
+			return null;
+		}
+
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			GameObject[] all = FindGameObjectsWithTag(tag);
+			return all.Length > 0 ? all[0] : null;
+		}
+
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			List<GameObject> list = new List<GameObject>();
+			foreach (GameObject go in Host.objects)
+				if (!go.destroyed && go.activeInHierarchy && go.tag == tag) list.Add(go);
+			return list.ToArray();
 		}
 	}
 }

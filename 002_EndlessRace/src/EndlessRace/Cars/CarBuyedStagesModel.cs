@@ -58,7 +58,7 @@ public class CarBuyedStagesModel : SqliteDataAccessModel
         dbManager.Execute(query);
     }
 
-    public CarBuyedStages QueryStages(PlayerCar car)
+    public CarBuyedStages QueryStages(EndlessRace.Cars.PlayerCar car)
     {
         return QueryFirstRecordByColumnValue<CarBuyedStages>("CarId", car.Id.ToString());
     }
@@ -69,7 +69,7 @@ public class CarBuyedStagesModel : SqliteDataAccessModel
     /// <param name="car">Car.</param>
     /// <param name="upgradeType">Upgrade.</param>
     /// <param name="purchasedStage">Purchased stage.</param>
-    public void QueryUpdateBuyedStage(PlayerCar car, UpgradeContext.Types upgradeType, int purchasedStage)
+    public void QueryUpdateBuyedStage(EndlessRace.Cars.PlayerCar car, UpgradeContext.Types upgradeType, int purchasedStage)
     {
         // The enum name is used as the column name, so UpgradeContext.Types members must match the
         // Engine, Suspension, Transmission and Body columns. A car without a row is silently left

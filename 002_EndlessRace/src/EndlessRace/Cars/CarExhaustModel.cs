@@ -84,7 +84,7 @@ public class CarExhaustModel : SqliteDataAccessModel
         dbManager.Execute(query);
     }
 
-    public void InstallExhaust(PlayerCar car, int exhaustId, string exhaustPrefabName)
+    public void InstallExhaust(EndlessRace.Cars.PlayerCar car, int exhaustId, string exhaustPrefabName)
     {
         // Clearing every installed flag first keeps at most one installed exhaust per car.
         UninstallAllExhaust(car);
@@ -92,7 +92,7 @@ public class CarExhaustModel : SqliteDataAccessModel
         ChangeExhaust(car, exhaustPrefabName);
     }
 
-    public void ChangeExhaustToActive(PlayerCar car)
+    public void ChangeExhaustToActive(EndlessRace.Cars.PlayerCar car)
     {
         CarExhaust exhaust = QueryFirstRecordByColumnValue<CarExhaust>("IsBought = 1 AND IsInstalled = 1 AND CarId = " + car.Id);
         if (exhaust != null)
@@ -101,7 +101,7 @@ public class CarExhaustModel : SqliteDataAccessModel
         }
     }
 
-    public void ChangeExhaust(PlayerCar car, string exhaustPrefabName)
+    public void ChangeExhaust(EndlessRace.Cars.PlayerCar car, string exhaustPrefabName)
     {
         foreach (var info in CarInfo)
         {
@@ -124,7 +124,7 @@ public class CarExhaustModel : SqliteDataAccessModel
     /// </summary>
     /// <returns>acceleration</returns>
     /// <param name="car">Car.</param>
-    public float GetAccelerationForUpgradeProgressBars(PlayerCar car)
+    public float GetAccelerationForUpgradeProgressBars(EndlessRace.Cars.PlayerCar car)
     {
         CarExhaust exhaust = QueryFirstRecordByColumnValue<CarExhaust>("IsBought = 1 AND IsInstalled = 1 AND CarId = " + car.Id);
         if (exhaust != null)
@@ -141,7 +141,7 @@ public class CarExhaustModel : SqliteDataAccessModel
         return 0f;
     }
 
-    public void UninstallAllExhaust(PlayerCar selectedCar)
+    public void UninstallAllExhaust(EndlessRace.Cars.PlayerCar selectedCar)
     {
         // UpdateRecord throws if no exhaust was installed, as no row changes.
         UpdateRecord("CarId = " + selectedCar.Id + " AND IsInstalled = 1", "IsInstalled", false); ;

@@ -56,7 +56,7 @@ public class CarInstalledUpgradesModel : SqliteDataAccessModel
         dbManager.Execute(query);
     }
 
-    public CarInstalledUpgrades QueryCurrentllyInstalledUpgrades(PlayerCar car)
+    public CarInstalledUpgrades QueryCurrentllyInstalledUpgrades(EndlessRace.Cars.PlayerCar car)
     {
         return QueryCurrentllyInstalledUpgrades(car.Id);
     }
@@ -72,7 +72,7 @@ public class CarInstalledUpgradesModel : SqliteDataAccessModel
     /// <param name="car">Car.</param>
     /// <param name="upgradeType">Upgrade.</param>
     /// <param name="stageToInstall">Stage to install.</param>
-    public void QueryUpdateInstalledStage(PlayerCar car, UpgradeContext.Types upgradeType, int stageToInstall)
+    public void QueryUpdateInstalledStage(EndlessRace.Cars.PlayerCar car, UpgradeContext.Types upgradeType, int stageToInstall)
     {
         // Enum name is the column name, as in CarBuyedStages; a missing row changes nothing.
         string query = "UPDATE CarInstalledUpgrades SET " + upgradeType.ToString() + " = ? WHERE CarId = ?";

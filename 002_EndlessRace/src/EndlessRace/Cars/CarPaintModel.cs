@@ -78,7 +78,7 @@ public class CarPaintModel : SqliteDataAccessModel
     /// <summary>
     /// Cars with no active paint keep their current material.
     /// </summary>
-    public void ChangeMaterialToActive(PlayerCar car)
+    public void ChangeMaterialToActive(EndlessRace.Cars.PlayerCar car)
     {
         var activePaint = QueryRecordByTwoColumnValues<CarPaint>("CarId", car.Id, "IsActive", true);
         if (activePaint != null)

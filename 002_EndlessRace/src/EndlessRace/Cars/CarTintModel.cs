@@ -112,7 +112,7 @@ public class CarTintModel : SqliteDataAccessModel
         }
     }
 
-    public void ChangeMaterialToActive(PlayerCar car)
+    public void ChangeMaterialToActive(EndlessRace.Cars.PlayerCar car)
     {
         var activeTint = QueryRecordByTwoColumnValues<CarTint>("CarId", car.Id, "IsActive", true);
         if (activeTint != null)

@@ -1,6 +1,5 @@
 using EZData;
 using EndlessRace.Garage.GUI;
-using EndlessRace.Garage.GUI.Upgrade;
 
 namespace EndlessRace.Contexts {
 	public class BackButtonContext : Context {

@@ -1,4 +1,3 @@
-using EndlessRace.GUI;
 using EZData;
 using EndlessRace.Garage.GUI;
 
@@ -180,7 +179,7 @@ namespace EndlessRace.Contexts
                 OnRaceCompetition(Id, _root.PlayerCarUI.SelectedCarName);
             // Scene args are stored before LoadLevel, so the game scene can read the race mode and
             // competition Id.
-            GameSceneArgs.Instance.Set(new GameSceneArgs.Values(GameSceneArgs.RaceModes.Competition, Id) );
+            GameSceneArgs.Instance.Set(new GameSceneArgs.Values(GameSceneArgs.RaceModes.Competition, Id, false) );
             LoadingController.LoadLevel("GameScene");
         }
 

@@ -1,4 +1,3 @@
-using EndlessRace.GUI;
 using EZData;
 using EndlessRace.Garage.GUI;
 

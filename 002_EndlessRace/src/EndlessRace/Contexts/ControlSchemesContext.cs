@@ -1,5 +1,4 @@
 using EZData;
-using EndlessRace.GUI;
 
 namespace EndlessRace.Contexts
 {

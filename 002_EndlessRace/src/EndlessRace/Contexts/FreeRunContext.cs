@@ -2,10 +2,7 @@ using UnityEngine;
 using EZData;
 using System;
 using EndlessRace;
-using EndlessRace.Garage.Generators;
 using EndlessRace.Garage.GUI;
-using EndlessRace.Model;
-using ServerCommands;
 
 namespace EndlessRace.Contexts
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using EZData;
 using EndlessRace;
-using EndlessRace.Garage.Generators;
 using EndlessRace.Garage.GUI;
 namespace EndlessRace.Contexts
 {

@@ -2,9 +2,7 @@ using UnityEngine;
 using EZData;
 using System.Collections.Generic;
 using EndlessRace;
-using EndlessRace.Garage.Generators;
 using EndlessRace.Garage.GUI;
-using LionFire.MarkTweening;
 
 namespace EndlessRace.Contexts
 {

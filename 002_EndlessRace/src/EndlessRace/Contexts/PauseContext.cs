@@ -1,6 +1,4 @@
 using EndlessRace.Common;
-using EndlessRace.Interfaces.Controllers.UI;
-using EndlessRace.Interfaces.Controllers.UI.GameScene;
 using EZData;
 using UnityEngine;
 

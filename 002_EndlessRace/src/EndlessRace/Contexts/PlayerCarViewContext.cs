@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using EZData;
-using EndlessRace.Cars;
 using EndlessRace.Garage.GUI;
 using System.Linq;
 namespace EndlessRace.Contexts
 {
+    using EndlessRace.Cars;
     /// <summary>
     /// One entry in the car selection table. Id is 1-based and maps to Cars[Id − 1]. A stub entry
     /// is ignored when tapped.

@@ -1,5 +1,4 @@
 using EndlessRace.Garage.GUI;
-using EndlessRace.Services.FriendMode;
 using EZData;
 using UnityEngine;
 

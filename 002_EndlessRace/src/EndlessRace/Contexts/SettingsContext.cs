@@ -1,14 +1,9 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.Impl;
 using System;
 
-using PowerUps;
-using Sprite = UltimateGUI.Sprite;
 using EndlessRace.Common;
 
 using EZData;
-using EndlessRace.Factories;
 
 namespace EndlessRace.Contexts
 {

@@ -53,7 +53,7 @@ namespace EndlessRace.Contexts
 		{
 			// Cleared first so repeated Show calls do not append duplicate rows.
 			this.StatisticsTable.Clear();
-			PlayerStatistics[] array = this._root.ModelStatistics.QueryAll<PlayerStatistics>();
+			PlayerStatistics[] array = this._root.ModelStatistics.QueryAll<PlayerStatistics>().ToArray();
 			PlayerStatistics[] array2 = array;
 			for (int i = 0; i < array2.Length; i++)
 			{

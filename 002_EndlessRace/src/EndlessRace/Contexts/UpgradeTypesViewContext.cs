@@ -1,9 +1,9 @@
-using EndlessRace.Cars;
 using EndlessRace.Garage.GUI;
 using EZData;
 
 namespace EndlessRace.Contexts
 {
+	using EndlessRace.Cars;
 	/// <summary>
 	/// Tracks which level-based part is active and pushes that car's stages to the stage and
 	/// progress-bar views.

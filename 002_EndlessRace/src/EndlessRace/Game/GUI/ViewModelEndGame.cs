@@ -1,6 +1,5 @@
 using EndlessRace.Common;
 using EndlessRace.Contexts;
-using NguiContextManager;
 using EndlessRace.Game.GUI;
 using EZData;
 

@@ -1,0 +1,101 @@
+// What the scene's NData bindings do for a typed command: a button's command, a slider's or toggle's value,
+// a table row's click, and what a bound label or table shows. Paths start at the scene's root context.
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using EZData;
+using UnityEngine;
+
+namespace Play
+{
+	public static class Bindings
+	{
+		public static Context Root
+		{
+			get
+			{
+				NguiRootContext root = (NguiRootContext)UnityEngine.Object.FindObjectOfType(typeof(NguiRootContext));
+				if (root == null || root.Context == null) throw new InvalidOperationException("the scene has no root context");
+				return root.Context;
+			}
+		}
+
+		public static void Click(string path)
+		{
+			Command command = Root.FindCommand(path);
+			if (command == null) throw new ArgumentException("no command at " + path);
+			command();
+		}
+
+		public static void Set(string path, string value)
+		{
+			Property property = Root.FindProperty(path);
+			if (property == null) throw new ArgumentException("no property at " + path);
+			property.SetValue(value);
+		}
+
+		public static void Select(string path, int index)
+		{
+			Collection collection = Root.FindCollection(path);
+			if (collection == null) throw new ArgumentException("no collection at " + path);
+			collection.SelectItem(index);
+		}
+
+		/// <summary>The value at path, or a collection's rows (one a line, the selected one marked).</summary>
+		public static string Show(string path)
+		{
+			Collection collection = Root.FindCollection(path);
+			if (collection != null)
+			{
+				StringBuilder rows = new StringBuilder();
+				for (int i = 0; i < collection.Count; i++)
+					rows.Append(i == collection.SelectedIndex ? "* " : "  ").Append(i).Append(": ").Append(Describe(collection.GetBaseItem(i))).Append('\n');
+				return rows.ToString().TrimEnd('\n');
+			}
+			Property property = Root.FindProperty(path);
+			if (property != null) return Format(property.GetValue());
+			int dot = path.LastIndexOf('.');
+			object owner = dot < 0 ? Root : (object)Root.FindProperty(path.Substring(0, dot));
+			owner = owner is Property ? ((Property)owner).GetValue() : owner;
+			if (dot >= 0 && owner == null) owner = ContextAt(path.Substring(0, dot));
+			MemberInfo member = owner == null ? null : owner.GetType().GetMember(path.Substring(dot + 1)).FirstOrDefault();
+			if (member is PropertyInfo) return Format(((PropertyInfo)member).GetValue(owner, null));
+			if (member is FieldInfo) return Format(((FieldInfo)member).GetValue(owner));
+			throw new ArgumentException("nothing at " + path);
+		}
+
+		static object ContextAt(string path)
+		{
+			object current = Root;
+			foreach (string segment in path.Split('.'))
+			{
+				if (current == null) return null;
+				Collection c = current as Collection;
+				int index;
+				if (c != null) { current = segment == "SelectedItem" ? c.SelectedBaseItem : int.TryParse(segment, out index) ? c.GetBaseItem(index) : null; continue; }
+				MemberInfo m = current.GetType().GetMember(segment).FirstOrDefault();
+				current = m is PropertyInfo ? ((PropertyInfo)m).GetValue(current, null) : m is FieldInfo ? ((FieldInfo)m).GetValue(current) : null;
+				if (current is Property) current = ((Property)current).GetValue();
+			}
+			return current;
+		}
+
+		/// <summary>A row: its Property values by name.</summary>
+		static string Describe(Context item)
+		{
+			if (item == null) return "-";
+			return string.Join(", ", item.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+				.Where(f => typeof(Property).IsAssignableFrom(f.FieldType) && f.GetValue(item) != null)
+				.Select(f => f.Name.Replace("Property", "").TrimStart('_') + "=" + Format(((Property)f.GetValue(item)).GetValue())));
+		}
+
+		static string Format(object value)
+		{
+			if (value == null) return "null";
+			if (value is IFormattable) return ((IFormattable)value).ToString(null, System.Globalization.CultureInfo.InvariantCulture);
+			return value.ToString();
+		}
+	}
+}

@@ -1,0 +1,90 @@
+// The host's session: registers the scene builders, loads the boot scene and carries out the typed commands.
+using System;
+using System.Collections;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Play
+{
+	public static class Game
+	{
+		/// <summary>The folder Data/ (database script, localization, quests) beside the program.</summary>
+		public static string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
+
+		/// <summary>Starts the game as Unity would: the boot scene, then frames until the loading scenes are through.</summary>
+		public static void Start(string persistentDataPath)
+		{
+			Host.Reset();
+			Directory.CreateDirectory(persistentDataPath);
+			Application.persistentDataPath = persistentDataPath;
+			Scenes.Register();
+			Application.LoadLevel(Scenes.Boot);
+			Settle();
+		}
+
+		/// <summary>Runs frames while a loading scene is up (at most a simulated minute).</summary>
+		public static void Settle()
+		{
+			for (int i = 0; i < 3000 && (Host.Loading || Scenes.IsLoadingScene(Application.loadedLevelName)); i++)
+				Host.Step();
+			Host.Frames(2);
+		}
+
+		public static void Quit()
+		{
+			PlayerPrefs.Save();
+		}
+
+		public static void Command(string line, TextWriter output)
+		{
+			string[] w = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) return;
+			try
+			{
+				switch (w[0])
+				{
+					case "wait": Host.Run(Float(w[1])); Settle(); break;
+					case "frames": Host.Frames(int.Parse(w[1])); break;
+					case "scene": output.WriteLine(Application.loadedLevelName); break;
+					case "click": Bindings.Click(w[1]); Host.Frames(1); Settle(); break;
+					case "set": Bindings.Set(w[1], string.Join(" ", w.Skip(2))); Host.Frames(1); break;
+					case "select": Bindings.Select(w[1], int.Parse(w[2])); Host.Frames(1); break;
+					case "show": output.WriteLine(Bindings.Show(w[1])); break;
+					case "tap": UICamera.Click(Find(w[1])); Host.Frames(1); Settle(); break;
+					case "type": Find(w[1]).GetComponent<UIInput>().text = string.Join(" ", w.Skip(2)); UICamera.Submit(Find(w[1])); Host.Frames(1); break;
+					case "press":
+						GameObject pressed = Find(w[1]);
+						UICamera.Press(pressed, true);
+						Host.Run(Float(w[2]));
+						UICamera.Press(pressed, false);
+						break;
+					case "key":
+						KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
+						Input.SetKey(key, true);
+						Host.Run(w.Length > 2 ? Float(w[2]) : Host.frameStep);
+						Input.SetKey(key, false);
+						Host.Frames(1); Settle();
+						break;
+					case "tilt": Input.acceleration = new Vector3(Float(w[1]), 0, 0); break;
+					default: output.WriteLine("unknown command: " + w[0]); break;
+				}
+			}
+			catch (Exception e)
+			{
+				output.WriteLine("error: " + (e.InnerException ?? e).Message);
+			}
+		}
+
+		static float Float(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+		static GameObject Find(string name)
+		{
+			GameObject go = Host.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy)
+				?? Host.Objects.FirstOrDefault(o => o.name == name);
+			if (go == null) throw new ArgumentException("no object named " + name);
+			return go;
+		}
+	}
+}

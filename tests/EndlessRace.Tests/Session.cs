@@ -1,0 +1,28 @@
+// Starts the game as Play does, in a fresh temporary persistentDataPath, and runs Play's commands.
+using System;
+using System.IO;
+using Play;
+
+public sealed class Session : IDisposable
+{
+	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "endlessrace-test-" + Guid.NewGuid().ToString("N"));
+
+	public Session() { Game.Start(DataPath); }
+
+	/// <summary>Runs the commands, one a line, and returns what they printed.</summary>
+	public string Run(string commands)
+	{
+		StringWriter output = new StringWriter();
+		foreach (string line in commands.Split('\n')) Game.Command(line, output);
+		return output.ToString().Trim();
+	}
+
+	/// <summary>Quits and starts again on the same persistentDataPath.</summary>
+	public void Restart() { Game.Quit(); Game.Start(DataPath); }
+
+	public void Dispose()
+	{
+		Game.Quit();
+		try { Directory.Delete(DataPath, true); } catch (IOException) { }
+	}
+}
