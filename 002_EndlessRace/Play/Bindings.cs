@@ -75,6 +75,8 @@ namespace Play
 				Collection c = current as Collection;
 				int index;
 				if (c != null) { current = segment == "SelectedItem" ? c.SelectedBaseItem : int.TryParse(segment, out index) ? c.GetBaseItem(index) : null; continue; }
+				IList list = current as IList;
+				if (list != null) { current = int.TryParse(segment, out index) && index >= 0 && index < list.Count ? list[index] : null; continue; }
 				MemberInfo m = current.GetType().GetMember(segment).FirstOrDefault();
 				current = m is PropertyInfo ? ((PropertyInfo)m).GetValue(current, null) : m is FieldInfo ? ((FieldInfo)m).GetValue(current) : null;
 				if (current is Property) current = ((Property)current).GetValue();
@@ -88,7 +90,7 @@ namespace Play
 			if (item == null) return "-";
 			return string.Join(", ", item.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
 				.Where(f => typeof(Property).IsAssignableFrom(f.FieldType) && f.GetValue(item) != null)
-				.Select(f => f.Name.Replace("Property", "").TrimStart('_') + "=" + Format(((Property)f.GetValue(item)).GetValue())));
+				.Select(f => f.Name.Replace("Property", "").TrimStart('_').Replace("private", "") + "=" + Format(((Property)f.GetValue(item)).GetValue())));
 		}
 
 		static string Format(object value)

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Play
@@ -20,6 +21,8 @@ namespace Play
 			Directory.CreateDirectory(persistentDataPath);
 			Application.persistentDataPath = persistentDataPath;
 			Scenes.Register();
+			// As in a new process, the loading scenes lead to the garage (a race start leaves LoadingController's static target on "GameScene").
+			typeof(LoadingController).GetField("_targetScene", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "GarageScene");
 			Application.LoadLevel(Scenes.Boot);
 			Settle();
 		}

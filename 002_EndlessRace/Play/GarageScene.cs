@@ -1,7 +1,6 @@
 // GarageScene, built in code as Unity loaded it: the shared pieces (Common), the garage floor (camera with its pivots,
 // one pedestal and car slot per car), the NGUI root with the bound panels and the buttons whose OnClick handlers the
 // jobs use, ViewModelGarage and the models. Objects are made in the order their Awake and Start must run.
-using System;
 using SimpleSQL;
 using UnityEngine;
 
@@ -36,6 +35,10 @@ namespace Play
 			cameraController.Pivots = pivots;
 			cameraController.CarParkPoint = park.transform;
 			for (int id = 1; id <= cars.Length; id++) Pedestal(id, floor, toPosition);
+
+			// The view model and the settings model start before the UI: the first start sets the defaults the buttons read.
+			ViewModelGarage viewModel = Common.Add<ViewModelGarage>("ViewModel");
+			Common.Settings(db.gameObject, viewModel);
 
 			// UI: the root context, the bound panels and the buttons.
 			GameObject ui = Common.Obj("UI Root");
@@ -83,12 +86,10 @@ namespace Play
 			Toggle<UITractionAssitToggleController>("TractionAssistButton", ui);
 			Toggle<UIShareStatisticsToggleController>("ShareStatisticsButton", ui);
 
-			ViewModelGarage viewModel = Common.Add<ViewModelGarage>("ViewModel");
 			viewModel.View = rootContext;
 			statistics.ViewModel = viewModel;
 
 			// Models (after the view model: CarWheelsModel wakes into its RootGarage).
-			Common.Settings(db.gameObject, viewModel);
 			Common.Model<PlayerStatisticsModel>(db, "PlayerStatistics");
 			Common.Model<PlayerAchievementsModel>(db, "PlayerAchievement");
 			Common.Model<PlayerCarModel>(db, "PlayerCar").ViewModel = viewModel;

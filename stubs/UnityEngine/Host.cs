@@ -310,6 +310,7 @@ namespace UnityEngine
 			resources.Clear();
 			Resources.placeholders.Clear();
 			Input.Reset();
+			EngineStatics.Reset();
 			OpenedURLs.Clear();
 			Screenshots.Clear();
 			QuitRequests = 0;
