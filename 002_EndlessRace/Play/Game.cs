@@ -55,6 +55,7 @@ namespace Play
 					case "set": Bindings.Set(w[1], string.Join(" ", w.Skip(2))); Host.Frames(1); break;
 					case "select": Bindings.Select(w[1], int.Parse(w[2])); Host.Frames(1); break;
 					case "show": output.WriteLine(Bindings.Show(w[1])); break;
+					case "label": output.WriteLine(Find(w[1]).GetComponent<UILabel>().text); break;
 					case "tap": UICamera.Click(Find(w[1])); Host.Frames(1); Settle(); break;
 					case "type": Find(w[1]).GetComponent<UIInput>().text = string.Join(" ", w.Skip(2)); UICamera.Submit(Find(w[1])); Host.Frames(1); break;
 					case "press":

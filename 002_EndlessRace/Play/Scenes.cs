@@ -16,6 +16,7 @@ namespace Play
 			Host.RegisterScene("LoadingScene", BuildLoading);
 			Host.RegisterScene("EmptyScene", BuildLoading);
 			Host.RegisterScene("GarageScene", BuildGarage);
+			Host.RegisterScene("EndGameScene", BuildEndGame);
 		}
 
 		public static bool IsLoadingScene(string name)
