@@ -63,7 +63,32 @@ namespace Play
 			MemberInfo member = owner == null ? null : owner.GetType().GetMember(path.Substring(dot + 1)).FirstOrDefault();
 			if (member is PropertyInfo) return Format(((PropertyInfo)member).GetValue(owner, null));
 			if (member is FieldInfo) return Format(((FieldInfo)member).GetValue(owner));
+			string widget = Widget(path);
+			if (widget != null) return widget;
 			throw new ArgumentException("nothing at " + path);
+		}
+
+		/// <summary>What the scene object of that name shows when no context member has the path (HUD set by scripts rather
+		/// than bound): a label's text, a slider's value; else whether it is shown, a panel's alpha, where a body is, and the
+		/// names of its shown children (a panel at alpha 0 is not shown).</summary>
+		static string Widget(string name)
+		{
+			GameObject go = Host.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? Host.Objects.FirstOrDefault(o => o.name == name);
+			if (go == null) return null;
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null) return label.text;
+			UISlider slider = go.GetComponent<UISlider>();
+			if (slider != null) return Format(slider.sliderValue);
+			if (!go.activeInHierarchy) return "hidden";
+			StringBuilder text = new StringBuilder("shown");
+			UIPanel panel = go.GetComponent<UIPanel>();
+			if (panel != null) text.Append(" alpha ").Append(Format((float)Math.Round(panel.alpha, 2)));
+			Rigidbody body = go.GetComponent<Rigidbody>();
+			Vector3 p = go.transform.position;
+			if (body != null) text.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0}, {2:0.0})", p.x, p.y, p.z);
+			string[] shown = go.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && (t.GetComponent<UIPanel>() == null || t.GetComponent<UIPanel>().alpha > 0f)).Select(t => t.name).ToArray();
+			if (shown.Length > 0) text.Append(": ").Append(string.Join(", ", shown));
+			return text.ToString();
 		}
 
 		static object ContextAt(string path)

@@ -2,6 +2,8 @@
 // the NGUI root the WindowManager with EndGameMain and its five window templates (kept inactive; SwitchWindow copies one):
 // 0 results (EndGameController: counted-up rows, achievements, tops, quests, next/restart), 1 competition result,
 // 2 quest result, 3 next competition, 4 next story level. Buttons are UIOnClick objects named Next, Restart, Back, Race, Garage.
+// Also the competition HUD GameScene holds (target panel, fuel gauge).
+using EndlessRace.Game.GUI;
 using SimpleSQL;
 using UnityEngine;
 
@@ -72,7 +74,7 @@ namespace Play
 			GameObject popup = Common.Obj("AchievementPopup", w);
 			EndAchievementController desc = popup.AddComponent<EndAchievementController>();
 			desc.panel = popup.AddComponent<UIPanel>();
-			desc.aicon = Common.Add<UISprite>("Icon", popup);
+			desc.aicon = Common.Add<UISprite>("AchievementIcon", popup);
 			desc.aname = Label("AchievementName", popup);
 			desc.adesc = Label("AchievementDesc", popup);
 			desc.arwrd = Label("AchievementReward", popup);
@@ -164,6 +166,42 @@ namespace Play
 			c.backButton = Common.Add<UIOnClick>("Back", w);
 			c.raceButton = Common.Add<UIOnClick>("Race", w);
 			return w;
+		}
+
+		/// <summary>GameScene's competition HUD: the target panel (one progress panel per update type, made on the first update
+		/// under TargetPanels: DistanceNow/DistanceGoal, BonusNow/BonusGoal, NearMissNow/NearMissGoal; RemainTime to keep the
+		/// place) and the fuel gauge, shown while FuelController runs (FuelDistance): Fuel1..8 lit by the volume left.</summary>
+		public static void CompetitionHud(GameObject ui)
+		{
+			UICompetitionTargetPanelController target = Common.Add<UICompetitionTargetPanelController>("CompetitionTarget", ui);
+			target.ContainerPanel = Common.Obj("TargetPanels", target.gameObject);
+			target.DistancePanelPrefab = TargetPanel("Distance");
+			target.BonusPanelPrefab = TargetPanel("Bonus");
+			target.NearmissPanelPrefab = TargetPanel("NearMiss");
+			target.RemainTimePanel = Common.Obj("RemainTimePanel", target.gameObject);
+			target.RemainTimeLabel = Label("RemainTime", target.RemainTimePanel);
+			target.RemainTimeTargetText = Label("RemainTimeTarget", target.RemainTimePanel);
+			target.RemainTimeTargetText.gameObject.AddComponent<UILocalize>();
+			target.RemainTimePanel.SetActive(false);
+
+			UIFuelView fuel = Common.Add<UIFuelView>("FuelGauge", ui);
+			fuel.EmptyArrowEndPoint = Common.Obj("FuelEmptyEnd", fuel.gameObject, new Vector3(-100f, 0f, 0f));
+			fuel.FilledArrow = Common.Obj("FuelArrow", fuel.gameObject, new Vector3(100f, 0f, 0f));
+			fuel.EmptyArrow = Common.Obj("FuelEmptyArrow", fuel.gameObject);
+			fuel.Fuel_div1_highlight = Common.Obj("FuelLow", fuel.gameObject);
+			fuel.Fuel_divs = new GameObject[8];
+			for (int i = 0; i < 8; i++) fuel.Fuel_divs[i] = Common.Obj("Fuel" + (i + 1), fuel.gameObject);
+		}
+
+		static GameObject TargetPanel(string kind)
+		{
+			return Host.Prefab(() =>
+			{
+				UICompetitionPanelMetaInfo panel = Common.Add<UICompetitionPanelMetaInfo>(kind + "Panel");
+				panel.RemainLabel = Label(kind + "Now", panel.gameObject);
+				panel.TargetLabel = Label(kind + "Goal", panel.gameObject);
+				return panel.gameObject;
+			});
 		}
 
 		static UILabel Label(string name, GameObject parent)

@@ -18,6 +18,7 @@ namespace Play
 		public static void Start(string persistentDataPath)
 		{
 			Host.Reset();
+			UnityEngine.Random.seed = 0;
 			Directory.CreateDirectory(persistentDataPath);
 			Application.persistentDataPath = persistentDataPath;
 			Scenes.Register();
@@ -51,16 +52,17 @@ namespace Play
 					case "wait": Host.Run(Float(w[1])); Settle(); break;
 					case "frames": Host.Frames(int.Parse(w[1])); break;
 					case "scene": output.WriteLine(Application.loadedLevelName); break;
-					case "click": Bindings.Click(w[1]); Host.Frames(1); Settle(); break;
+					case "click": Host.Deliver(() => Bindings.Click(w[1])); Host.Frames(1); Settle(); break;
 					case "set": Bindings.Set(w[1], string.Join(" ", w.Skip(2))); Host.Frames(1); break;
 					case "select": Bindings.Select(w[1], int.Parse(w[2])); Host.Frames(1); break;
-					case "show": output.WriteLine(Bindings.Show(w[1])); break;
+					case "show": output.WriteLine(Bindings.Show(string.Join(" ", w.Skip(1)))); break;
 					case "label": output.WriteLine(Find(w[1]).GetComponent<UILabel>().text); break;
-					case "tap": UICamera.Click(Find(w[1])); Host.Frames(1); Settle(); break;
+					case "tap": GameObject tapped = Find(w[1]); Host.Deliver(() => UICamera.Click(tapped)); Host.Frames(1); Settle(); break;
 					case "type": Find(w[1]).GetComponent<UIInput>().text = string.Join(" ", w.Skip(2)); UICamera.Submit(Find(w[1])); Host.Frames(1); break;
 					case "press":
 						GameObject pressed = Find(w[1]);
 						UICamera.Press(pressed, true);
+						if (w.Length > 3) UICamera.Drag(pressed, new Vector2(Float(w[3]), 0f));
 						Host.Run(Float(w[2]));
 						UICamera.Press(pressed, false);
 						break;

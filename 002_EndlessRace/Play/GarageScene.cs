@@ -115,7 +115,7 @@ namespace Play
 			Common.Add<PlayerEventsModel>("PlayerEventsModel", db.gameObject);
 			Common.Add<LotteryModel>("LotteryModel", db.gameObject);
 			Common.Add<SwitchCameraSurvayModeModel>("SwitchCameraSurvayModeModel", db.gameObject).camToPos = toPosition;
-			Common.Add<PlayerLeaderboardModel>("PlayerLeaderboardModel", db.gameObject);
+			if (PlayerLeaderboardModel.Instance == null) Common.Add<PlayerLeaderboardModel>("PlayerLeaderboardModel");
 			CSVParser quests = Common.Add<CSVParser>("QuestData", db.gameObject);
 			quests.file = Text("Quests.csv");
 			quests.gameObject.AddComponent<QuestData>();

@@ -16,6 +16,7 @@ namespace Play
 			Host.RegisterScene("LoadingScene", BuildLoading);
 			Host.RegisterScene("EmptyScene", BuildLoading);
 			Host.RegisterScene("GarageScene", BuildGarage);
+			Host.RegisterScene("GameScene", BuildGame);
 			Host.RegisterScene("EndGameScene", BuildEndGame);
 		}
 

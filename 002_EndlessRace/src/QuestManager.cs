@@ -101,7 +101,7 @@ public class QuestManager : MonoBehaviour
                     ViewModelGame.Instance.RootCommon.ModelSettings.RecoveryCount += todayEvent.Quantity;
                     break;
                 case PlayerEventsModel.RewardType.LotteryBox:
-                    ViewModelGame.Instance.RootCommon.ModelSettings.RecoveryCount += todayEvent.Quantity;
+                    ViewModelGame.Instance.RootCommon.ModelSettings.LotteryCount += todayEvent.Quantity;
                     break;
                 default:
                     break;

@@ -289,6 +289,16 @@ namespace UnityEngine
 
 		/// <summary>For tests: destroys everything and clears time, PlayerPrefs cache (unsaved values are dropped),
 		/// scenes, resources, input and the recorded requests.</summary>
+		/// <summary>Delivers an input event (a click, a tap) as Unity does, during a frame: a scene load its handler
+		/// asks for comes at the end of the frame, after the handler has finished with the scene it was in.</summary>
+		public static void Deliver(Action deliver)
+		{
+			bool was = inFrame;
+			inFrame = true;
+			try { deliver(); }
+			finally { inFrame = was; }
+		}
+
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) DestroyNow(go);

@@ -250,7 +250,7 @@ public class GarageTests
 	[Fact]
 	public void AStoryRaceStartsFromTheQuestLevelWithTheStoryArgs()
 	{
-		Assert.Equal(new[] { "True", "False", "True", "level 1", "LN1_1", "EmptyScene" }, Run(Ready +
+		Assert.Equal(new[] { "True", "False", "True", "level 1", "LN1_1", "GameScene" }, Run(Ready +
 			"click DriveUI.Show\nclick CompetitionTableUI.Show\nshow CompetitionTableUI.IsVisible\nshow CompetitionTableUI.Table.1.IsActive\nselect CompetitionTableUI.Table 1\n" +
 			"show QuestsUI.IsVisible\nshow QuestsUI.Level\nshow QuestsUI.Quest1Name\nclick QuestsUI.OnRace\nscene"));
 		GameSceneArgs.Values args = GameSceneArgs.Instance.Get();
@@ -266,7 +266,7 @@ public class GarageTests
 		{
 			PlayerPrefs.SetInt("QuestLevel", 3);
 			s.Restart();
-			Assert.Equal(new[] { "True", "True", "comp_1", "level 1", "1:00", "2000", "False", "True", "EmptyScene" }, Lines(s.Run(Ready +
+			Assert.Equal(new[] { "True", "True", "comp_1", "level 1", "1:00", "2000", "False", "True", "GameScene" }, Lines(s.Run(Ready +
 				"click CompetitionTableUI.Show\nshow CompetitionTableUI.Table.1.IsActive\nselect CompetitionTableUI.Table 1\nshow CompetitionUI.IsVisible\nshow CompetitionUI.Title\n" +
 				"show CompetitionUI.Level\nshow CompetitionUI.Time1P\nshow CompetitionUI.P1Reward\nclick CompetitionUI.Hide\nshow CompetitionUI.IsVisible\nshow CompetitionTableUI.IsVisible\n" +
 				"select CompetitionTableUI.Table 2\nclick CompetitionUI.OnRace\nscene")));
@@ -280,7 +280,7 @@ public class GarageTests
 	{
 		string[] shown = Run(Ready + "click FreeRunUI.Show\nshow FreeRunUI.IsVisible\nshow FreeRunUI.LabelDay1\nshow FreeRunUI.RewardDay4\nshow FreeRunUI.QuestFreeRideName\n" +
 			"click FreeRunUI.OnRaceNight\nshow FreeRunUI.IsDay\nclick FreeRunUI.OnStart\nscene");
-		Assert.Equal(new[] { "True", "TODAY", "X5", "LN4_2", "False", "EmptyScene" }, shown);
+		Assert.Equal(new[] { "True", "TODAY", "X5", "LN4_2", "False", "GameScene" }, shown);
 		GameSceneArgs.Values args = GameSceneArgs.Instance.Get();
 		Assert.Equal(GameSceneArgs.RaceModes.Freeride, args.RaceMode);
 		Assert.True(args.IsNight);

@@ -1,0 +1,348 @@
+// The race (GameScene) as Play builds it, started from the garage and driven with Play's commands: one test a job, then
+// the rules the jobs rest on (damage by deceleration, the near-miss streak and its cap, pick-up effects and their time).
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class RaceTests
+{
+	const string Story = "click QuestsUI.OnRace\n";
+
+	static string[] Lines(string output) { return output.Split('\n').Select(l => l.Trim()).ToArray(); }
+	static float Number(string s) { return float.Parse(s.Split(' ')[0], CultureInfo.InvariantCulture); }
+	static Vector3 Car { get { return PlayerCar.currentTransform.position; } }
+
+	/// <summary>The pause menu's controls section: picks row (1..6) of the schemes table, saves it and resumes.</summary>
+	static string Scheme(int row)
+	{
+		return "tap PauseButton\nclick PauseUI.OnControls\nselect ControlSchemesUI.ControlsTable " + row + "\nclick PauseUI.OnBackButton\ntap ResumeButton\nwait 0.5\n";
+	}
+
+	/// <summary>The race start, with the car moved off its lane centre to x (between lanes, clear of the item row).</summary>
+	static void StartAt(Session s, float x)
+	{
+		s.Run(Story + "frames 2");
+		PlayerCar.currentTransform.position = new Vector3(x, 0.5f, Car.z);
+	}
+
+	/// <summary>A pooled traffic car of the type put on ongoing lane 2 (x 4) of the current segment, dz ahead of the player.</summary>
+	static GameObject Traffic(TrafficType type, float dz)
+	{
+		GameObject car = TrackAIDriverController.trafficPool.Pool.First(c => !c.activeSelf && c.GetComponent<TrafficMetaInfo>().type == type);
+		TrackAIDriverController track = InfiniteTerrain.Instance.currentSegment.GetComponent<TrackAIDriverController>();
+		float z = Car.z + dz;
+		car.transform.position = new Vector3(4f, 0f, z);
+		car.transform.rotation = Quaternion.identity;
+		car.SetActive(true);
+		car.GetComponent<TrafficMotor>().speedLimit = 60f;
+		int p = 0;
+		while (p < 5 && track.ongoing[2, p].position.z < z) p++;
+		Assert.True(track.AddCar(car.transform, car.GetComponent<TrafficController>(), track.ongoing, 2, p));
+		return car;
+	}
+
+	/// <summary>Picks up the item (Resources "Items/name") where the car is.</summary>
+	static void Pick(Session s, string item)
+	{
+		Object.Instantiate(Resources.Load("Items/" + item), Car, Quaternion.identity);
+		s.Run("frames 2");
+	}
+
+	[Fact]
+	public void TheRunStartsWithACountdownThenHandsTheCarToThePlayer()
+	{
+		using (Session s = new Session())
+		{
+			string[] o = Lines(s.Run(Story + "scene\nwait 1\nshow Countdown\nwait 1\nshow Countdown\npress BrakeButton 1\nshow Countdown\nlabel Speed\nwait 1\nshow Countdown\npress BrakeButton 2\nlabel Speed"));
+			Assert.Equal(new[] { "GameScene", "shown: Count3", "shown: Count2", "shown: Count1" }, o.Take(4));
+			Assert.True(Number(o[4]) > 40, "braking does nothing while the countdown drives: " + o[4]);
+			Assert.Equal("shown: Go", o[5]);
+			Assert.True(Number(o[6]) < 10, "the player's brake stops the car after go: " + o[6]);
+		}
+	}
+
+	[Fact]
+	public void EachControlSchemeSteersAndDrivesAndTheAssistsSwitch()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, 4f);
+			s.Run("wait 5");
+			float x = Car.x;
+			s.Run("press LeftArrow 0.6\nwait 1");
+			Assert.True(Car.x < x - 0.5f, "arrows steer left: " + x + " -> " + Car.x);
+			s.Run(Scheme(2) + "tilt 0.5\nwait 0.4\ntilt 0");
+			x = Car.x;
+			s.Run("wait 0.6");
+			Assert.True(Car.x > x, "tilt steers right");
+			string[] o = Lines(s.Run(Scheme(5) + "label Speed\npress BrakeButton 2\nlabel Speed\npress ThrottleButton 2\nlabel Speed\nlabel Gear\nlabel Distance"));
+			Assert.True(Number(o[1]) < Number(o[0]) - 20, "the wheel scheme's brake: " + o[0] + " -> " + o[1]);
+			Assert.True(Number(o[2]) > Number(o[1]) + 5, "and its throttle: " + o[1] + " -> " + o[2]);
+			Assert.True(Number(o[3]) >= 1 && Number(o[4]) > 100);
+			x = Car.x;
+			s.Run("press Wheel 0.6 -500");
+			Assert.True(Car.x < x, "the wheel steers left when dragged left");
+			Assert.Equal(new[] { "True", "False", "False" }, Lines(s.Run("show ModelSettings.SteeringAssist\ntap PauseButton\ntap SteeringAssistButton\ntap TractionAssistButton\ntap ResumeButton\nshow ModelSettings.SteeringAssist\nshow ModelSettings.TractionAssist")));
+			Assert.False(Player.lane.forwardPulling);
+			Assert.Equal(PlayerCar.arcader.lowSlipCompensation, PlayerCar.arcader.slipCompensation);
+		}
+	}
+
+	[Fact]
+	public void TheRoadQueuesSegmentsAheadDropsThemBehindAndTakesAFork()
+	{
+		using (Session s = new Session())
+		{
+			PlayerPrefs.SetInt("QuestLevel", 5);
+			s.Restart();
+			s.Run("click CompetitionTableUI.Show\nselect CompetitionTableUI.Table 4\nclick CompetitionUI.OnRace\nframes 2");
+			PlayerCar.currentTransform.position = new Vector3(15f, 0.5f, Car.z);
+			System.Func<string> road = () => string.Join(" ", Regex.Matches(s.Run("show Terrain"), @"\] (\d+)").Cast<Match>().Select(m => m.Groups[1].Value));
+			Assert.EndsWith(" 3 21 22", road());
+			s.Run("wait 25");
+			string ahead = road();
+			Assert.StartsWith("21 22 23 24", ahead.Substring(ahead.IndexOf("21")));
+			string forked = null;
+			for (int i = 0; i < 40 && forked == null; i++)
+			{
+				s.Run("wait 1");
+				string now = road();
+				if (now.Contains("37 38") || now.Contains("37 39")) forked = now;
+			}
+			Assert.NotNull(forked);
+			Assert.DoesNotContain("21", forked);
+		}
+	}
+
+	[Fact]
+	public void TrafficDrivesBothWaysAlongTheLanesAvoidsThePlayerAndGoesBackToThePool()
+	{
+		using (Session s = new Session())
+		{
+			s.Run(Story + "wait 20");
+			List<TrafficController> cars = Object.FindObjectsOfType(typeof(TrafficController)).Cast<TrafficController>().Where(c => c.gameObject.activeInHierarchy && c.lanes != null).ToList();
+			Assert.Contains(cars, c => c.reverse);
+			Assert.Contains(cars, c => !c.reverse);
+			Assert.All(cars, c => Assert.InRange(c.transform.position.x * (c.reverse ? -1f : 1f), 2.5f, 13.5f));
+			Dictionary<TrafficController, float> z = cars.ToDictionary(c => c, c => c.transform.position.z);
+			s.Run("wait 1");
+			Assert.All(cars.Where(c => c.gameObject.activeSelf && c.GetComponent<TrafficMotor>().on), c => Assert.True(c.reverse ? c.transform.position.z < z[c] : c.transform.position.z > z[c]));
+			s.Run("wait 10");
+			Assert.Contains(cars, c => !c.gameObject.activeSelf && c.transform.parent.name == "Traffic Pool");
+			Assert.InRange(TrackAIDriverController.carsCount, 1, 30);
+			PlayerCar.currentTransform.position = new Vector3(-8f, 0.5f, Car.z);
+			bool stopped = false;
+			for (int i = 0; i < 300 && !stopped; i++)
+			{
+				s.Run("frames 1");
+				stopped = Object.FindObjectsOfType(typeof(TrafficController)).Cast<TrafficController>().Any(c => c.gameObject.activeInHierarchy && c.lanes != null && c.reverse && c.obstacleAvoidanceDesicion.decision == TrafficObstacleAvoidanceDecision.Decision.Stop);
+			}
+			Assert.True(stopped, "an oncoming car stops for the player on its side");
+		}
+	}
+
+	[Fact]
+	public void PointsComeWithDistanceAndNearMissesRaiseTheMultiplier()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, 6f);
+			s.Run("wait 5");
+			float d = PlayerCar.current.distance;
+			int points = Player.cash.points;
+			s.Run("wait 1");
+			Assert.True(Player.cash.points - points >= (int)((PlayerCar.current.distance - d) / 10f) - 1);
+			Traffic(TrafficType.Family, 30f);
+			Assert.Equal(new[] { "1", "2", "2" }, Lines(s.Run("show PlayerCarGameUI.NearMissCashMultiplier\nwait 4\nshow PlayerCarGameUI.NearMissCashMultiplier\nlabel NearMissMultiplier")));
+		}
+	}
+
+	[Fact]
+	public void TheRampGivesAJumpPaidByItsLength()
+	{
+		using (Session s = new Session())
+		{
+			s.Run(Story + "wait 12");
+			string[] o = Lines(s.Run("label JumpLength"));
+			Assert.EndsWith(" m", o[0]);
+			Assert.True(Number(o[0]) > 10f && Player.jump.lastLength > 10f);
+			Assert.True(Player.cash.points > 100 * Player.jump.lastLength);
+		}
+	}
+
+	[Fact]
+	public void EveryPickUpIsCollectedAndTheMagnetPullsCoins()
+	{
+		using (Session s = new Session())
+		{
+			HashSet<ItemType> got = new HashSet<ItemType>();
+			s.Run(Story + "frames 1");
+			Player.backpack.onItem += i => got.Add(i.type);
+			s.Run("wait 11");
+			Assert.Equal(new[] { ItemType.Cash, ItemType.Flash, ItemType.Invincibility, ItemType.Oil, ItemType.Anchor, ItemType.Turbo, ItemType.Repair, ItemType.Magnate, ItemType.Fuel }.OrderBy(t => t), got.OrderBy(t => t));
+		}
+		using (Session s = new Session())
+		{
+			s.Run("click FreeRunUI.OnStart\nwait 6");
+			GameObject coin = (GameObject)Object.Instantiate(Resources.Load("Items/Cash"), Car + new Vector3(-20f, 0f, 80f), Quaternion.identity);
+			s.Run("wait 3");
+			Assert.True(coin == null, "the magnet pulls a coin from another lane");
+		}
+	}
+
+	[Fact]
+	public void ACrashDamagesDeathOffersARecoveryAndOneIsSpent()
+	{
+		using (Session s = new Session())
+		{
+			s.Run(Story + "wait 4");
+			Assert.Equal(new[] { "0.7" }, Lines(s.Run("press RightArrow 1\nwait 3\nshow HP")));
+			Player.damage.ReduceHP(70f);
+			Assert.Equal(Death.Type.Dead, Player.death.type);
+			Assert.Equal(new[] { "hidden", "shown: RecoveryButton, RecoveryCount, RecoveryCountdown", "2", "hidden", "1", "1" },
+				Lines(s.Run("show RecoveryPanel\nwait 3.5\nshow RecoveryPanel\nlabel RecoveryCount\ntap RecoveryButton\nshow RecoveryPanel\nshow ModelSettings.RecoveryCount\nshow HP")));
+			Assert.Equal(Death.Type.Alive, Player.death.type);
+		}
+	}
+
+	[Fact]
+	public void WithNoRecoveryLeftTheShopIsTriedThenTheRunEnds()
+	{
+		using (Session s = new Session())
+		{
+			PlayerSettingsModel.Instance.RecoveryCount = 0;
+			s.Run(Story + "wait 4");
+			Player.damage.hp = 10f;
+			string[] o = Lines(s.Run("press RightArrow 1\nwait 7\nlabel RecoveryCount\ntap RecoveryButton\nshow InfoDialogUI.Title\nshow RecoveryPanel\nscene\nwait 5\nscene"));
+			Assert.Equal(new[] { "0", "PURCHASE CANCELED", "shown: RecoveryButton, RecoveryCount, RecoveryCountdown", "GameScene", "EndGameScene" }, o);
+		}
+	}
+
+	[Fact]
+	public void OffTheRoadOrByTheButtonTheCarIsBroughtBack()
+	{
+		using (Session s = new Session())
+		{
+			s.Run(Story + "wait 4\npress RightArrow 1.3\nwait 3");
+			Assert.True(Car.y < -5f);
+			Assert.Equal("shown: TimeTillRespawn", s.Run("show WrongWay"));
+			s.Run("wait 3");
+			Assert.True(Mathf.Abs(Car.y - 0.5f) < 0.2f && Mathf.Abs(Car.x) < 16f, "back on the road: " + Car);
+			Assert.Equal("hidden", s.Run("show WrongWay"));
+			s.Run("wait 3");
+			int points = Player.cash.points;
+			Assert.Equal(new[] { "-1000 pt" }, Lines(s.Run("tap RespawnButton\nlabel RespawnWithdraw")));
+			Assert.Equal(Mathf.Max(0, points - 1000), Player.cash.points);
+		}
+	}
+
+	[Fact]
+	public void StoppingGetsTheCarBustedAndSoDoesAnAngryCop()
+	{
+		using (Session s = new Session())
+		{
+			string[] o = Lines(s.Run(Story + "wait 5\npress BrakeButton 5\nshow BustedPanel\npress BrakeButton 4\nshow BustedPanel\nwait 3.5\nscene"));
+			Assert.Equal(new[] { "shown: Busted1, Busted2, Busted3", "shown: Busted1, Busted2, Busted3, Busted4, Busted5, Busted6", "EndGameScene" }, o);
+		}
+		using (Session s = new Session())
+		{
+			StartAt(s, 6f);
+			s.Run("wait 5");
+			Traffic(TrafficType.Cop, 60f);
+			string[] o = Lines(s.Run("wait 4.5\nshow PoliceLights\npress BrakeButton 4\nwait 3.5\nshow BustedPanel\nwait 3.5\nscene"));
+			Assert.Equal(new[] { "shown", "shown: Busted6", "EndGameScene" }, o);
+		}
+	}
+
+	[Fact]
+	public void ThePauseMenuResumesRestartsAndQuits()
+	{
+		using (Session s = new Session())
+		{
+			string[] o = Lines(s.Run(Story + "wait 6\ntap PauseButton\nwait 1\nshow PauseUI.Resume\nlabel Distance\nwait 2\nlabel Distance\ntap ResumeButton\nwait 1\nlabel Distance"));
+			Assert.Equal("True", o[0]);
+			Assert.Equal(o[1], o[2]);
+			Assert.True(Number(o[3]) > Number(o[2]));
+			Assert.Equal(new[] { "GameScene", "0", "shown: Count3" }, Lines(s.Run("tap PauseButton\nclick PauseUI.OnRestart\nscene\nlabel Distance\nwait 1\nshow Countdown")));
+			Assert.Equal("EndGameScene", s.Run("wait 5\ntap PauseButton\nclick PauseUI.OnQuit\nwait 1\nscene"));
+		}
+	}
+
+	[Fact]
+	public void DamageFollowsTheDecelerationBetweenAFloorAndACap()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, 6f);
+			s.Run("wait 5\npress BrakeButton 4");
+			System.Func<float, float> stopFrom = kmh =>
+			{
+				float hp = Player.damage.hp;
+				PlayerCar.currentRigidbody.velocity = PlayerCar.currentTransform.forward * (kmh / 3.6f);
+				s.Run("frames 2");
+				PlayerCar.currentRigidbody.velocity = Vector3.zero;
+				s.Run("frames 3");
+				return hp - Player.damage.hp;
+			};
+			Assert.Equal(0f, stopFrom(10f));
+			Assert.InRange(stopFrom(20f), 9f, 11f);
+			Assert.Equal(30f, stopFrom(150f));
+			Player.damage.Invincible(1f);
+			Assert.Equal(0f, stopFrom(150f));
+		}
+	}
+
+	[Fact]
+	public void TheNearMissStreakPaysMoreUpToItsCapAndLapsesAfterFiveSeconds()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, 6f);
+			s.Run("wait 5");
+			int points = Player.cash.points;
+			float m = Player.cash.effectiveMultiplier;
+			Player.cash.SendMessage("OnNearMiss", Player.cash.gameObject);
+			Assert.Equal((int)(m * 10), Player.cash.points - points);
+			for (int i = 0; i < 25; i++) Player.cash.SendMessage("OnNearMiss", Player.cash.gameObject);
+			Assert.Equal(new[] { "21", "21", "1" }, Lines(s.Run("show PlayerCarGameUI.NearMissCashMultiplier\nwait 4.5\nshow PlayerCarGameUI.NearMissCashMultiplier\nwait 1\nshow PlayerCarGameUI.NearMissCashMultiplier")));
+		}
+	}
+
+	[Fact]
+	public void PickUpEffectsLastTheirTime()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, 6f);
+			s.Run("wait 5");
+			Pick(s, "Turbo");
+			Assert.Equal(1.5f, PlayerCar.drivetain.powerMultiplier);
+			Pick(s, "Anchor");
+			Assert.Equal(0.5f, PlayerCar.drivetain.powerMultiplier);
+			Assert.False(Player.effects.IsUnderEffect(PlayerEffectType.Turbo));
+			Pick(s, "Oil");
+			Pick(s, "Invincibility");
+			Pick(s, "Magnate");
+			Pick(s, "Flash");
+			float m = Player.cash.effectiveMultiplier / Player.cash.GetSpeedMultiplier();
+			Assert.True(PlayerCar.arcader.allowSlips && Player.damage.invincible);
+			Assert.Equal(Vector4.one, Camera.main.GetComponent<BalanceEffect>().mask);
+			s.Run("wait 5.1");
+			Assert.Equal(1f, PlayerCar.drivetain.powerMultiplier);
+			Assert.False(PlayerCar.arcader.allowSlips);
+			Assert.NotEqual(Vector4.one, Camera.main.GetComponent<BalanceEffect>().mask);
+			Assert.True(Player.damage.invincible);
+			s.Run("wait 5");
+			Assert.False(Player.damage.invincible);
+			Assert.Equal(m, Player.cash.effectiveMultiplier / Player.cash.GetSpeedMultiplier(), 2);
+			s.Run("wait 10");
+			Assert.Equal(m / 2f, Player.cash.effectiveMultiplier / Player.cash.GetSpeedMultiplier(), 2);
+			Player.damage.hp = 40f;
+			Pick(s, "Repair");
+			Assert.Equal(Player.damage.maxHP, Player.damage.hp);
+		}
+	}
+}
