@@ -173,6 +173,20 @@ namespace UnityEngine
 			if (!(c is Transform)) RemoveRef(c.gameObject.components, c);
 		}
 
+		/// <summary>The scene goes as a whole: each of its scripts hears OnDisable and OnDestroy while the others still stand.</summary>
+		static void Unload(GameObject go)
+		{
+			foreach (Component c in go.components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb == null || mb.destroyed || !mb.awoken) continue;
+				if (mb.enabled && go.activeInHierarchy) mb.Message("OnDisable");
+				mb.Message("OnDestroy");
+				mb.awoken = false;
+			}
+			foreach (Transform t in go.transform.children.ToArray()) Unload(t.gameObject);
+		}
+
 		/// <summary>Application.LoadLevel(Async): at once when the host calls it between frames, else at the end of the
 		/// current frame (a load asked while a scene is being built or loaded: at the end of the next one); an async load
 		/// completes at the end of the next frame.</summary>
@@ -207,8 +221,9 @@ namespace UnityEngine
 			loading++;
 			try
 			{
-				foreach (GameObject go in objects.ToArray())
-					if (!go.destroyed && ReferenceEquals(go.transform.parent, null) && !go.keepOnLoad) DestroyNow(go);
+				GameObject[] gone = objects.Where(go => !go.destroyed && ReferenceEquals(go.transform.parent, null) && !go.keepOnLoad).ToArray();
+				foreach (GameObject go in gone) Unload(go);
+				foreach (GameObject go in gone) DestroyNow(go);
 				Application.loadedLevelName = name;
 				Application.loadedLevel = sceneNames.IndexOf(name);
 				Build(scenes[name]);
