@@ -25,12 +25,24 @@ namespace Play
 		/// <summary>Item prefabs by name (Cash, CashOrange, Fuel, Repair, Magnate, Invincibility, Oil, Flash, Turbo, Anchor).</summary>
 		public static readonly Dictionary<string, GameObject> Items = new Dictionary<string, GameObject>();
 		static ItemSet allItems;
+		/// <summary>The competitions' own items by item name ("" = any item): the defines ("cmp" + Id) of the Bonus races
+		/// (their Param1 item), the FuelDistance races (fuel) and the NoBonus races (any bonus, to keep clear of).</summary>
+		static readonly Dictionary<string, List<string>> competitionItems = new Dictionary<string, List<string>>();
 
 		/// <summary>Builds and registers everything once per host (Host.Reset clears the resources).</summary>
 		public static void Register(SimpleSQLManager db)
 		{
 			if (Resources.Load("Car_1") != null) return;
 			Items.Clear();
+			competitionItems.Clear();
+			foreach (Competition c in db.Query<Competition>("SELECT * FROM Competition"))
+			{
+				string item = c.Type == Competition.Types.Bonus ? ((ItemType)(int)c.Param1).ToString()
+					: c.Type == Competition.Types.FuelDistance ? "Fuel" : c.Type == Competition.Types.NoBonus ? "" : null;
+				if (item == null) continue;
+				if (!competitionItems.ContainsKey(item)) competitionItems[item] = new List<string>();
+				competitionItems[item].Add("cmp" + c.Id);
+			}
 			foreach (EndlessRace.Cars.PlayerCar row in db.Query<EndlessRace.Cars.PlayerCar>("SELECT * FROM PlayerCar ORDER BY Id"))
 			{
 				int id = row.Id;
@@ -193,10 +205,11 @@ namespace Play
 
 		/// <summary>Road segment i, centred on its position: the road box (layer 16), TrackSetup with the spawn point in the
 		/// middle ongoing lane, the ongoing and reverse TrafficLanes (6 points each) joined by TrackAIDriverController, the
-		/// CenterLine "Center/1..6", item spots and obstacle spots on the outer lanes; the fork segments hold the TerrainFork
-		/// triggers. Segment 0 (the first of a free ride or a story race) also holds a row with one item of each kind in the
-		/// middle lane (z -40..104, each spot certain), two barriers in the right lane (z 0 and 60, certain) and a 3 m ramp
-		/// of 0.2 m steps over the ongoing lanes that ends at the segment's end (a jump onto the next one).</summary>
+		/// CenterLine "Center/1..6", item spots and obstacle spots on the outer lanes, the competitions' items in the middle
+		/// lane (z 0); the fork segments hold the TerrainFork triggers. Segment 0 (the first of a free ride or a story race)
+		/// also holds a row with one item of each kind in the middle lane (z -40..104, each spot certain), two barriers in the
+		/// right lane (z 0 and 60, certain) and a 3 m ramp of 0.2 m steps over the ongoing lanes that ends at the segment's
+		/// end (a jump onto the next one).</summary>
 		static GameObject Segment(int index)
 		{
 			GameObject seg = Common.Obj("Segment " + index);
@@ -242,6 +255,16 @@ namespace Play
 				}
 				Obstacle(seg, 0, 25f, 50, false);
 				Obstacle(seg, 0, -25f, 50, true);
+				foreach (KeyValuePair<string, List<string>> c in competitionItems)
+				{
+					ItemSet set = allItems;
+					if (c.Key != "")
+					{
+						set = Common.Add<ItemSet>("Set", seg);
+						set.objects = new[] { Items[c.Key] };
+					}
+					ItemSpot(seg, new Vector3(laneX[1], 0f, 0f), set, 100).defines = c.Value.ToArray();
+				}
 			}
 			return seg;
 		}
