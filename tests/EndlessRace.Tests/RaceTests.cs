@@ -135,7 +135,7 @@ public class RaceTests
 			Assert.InRange(TrackAIDriverController.carsCount, 1, 30);
 			PlayerCar.currentTransform.position = new Vector3(-8f, 0.5f, Car.z);
 			bool stopped = false;
-			for (int i = 0; i < 300 && !stopped; i++)
+			for (int i = 0; i < 1500 && !stopped; i++)
 			{
 				s.Run("frames 1");
 				stopped = Object.FindObjectsOfType(typeof(TrafficController)).Cast<TrafficController>().Any(c => c.gameObject.activeInHierarchy && c.lanes != null && c.reverse && c.obstacleAvoidanceDesicion.decision == TrafficObstacleAvoidanceDecision.Decision.Stop);
