@@ -2,6 +2,7 @@
 // a table row's click, and what a bound label or table shows. Paths start at the scene's root context.
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -57,12 +58,14 @@ namespace Play
 			Property property = Root.FindProperty(path);
 			if (property != null) return Format(property.GetValue());
 			int dot = path.LastIndexOf('.');
-			object owner = dot < 0 ? Root : (object)Root.FindProperty(path.Substring(0, dot));
-			owner = owner is Property ? ((Property)owner).GetValue() : owner;
-			if (dot >= 0 && owner == null) owner = ContextAt(path.Substring(0, dot));
+			object owner = Root;
+			if (dot >= 0)
+			{
+				Property ownerProperty = Root.FindProperty(path.Substring(0, dot));
+				owner = (ownerProperty == null ? null : ownerProperty.GetValue()) ?? ContextAt(path.Substring(0, dot));
+			}
 			MemberInfo member = owner == null ? null : owner.GetType().GetMember(path.Substring(dot + 1)).FirstOrDefault();
-			if (member is PropertyInfo) return Format(((PropertyInfo)member).GetValue(owner, null));
-			if (member is FieldInfo) return Format(((FieldInfo)member).GetValue(owner));
+			if (member is PropertyInfo || member is FieldInfo) return Format(Value(member, owner));
 			string widget = Widget(path);
 			if (widget != null) return widget;
 			throw new ArgumentException("nothing at " + path);
@@ -73,7 +76,7 @@ namespace Play
 		/// names of its shown children (a panel at alpha 0 is not shown).</summary>
 		static string Widget(string name)
 		{
-			GameObject go = Host.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? Host.Objects.FirstOrDefault(o => o.name == name);
+			GameObject go = Game.Named(name);
 			if (go == null) return null;
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null) return label.text;
@@ -85,7 +88,7 @@ namespace Play
 			if (panel != null) text.Append(" alpha ").Append(Format((float)Math.Round(panel.alpha, 2)));
 			Rigidbody body = go.GetComponent<Rigidbody>();
 			Vector3 p = go.transform.position;
-			if (body != null) text.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0}, {2:0.0})", p.x, p.y, p.z);
+			if (body != null) text.AppendFormat(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0}, {2:0.0})", p.x, p.y, p.z);
 			string[] shown = go.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && (t.GetComponent<UIPanel>() == null || t.GetComponent<UIPanel>().alpha > 0f)).Select(t => t.name).ToArray();
 			if (shown.Length > 0) text.Append(": ").Append(string.Join(", ", shown));
 			return text.ToString();
@@ -102,11 +105,18 @@ namespace Play
 				if (c != null) { current = segment == "SelectedItem" ? c.SelectedBaseItem : int.TryParse(segment, out index) ? c.GetBaseItem(index) : null; continue; }
 				IList list = current as IList;
 				if (list != null) { current = int.TryParse(segment, out index) && index >= 0 && index < list.Count ? list[index] : null; continue; }
-				MemberInfo m = current.GetType().GetMember(segment).FirstOrDefault();
-				current = m is PropertyInfo ? ((PropertyInfo)m).GetValue(current, null) : m is FieldInfo ? ((FieldInfo)m).GetValue(current) : null;
+				current = Value(current.GetType().GetMember(segment).FirstOrDefault(), current);
 				if (current is Property) current = ((Property)current).GetValue();
 			}
 			return current;
+		}
+
+		/// <summary>The value of a property or field member of owner (null for any other member).</summary>
+		static object Value(MemberInfo member, object owner)
+		{
+			if (member is PropertyInfo) return ((PropertyInfo)member).GetValue(owner, null);
+			if (member is FieldInfo) return ((FieldInfo)member).GetValue(owner);
+			return null;
 		}
 
 		/// <summary>A row: its Property values by name.</summary>
@@ -121,7 +131,7 @@ namespace Play
 		static string Format(object value)
 		{
 			if (value == null) return "null";
-			if (value is IFormattable) return ((IFormattable)value).ToString(null, System.Globalization.CultureInfo.InvariantCulture);
+			if (value is IFormattable) return ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture);
 			return value.ToString();
 		}
 	}

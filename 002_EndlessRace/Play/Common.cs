@@ -1,7 +1,6 @@
 // The pieces several scenes hold, built in code: the "Models" object (SimpleSQLManager on the shipped database script,
 // the SQL models with their TableName), Localization with the language files, UnitsConverter, PerformanceController,
-// PlayerSettingsModel, the cars (one CarMetaInfo each) and the car art their models load from Resources.
-using System;
+// PlayerSettingsModel, the quest table, the cars (one CarMetaInfo each) and the car art their models load from Resources.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -22,6 +21,14 @@ namespace Play
 			return go;
 		}
 
+		/// <summary>A new GameObject under parent, inactive until a script shows it.</summary>
+		public static GameObject Hidden(string name, GameObject parent)
+		{
+			GameObject go = Obj(name, parent);
+			go.SetActive(false);
+			return go;
+		}
+
 		/// <summary>A new GameObject under parent holding a T.</summary>
 		public static T Add<T>(string name, GameObject parent = null) where T : Component
 		{
@@ -32,7 +39,7 @@ namespace Play
 		public static SimpleSQLManager Database()
 		{
 			SimpleSQLManager db = Add<SimpleSQLManager>("Models");
-			db.databaseFile = Scenes.Text("EndlessRace.sql");
+			db.databaseFile = Text("EndlessRace.sql");
 			return db;
 		}
 
@@ -42,6 +49,21 @@ namespace Play
 			T model = Add<T>(typeof(T).Name, db.gameObject);
 			model.TableName = tableName;
 			return model;
+		}
+
+		/// <summary>The quest table: a CSVParser on Data/Quests.csv and the QuestData that reads it, on a new object under parent.</summary>
+		public static QuestData Quests(string name, GameObject parent)
+		{
+			CSVParser csv = Add<CSVParser>(name, parent);
+			csv.file = Text("Quests.csv");
+			return csv.gameObject.AddComponent<QuestData>();
+		}
+
+		/// <summary>A TextAsset of a file in Data/.</summary>
+		static TextAsset Text(string relativePath)
+		{
+			string path = Path.Combine(Game.DataFolder, relativePath);
+			return new TextAsset(File.ReadAllText(path)) { name = Path.GetFileNameWithoutExtension(path) };
 		}
 
 		/// <summary>Localization with every language file of Data/Localization (English first: LanguageIndex 0).</summary>

@@ -24,9 +24,7 @@ namespace Play
 			Common.Add<ScreenshotModel>("ScreenshotModel", db.gameObject);
 			Common.Add<SocialModel>("SocialModel", db.gameObject);
 			QuestsModel questsModel = Common.Add<QuestsModel>("QuestsModel", db.gameObject);
-			CSVParser csv = Common.Add<CSVParser>("QuestData", db.gameObject);
-			csv.file = Text("Quests.csv");
-			QuestData quests = csv.gameObject.AddComponent<QuestData>();
+			QuestData quests = Common.Quests("QuestData", db.gameObject);
 			TopController tops = Common.Add<TopController>("Tops");
 
 			// The backdrop: a shot of the carried car at the spawn point, then car and track go.
@@ -102,8 +100,7 @@ namespace Play
 			c.questItems = QuestItems("Quest", w);
 			c.nextButton = Common.Add<UIOnClick>("Next", w);
 			c.restartButton = Common.Add<UIOnClick>("Restart", w);
-			c.restartGrayedButton = Common.Obj("RestartGrayed", w);
-			c.restartGrayedButton.SetActive(false);
+			c.restartGrayedButton = Common.Hidden("RestartGrayed", w);
 			Common.Add<BackButton>("Garage", w);
 			EndGameNext next = Common.Add<EndGameNext>("NextRace", w);
 			next.panelEmpty = Common.Obj("NoNextRace", next.gameObject);
@@ -148,9 +145,9 @@ namespace Play
 			c.places = new NextCompetitionPlace[3];
 			for (int i = 0; i < 3; i++)
 			{
-				c.places[i] = Common.Add<NextCompetitionPlace>("Place" + (i + 1), w);
-				c.places[i].reward = Label("Reward" + (i + 1), c.places[i].gameObject);
-				c.places[i].time = Label("Time" + (i + 1), c.places[i].gameObject);
+				NextCompetitionPlace place = c.places[i] = Common.Add<NextCompetitionPlace>("Place" + (i + 1), w);
+				place.reward = Label("Reward" + (i + 1), place.gameObject);
+				place.time = Label("Time" + (i + 1), place.gameObject);
 			}
 			c.backButton = Common.Add<UIOnClick>("Back", w);
 			c.raceButton = Common.Add<UIOnClick>("Race", w);
@@ -204,11 +201,6 @@ namespace Play
 			});
 		}
 
-		static UILabel Label(string name, GameObject parent)
-		{
-			return Common.Add<UILabel>(name, parent);
-		}
-
 		/// <summary>A row holding the label that counts up to the value of type (EndGameController hides rows by the label's parent).</summary>
 		static ValueAnimation Counted(string name, GameObject parent, ValueAnimation.Type type)
 		{
@@ -231,13 +223,12 @@ namespace Play
 			EndQuestItem[] items = new EndQuestItem[4];
 			for (int i = 0; i < 4; i++)
 			{
-				EndQuestItem item = items[i] = Common.Add<EndQuestItem>(name + (i + 1), parent);
-				item.questName = Label(name + (i + 1) + "Name", item.gameObject);
-				item.questDesc = Label(name + (i + 1) + "Desc", item.gameObject);
-				item.backAccomplished = Common.Obj(name + (i + 1) + "Done", item.gameObject);
-				item.backInactive = Common.Obj(name + (i + 1) + "NotDone", item.gameObject);
-				item.backAccomplished.SetActive(false);
-				item.backInactive.SetActive(false);
+				string row = name + (i + 1);
+				EndQuestItem item = items[i] = Common.Add<EndQuestItem>(row, parent);
+				item.questName = Label(row + "Name", item.gameObject);
+				item.questDesc = Label(row + "Desc", item.gameObject);
+				item.backAccomplished = Common.Hidden(row + "Done", item.gameObject);
+				item.backInactive = Common.Hidden(row + "NotDone", item.gameObject);
 			}
 			return items;
 		}

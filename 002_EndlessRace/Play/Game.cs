@@ -1,6 +1,5 @@
 // The host's session: registers the scene builders, loads the boot scene and carries out the typed commands.
 using System;
-using System.Collections;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -85,10 +84,15 @@ namespace Play
 
 		static float Float(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+		/// <summary>The scene object of that name (an active one first), or null.</summary>
+		public static GameObject Named(string name)
+		{
+			return Host.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? Host.Objects.FirstOrDefault(o => o.name == name);
+		}
+
 		static GameObject Find(string name)
 		{
-			GameObject go = Host.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy)
-				?? Host.Objects.FirstOrDefault(o => o.name == name);
+			GameObject go = Named(name);
 			if (go == null) throw new ArgumentException("no object named " + name);
 			return go;
 		}

@@ -39,9 +39,7 @@ namespace Play
 			billing.AddComponent<GoogleIABAdapter>();
 			billing.AddComponent<GoogleIABEventListener>();
 
-			GameObject questManager = Common.Obj("QuestManager");
-			questManager.AddComponent<CSVParser>().file = Text("Quests.csv");
-			questManager.AddComponent<QuestData>();
+			GameObject questManager = Common.Quests("QuestManager", null).gameObject;
 			questManager.AddComponent<QuestManager>();
 
 			GameObject camera = Common.Obj("Main Camera");
@@ -101,8 +99,7 @@ namespace Play
 			go.AddComponent<ControlController>();
 			go.AddComponent<GameManager>();
 			Busted busted = go.AddComponent<Busted>();
-			busted.PoliceLights = Common.Obj("PoliceLights", go);
-			busted.PoliceLights.SetActive(false);
+			busted.PoliceLights = Common.Hidden("PoliceLights", go);
 			go.AddComponent<FuelController>().enabled = false;
 			go.AddComponent<Defines>();
 			go.AddComponent<Death>();
@@ -125,16 +122,16 @@ namespace Play
 		/// <summary>The HUD, the control schemes, the pause and recovery panels. Objects are named for Play's tap/press/show.</summary>
 		static void Hud(GameObject ui, Player player, ViewModelGame viewModel, CarCamerasController camerasController)
 		{
-			HudLabel("Points", ui).gameObject.AddComponent<UIPoints>();
+			Label("Points", ui).gameObject.AddComponent<UIPoints>();
 			UISpeedButton speedButton = Toggle<UISpeedButton>("SpeedButton", ui);
-			UISpeedView speed = HudLabel("Speed", ui).gameObject.AddComponent<UISpeedView>();
-			speed.SpeedUnitsLabel = HudLabel("SpeedUnits", ui);
+			UISpeedView speed = Label("Speed", ui).gameObject.AddComponent<UISpeedView>();
+			speed.SpeedUnitsLabel = Label("SpeedUnits", ui);
 			speed.speedButton = speedButton;
-			UIDistanceView distance = HudLabel("Distance", ui).gameObject.AddComponent<UIDistanceView>();
-			distance.DistanceUnitsLabel = HudLabel("DistanceUnits", ui);
+			UIDistanceView distance = Label("Distance", ui).gameObject.AddComponent<UIDistanceView>();
+			distance.DistanceUnitsLabel = Label("DistanceUnits", ui);
 			distance.speedButton = speedButton;
 			UIGearboxView gearbox = Common.Add<UIGearboxView>("Gearbox", ui);
-			gearbox.GearboxModeLabel = HudLabel("Gear", gearbox.gameObject);
+			gearbox.GearboxModeLabel = Label("Gear", gearbox.gameObject);
 			gearbox.ReverseSpeedIndicator = Common.Obj("ReverseIndicator", gearbox.gameObject);
 			Common.Add<ArrowController>("SpeedArrow", ui).gameObject.AddComponent<SpeedArrowController>();
 			HPBarController hp = Common.Add<HPBarController>("HPBar", ui);
@@ -145,24 +142,24 @@ namespace Play
 			police.slider = Common.Add<UISlider>("Police", police.gameObject);
 
 			UICountdownView countdown = Common.Add<UICountdownView>("Countdown", ui);
-			countdown.CounterSprites = new[] { Hidden("Count3", countdown.gameObject), Hidden("Count2", countdown.gameObject), Hidden("Count1", countdown.gameObject), Hidden("Go", countdown.gameObject) };
+			countdown.CounterSprites = new[] { Common.Hidden("Count3", countdown.gameObject), Common.Hidden("Count2", countdown.gameObject), Common.Hidden("Count1", countdown.gameObject), Common.Hidden("Go", countdown.gameObject) };
 			UIBustedView bustedView = Common.Add<UIBustedView>("BustedView", ui);
-			bustedView.BustedProgressPanel = Hidden("BustedPanel", bustedView.gameObject);
+			bustedView.BustedProgressPanel = Common.Hidden("BustedPanel", bustedView.gameObject);
 			bustedView.BustedSpriteStages = new GameObject[7];
-			for (int i = 0; i < 7; i++) bustedView.BustedSpriteStages[i] = Hidden("Busted" + i, bustedView.BustedProgressPanel);
+			for (int i = 0; i < 7; i++) bustedView.BustedSpriteStages[i] = Common.Hidden("Busted" + i, bustedView.BustedProgressPanel);
 			UIWrongWayView wrongWay = Common.Add<UIWrongWayView>("WrongWayView", ui);
-			wrongWay.WrongWayPanel = Hidden("WrongWay", wrongWay.gameObject);
-			wrongWay.TimeTillRespawn = HudLabel("TimeTillRespawn", wrongWay.WrongWayPanel);
+			wrongWay.WrongWayPanel = Common.Hidden("WrongWay", wrongWay.gameObject);
+			wrongWay.TimeTillRespawn = Label("TimeTillRespawn", wrongWay.WrongWayPanel);
 			Multiplier<UINearMissMultiplierView>("NearMissMultiplier", ui);
 			Multiplier<UIReverseMultiplierView>("ReverseMultiplier", ui);
 			Multiplier<UISpeedMultiplierView>("SpeedMultiplier", ui);
 			UIJumpMultiplierView jump = Common.Add<UIJumpMultiplierView>("JumpView", ui);
 			jump.TranslateToPoint = Slide(jump.gameObject);
-			jump.smallMultiplierLabel = HudLabel("JumpLength", jump.gameObject);
+			jump.smallMultiplierLabel = Label("JumpLength", jump.gameObject);
 			UIAchievementView achievement = Common.Add<UIAchievementView>("AchievementView", ui);
 			achievement.TranslateToPoint = Slide(achievement.gameObject);
-			achievement.Name = HudLabel("AchievementName", achievement.gameObject);
-			achievement.Description = HudLabel("AchievementDescription", achievement.gameObject);
+			achievement.Name = Label("AchievementName", achievement.gameObject);
+			achievement.Description = Label("AchievementDescription", achievement.gameObject);
 			achievement.Icon = Common.Add<UISprite>("AchievementIcon", achievement.gameObject);
 
 			UIBringBack bringBack = Common.Add<UIBringBack>("RespawnButton", ui);
@@ -174,8 +171,8 @@ namespace Play
 				items.EffectPanels[i] = Common.Add<UIPanel>(itemPanels[i] + "Panel", items.gameObject);
 				items.EffectPanels[i].alpha = items.InitialPanelAlpha;
 			}
-			items.CashLable = HudLabel("CashCollected", items.EffectPanels[0].gameObject);
-			items.RespawnWithdrawLabel = HudLabel("RespawnWithdraw", items.EffectPanels[10].gameObject);
+			items.CashLable = Label("CashCollected", items.EffectPanels[0].gameObject);
+			items.RespawnWithdrawLabel = Label("RespawnWithdraw", items.EffectPanels[10].gameObject);
 			items.uiBringBack = bringBack;
 			EffectCollectHandler effects = Common.Add<EffectCollectHandler>("EffectPanels", ui);
 			string[] effectPanels = { "Turbo", "Anchor", "Oil", "Invincibility", "Flash", "Magnate" };
@@ -189,11 +186,11 @@ namespace Play
 			Common.Add<UICarHeadlightsSwitch>("HeadlightsButton", ui);
 			Common.Add<UIChangeCamPosition>("CameraButton", ui).camController = camerasController;
 			UICarNumberController number = Common.Add<UICarNumberController>("CarNumber", ui);
-			number.CarNumberLabel = HudLabel("CarNumberLabel", number.gameObject);
+			number.CarNumberLabel = Label("CarNumberLabel", number.gameObject);
 			UICompetitionInfoPanelController competition = Common.Add<UICompetitionInfoPanelController>("CompetitionInfo", ui);
-			competition.VisiblePanel = Hidden("CompetitionPanel", competition.gameObject);
-			competition.TitleLable = HudLabel("CompetitionTitle", competition.VisiblePanel);
-			competition.ShortDescriptionLabel = HudLabel("CompetitionDescription", competition.VisiblePanel);
+			competition.VisiblePanel = Common.Hidden("CompetitionPanel", competition.gameObject);
+			competition.TitleLable = Label("CompetitionTitle", competition.VisiblePanel);
+			competition.ShortDescriptionLabel = Label("CompetitionDescription", competition.VisiblePanel);
 			CompetitionHud(ui);
 
 			Controls(ui, player.GetComponent<ControlController>());
@@ -228,7 +225,7 @@ namespace Play
 			recovery.RecoveryFreeButton = Common.Add<UIOnClick>("RecoveryFreeButton", recovery.RecoveryPanel);
 			recovery.RecoveryFreeButtonObject = recovery.RecoveryFreeButton.gameObject;
 			recovery.QuitButton = Common.Add<UIOnClick>("RecoveryQuitButton", recovery.QuitButtonPanel);
-			recovery.RecoveryCounterLabel = HudLabel("RecoveryCount", recovery.RecoveryPanel);
+			recovery.RecoveryCounterLabel = Label("RecoveryCount", recovery.RecoveryPanel);
 			recovery.CountdownSlider = Common.Add<UISlider>("RecoveryCountdown", recovery.RecoveryPanel);
 			recovery.CountdownSlider.sliderValue = 0.99f;
 			InAppControllerGame inApp = Common.Add<InAppControllerGame>("InApp", ui);
@@ -276,18 +273,6 @@ namespace Play
 			return new ControlDesc { type = type, ctrl = control };
 		}
 
-		static UILabel HudLabel(string name, GameObject parent)
-		{
-			return Common.Add<UILabel>(name, parent);
-		}
-
-		static GameObject Hidden(string name, GameObject parent)
-		{
-			GameObject go = Common.Obj(name, parent);
-			go.SetActive(false);
-			return go;
-		}
-
 		/// <summary>The slide-in of a multiplier/jump/achievement view: a TranslateToPoint, off until the view turns it on.</summary>
 		static TranslateToPoint Slide(GameObject view)
 		{
@@ -302,7 +287,7 @@ namespace Play
 		{
 			T view = Common.Add<T>(name + "View", ui);
 			view.TranslateToPoint = Slide(view.gameObject);
-			view.smallMultiplierLabel = HudLabel(name, view.gameObject);
+			view.smallMultiplierLabel = Label(name, view.gameObject);
 		}
 	}
 }

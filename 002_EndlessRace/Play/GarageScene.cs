@@ -58,17 +58,17 @@ namespace Play
 			androidBack.QuitState = UIAndroidBackButtonController.QuitStates.ApplicationQuit;
 
 			UICarNameController carName = Common.Add<UICarNameController>("CarName", ui);
-			carName.CarNameLabel = Common.Add<UILabel>("Name", carName.gameObject);
-			carName.CarTypeLabel = Common.Add<UILabel>("Type", carName.gameObject);
+			carName.CarNameLabel = Label("Name", carName.gameObject);
+			carName.CarTypeLabel = Label("Type", carName.gameObject);
 			UICarNumberController carNumber = Common.Add<UICarNumberController>("CarNumber", ui);
-			carNumber.CarNumberLabel = Common.Add<UILabel>("Label", carNumber.gameObject);
+			carNumber.CarNumberLabel = Label("Label", carNumber.gameObject);
 			carNumber.CarNumberInput = Common.Add<UIInput>("CarNumberInput", carNumber.gameObject);
-			carNumber.CarNumberInput.label = Common.Add<UILabel>("Label", carNumber.CarNumberInput.gameObject);
+			carNumber.CarNumberInput.label = Label("Label", carNumber.CarNumberInput.gameObject);
 			carNumber.CarNumberInput.eventReceiver = carNumber.gameObject;
 			Common.Add<UIPurchaseController>("Purchase", ui).PurchaseScrollBar = Common.Add<UIScrollBar>("ScrollBar", ui);
 			UILotteryController lottery = Common.Add<UILotteryController>("Lottery", ui);
 			lottery.LotteryScrollBar = Common.Add<UIScrollBar>("ScrollBar", lottery.gameObject);
-			lottery.LotteryTicketsCount = Common.Add<UILabel>("Tickets", lottery.gameObject);
+			lottery.LotteryTicketsCount = Label("Tickets", lottery.gameObject);
 
 			// The screenshot backdrop of the shop and statistics.
 			GameObject shot = Common.Obj("Screenshot", ui);
@@ -80,7 +80,7 @@ namespace Play
 			statistics.ScreenshotPanel = shotPanel;
 			statistics.ScreenshotTexture = shotTexture;
 			Common.Add<UIButtonPauseController>("PauseButton", ui).ScreenshotTexture = shotTexture;
-			Toggle<UIMagnetButtonToggleController>("MagnetButton", ui).MagnetsLeftLabel = Common.Add<UILabel>("MagnetsLeft", ui);
+			Toggle<UIMagnetButtonToggleController>("MagnetButton", ui).MagnetsLeftLabel = Label("MagnetsLeft", ui);
 			Toggle<UISpeedButton>("SpeedButton", ui);
 			Toggle<UISteeringAssitToggleController>("SteeringAssistButton", ui);
 			Toggle<UITractionAssitToggleController>("TractionAssistButton", ui);
@@ -116,9 +116,7 @@ namespace Play
 			Common.Add<LotteryModel>("LotteryModel", db.gameObject);
 			Common.Add<SwitchCameraSurvayModeModel>("SwitchCameraSurvayModeModel", db.gameObject).camToPos = toPosition;
 			if (PlayerLeaderboardModel.Instance == null) Common.Add<PlayerLeaderboardModel>("PlayerLeaderboardModel");
-			CSVParser quests = Common.Add<CSVParser>("QuestData", db.gameObject);
-			quests.file = Text("Quests.csv");
-			quests.gameObject.AddComponent<QuestData>();
+			Common.Quests("QuestData", db.gameObject);
 			Common.Add<GoogleIABEventListenerGarage>("GoogleIABEventListenerGarage", db.gameObject);
 		}
 

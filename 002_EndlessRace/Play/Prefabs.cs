@@ -44,11 +44,7 @@ namespace Play
 				competitionItems[item].Add("cmp" + c.Id);
 			}
 			foreach (EndlessRace.Cars.PlayerCar row in db.Query<EndlessRace.Cars.PlayerCar>("SELECT * FROM PlayerCar ORDER BY Id"))
-			{
-				int id = row.Id;
-				string name = row.Name;
-				Host.RegisterResource("Car_" + id, Host.Prefab(() => Car(id, name)));
-			}
+				Host.RegisterResource("Car_" + row.Id, Host.Prefab(() => Car(row.Id, row.Name)));
 			Host.Prefab(() =>
 			{
 				Horizon = Common.Obj("Horizon");
@@ -125,11 +121,11 @@ namespace Play
 			car.AddComponent<PlayerCar>();
 			UpgradeSetup upgrades = car.AddComponent<UpgradeSetup>();
 			car.AddComponent<OnDestroyObservable>().Observers = new OnDestroyObserver[] { upgrades };
-			meta.Headlights = Light("Headlights", car);
-			meta.StopLights = Light("StopLights", car);
-			meta.ReverseLights = Light("ReverseLights", car);
-			meta.damageEffect = Light("DamageSmoke", car);
-			meta.deathEffect = Light("DeathFire", car);
+			meta.Headlights = Common.Hidden("Headlights", car);
+			meta.StopLights = Common.Hidden("StopLights", car);
+			meta.ReverseLights = Common.Hidden("ReverseLights", car);
+			meta.damageEffect = Common.Hidden("DamageSmoke", car);
+			meta.deathEffect = Common.Hidden("DeathFire", car);
 			meta.introPoints = new Transform[]
 			{
 				Common.Obj("Intro0", car, new Vector3(4f, 2f, 12f)).transform,
@@ -142,13 +138,6 @@ namespace Play
 			meta.UIBustedBindPoint = Common.Obj("UIBustedBindPoint", car, new Vector3(0f, 2f, 0f));
 			meta.shadow = Common.Add<FS_ShadowSimple>("Shadow", car);
 			return car;
-		}
-
-		static GameObject Light(string name, GameObject parent)
-		{
-			GameObject go = Common.Obj(name, parent);
-			go.SetActive(false);
-			return go;
 		}
 
 		/// <summary>An item: its ItemBase subclass with type and magnetic set, a renderer and a 2 m trigger box.</summary>
@@ -186,19 +175,19 @@ namespace Play
 			info.shadow = Common.Add<FS_ShadowSimple>("Shadow", car);
 			TrafficController controller = car.AddComponent<TrafficController>();
 			controller.info = info;
-			controller.PoliceLights = type == TrafficType.Cop ? Light("PoliceLights", car) : null;
+			controller.PoliceLights = type == TrafficType.Cop ? Common.Hidden("PoliceLights", car) : null;
 			TrafficLights lights = car.AddComponent<TrafficLights>();
-			lights.brakeLights = Light("BrakeLights", car);
-			lights.headLights = Light("HeadLights", car);
-			lights.leftTurnSignal = new TrafficTurningLight { light = Light("LeftSignal", car) };
-			lights.rightTurnSignal = new TrafficTurningLight { light = Light("RightSignal", car) };
+			lights.brakeLights = Common.Hidden("BrakeLights", car);
+			lights.headLights = Common.Hidden("HeadLights", car);
+			lights.leftTurnSignal = new TrafficTurningLight { light = Common.Hidden("LeftSignal", car) };
+			lights.rightTurnSignal = new TrafficTurningLight { light = Common.Hidden("RightSignal", car) };
 			Common.Add<MeshRenderer>("Body", car).gameObject.AddComponent<VisibilityPredicate>();
 			if (type == TrafficType.Runner)
 			{
 				RunnerController runner = car.AddComponent<RunnerController>();
 				runner.BonusObject = Items["Cash"];
-				runner.lightsLeft = new[] { Light("BeaconLeft", car) };
-				runner.lightsRight = new[] { Light("BeaconRight", car) };
+				runner.lightsLeft = new[] { Common.Hidden("BeaconLeft", car) };
+				runner.lightsRight = new[] { Common.Hidden("BeaconRight", car) };
 			}
 			return new MultiGameObjectsPoolFillerItem { prefab = car, count = count };
 		}

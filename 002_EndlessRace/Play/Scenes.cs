@@ -1,6 +1,4 @@
 // The scenes, built in code as Unity would load them from files: one builder per scene name the game loads.
-using System;
-using System.IO;
 using UnityEngine;
 
 namespace Play
@@ -27,23 +25,20 @@ namespace Play
 
 		static void BuildBoot()
 		{
-			new GameObject("PreloadingController").AddComponent<PreloadingController>();
+			Common.Add<PreloadingController>("PreloadingController");
 		}
 
 		/// <summary>LoadingScene and EmptyScene: the LoadingController with its progress slider.</summary>
 		static void BuildLoading()
 		{
-			LoadingController loading = new GameObject("LoadingController").AddComponent<LoadingController>();
-			GameObject slider = new GameObject("Progress");
-			slider.transform.parent = loading.transform;
-			loading.progress = slider.AddComponent<UISlider>();
+			LoadingController loading = Common.Add<LoadingController>("LoadingController");
+			loading.progress = Common.Add<UISlider>("Progress", loading.gameObject);
 		}
 
-		/// <summary>A TextAsset of a file in Data/.</summary>
-		public static TextAsset Text(string relativePath)
+		/// <summary>A UILabel on a new object under parent.</summary>
+		static UILabel Label(string name, GameObject parent)
 		{
-			string path = Path.Combine(Game.DataFolder, relativePath);
-			return new TextAsset(File.ReadAllText(path)) { name = Path.GetFileNameWithoutExtension(path) };
+			return Common.Add<UILabel>(name, parent);
 		}
 	}
 }

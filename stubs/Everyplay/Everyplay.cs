@@ -1,11 +1,6 @@
-// Stand-in for the Everyplay SDK: recording is not supported here; a sharing request is recorded and shows nothing.
-using System.Collections.Generic;
-
+// Stand-in for the Everyplay SDK: recording is not supported here; a sharing request shows nothing.
 public static class Everyplay
 {
-	/// <summary>What the game asked for, one line per call, in order.</summary>
-	public static readonly List<string> Requests = new List<string>();
-
 	public static bool IsRecordingSupported()
 	{
 		return false;
@@ -13,6 +8,5 @@ public static class Everyplay
 
 	public static void ShowSharingModal()
 	{
-		Requests.Add("ShowSharingModal");
 	}
 }

@@ -23,12 +23,6 @@ public class NguiDataContext : MonoBehaviour
 		return _context == null ? null : _context.FindProperty(path, binding);
 	}
 
-	public Collection FindCollection(string path, IBinding binding)
-	{
-		Join(binding);
-		return _context == null ? null : _context.FindCollection(path, binding);
-	}
-
 	public Command FindCommand(string path, IBinding binding)
 	{
 		Join(binding);

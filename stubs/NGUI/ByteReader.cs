@@ -1,6 +1,5 @@
-// Stand-in for NGUI 2.x (Tasharen): ByteReader, reads the lines of a TextAsset or of UTF-8 bytes, and NGUI's `key = value` files.
+// Stand-in for NGUI 2.x (Tasharen): ByteReader, reads the lines of a TextAsset, and NGUI's `key = value` files.
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 
 public class ByteReader
@@ -13,25 +12,9 @@ public class ByteReader
 		mLines = Lines(asset.text);
 	}
 
-	public ByteReader(byte[] bytes)
-	{
-		mLines = Lines(Encoding.UTF8.GetString(bytes));
-	}
-
 	static string[] Lines(string text)
 	{
 		return text.TrimStart('\uFEFF').Split('\n');
-	}
-
-	/// <summary>Whether another non-empty line remains.</summary>
-	public bool canRead
-	{
-		get
-		{
-			for (int i = mIndex; i < mLines.Length; i++)
-				if (mLines[i].Trim().Length > 0) return true;
-			return false;
-		}
 	}
 
 	/// <summary>The next line that is not blank, without its line break; null at the end.</summary>

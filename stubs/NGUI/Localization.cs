@@ -2,14 +2,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Holds the texts of the current language, read from the TextAsset of that name in `languages` (or
-/// Resources.Load(name)). The first one to wake is kept across scene loads; later ones remove themselves.</summary>
+/// <summary>Holds the texts of the current language (at first the first of `languages`), read from the TextAsset of
+/// that name in `languages` (or Resources.Load(name)). The first one to wake is kept across scene loads; later ones
+/// remove themselves.</summary>
 public class Localization : MonoBehaviour
 {
 	static Localization mInstance;
-
-	/// <summary>Language loaded on waking; empty: the first of `languages`.</summary>
-	public string startingLanguage;
 
 	/// <summary>One `key = value` TextAsset per language, named after the language.</summary>
 	public TextAsset[] languages;
@@ -71,7 +69,6 @@ public class Localization : MonoBehaviour
 
 	string StartingLanguage()
 	{
-		if (!string.IsNullOrEmpty(startingLanguage)) return startingLanguage;
 		return (languages != null && languages.Length > 0 && languages[0] != null) ? languages[0].name : null;
 	}
 
@@ -142,12 +139,10 @@ public class UILocalize : MonoBehaviour
 	}
 }
 
-/// <summary>Language chooser: UpdateList lists the language names; a selection (the "OnLanguageSelection" message
-/// with the name) makes it the current language.</summary>
+/// <summary>Language chooser: Start calls UpdateList (the game's subclass keeps its own list, so the base lists
+/// nothing); a selection (the "OnLanguageSelection" message with the name) makes it the current language.</summary>
 public class LanguageSelection : MonoBehaviour
 {
-	public List<string> items = new List<string>();
-
 	void Start()
 	{
 		UpdateList();
@@ -155,11 +150,6 @@ public class LanguageSelection : MonoBehaviour
 
 	protected virtual void UpdateList()
 	{
-		items.Clear();
-		Localization loc = Localization.instance;
-		if (loc != null && loc.languages != null)
-			foreach (TextAsset a in loc.languages)
-				if (a != null) items.Add(a.name);
 	}
 
 	protected virtual void OnLanguageSelection(string language)

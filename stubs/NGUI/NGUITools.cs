@@ -27,16 +27,15 @@ public static class NGUITools
 		return null;
 	}
 
-	/// <summary>The direct children of t, active ones only when hideInactive, in order or sorted by name.</summary>
-	internal static List<Transform> Children(Transform t, bool sorted, bool hideInactive)
+	/// <summary>The active direct children of t, in order.</summary>
+	internal static List<Transform> Children(Transform t)
 	{
 		List<Transform> list = new List<Transform>();
 		for (int i = 0; i < t.childCount; i++)
 		{
 			Transform child = t.GetChild(i);
-			if (!hideInactive || child.gameObject.activeSelf) list.Add(child);
+			if (child.gameObject.activeSelf) list.Add(child);
 		}
-		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 		return list;
 	}
 }

@@ -1,51 +1,27 @@
 // Stand-in for NGUI 2.x (Tasharen): the controls UISlider, UIScrollBar, UIInput and UIImageButton; values and events, no drawing.
+// No caller gives a slider a receiver or a change callback, so slider changes are only kept.
 using UnityEngine;
 
 public class UISlider : MonoBehaviour
 {
-	public delegate void OnValueChange(float val);
-
-	/// <summary>The slider whose change is being reported.</summary>
-	public static UISlider current;
-
-	public GameObject eventReceiver;
-	public string functionName = "OnSliderChange";
-	public OnValueChange onValueChange;
-
 	float mValue = 1f;
 
-	/// <summary>0..1; a change is reported to onValueChange and, by SendMessage(functionName, value), to eventReceiver.</summary>
+	/// <summary>0..1.</summary>
 	public float sliderValue
 	{
 		get { return mValue; }
-		set
-		{
-			float v = Mathf.Clamp01(value);
-			if (v == mValue) return;
-			mValue = v;
-			current = this;
-			if (onValueChange != null) onValueChange(v);
-			if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) eventReceiver.SendMessage(functionName, v);
-			current = null;
-		}
+		set { mValue = Mathf.Clamp01(value); }
 	}
 }
 
 public class UIScrollBar : MonoBehaviour
 {
 	float mScroll;
-	float mSize = 1f;
 
 	public float scrollValue
 	{
 		get { return mScroll; }
 		set { mScroll = Mathf.Clamp01(value); }
-	}
-
-	public float barSize
-	{
-		get { return mSize; }
-		set { mSize = Mathf.Clamp01(value); }
 	}
 }
 
@@ -53,8 +29,6 @@ public class UIScrollBar : MonoBehaviour
 /// selected. Submit sends functionName ("OnSubmit") with the text to eventReceiver, or to its own object.</summary>
 public class UIInput : MonoBehaviour
 {
-	public static UIInput current;
-
 	public UILabel label;
 	public GameObject eventReceiver;
 	public string functionName = "OnSubmit";
@@ -89,10 +63,8 @@ public class UIInput : MonoBehaviour
 
 	public void Submit()
 	{
-		current = this;
 		GameObject receiver = eventReceiver != null ? eventReceiver : gameObject;
 		receiver.SendMessage(functionName, mText);
-		current = null;
 	}
 
 	void UpdateLabel()

@@ -16,15 +16,7 @@ public class UIWidget : MonoBehaviour
 		BottomRight,
 	}
 
-	public Color color = Color.white;
 	public Pivot pivot = Pivot.Center;
-	public int depth;
-
-	public float alpha
-	{
-		get { return color.a; }
-		set { Color c = color; c.a = value; color = c; }
-	}
 
 	/// <summary>Snaps the widget's local position to whole pixels.</summary>
 	public virtual void MakePixelPerfect()

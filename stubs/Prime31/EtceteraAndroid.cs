@@ -1,14 +1,12 @@
 // Stand-in for the Prime31 Etcetera plugin (Android): not on Android. Every call is recorded in Requests;
 // alerts and the review prompt are answered at once as dismissed (alertButtonClickedEvent with the dismissing
-// button), scheduled notifications are kept in Notifications until cancelled, and gallery saves fail.
+// button), and gallery saves fail.
 using System.Collections.Generic;
 
 public static class EtceteraAndroid
 {
 	/// <summary>What the game asked for, one line per call, in order.</summary>
 	public static readonly List<string> Requests = new List<string>();
-	/// <summary>Scheduled notifications by request code.</summary>
-	public static readonly Dictionary<int, string> Notifications = new Dictionary<int, string>();
 
 	public static void showAlert(string title, string message, string positiveButton)
 	{
@@ -25,13 +23,11 @@ public static class EtceteraAndroid
 	public static void scheduleNotification(long secondsFromNow, string title, string subtitle, string tickerText, string extraData, int requestCode)
 	{
 		Requests.Add("scheduleNotification " + requestCode + " in " + secondsFromNow + " s: " + title + ": " + subtitle);
-		Notifications[requestCode] = title + ": " + subtitle;
 	}
 
 	public static void cancelNotification(int requestCode)
 	{
 		Requests.Add("cancelNotification " + requestCode);
-		Notifications.Remove(requestCode);
 	}
 
 	public static bool saveImageToGallery(string pathToPhoto, string title)

@@ -1,14 +1,10 @@
 // Stand-in for the Prime31 Google IAB plugin (Android billing): answers unpaid. init reports billing supported,
 // queryInventory returns a GoogleSkuInfo per SKU asked for and no owned purchases, purchaseProduct and
-// consumeProduct fail. Tests only: set GoogleIAB.Pays = true to make purchases and consumes succeed (default off;
-// a test that sets it resets it). Answers arrive through GoogleIABManager's events on the next frame.
+// consumeProduct fail. Answers arrive through GoogleIABManager's events on the next frame.
 using System.Collections.Generic;
 
 public static class GoogleIAB
 {
-	/// <summary>Set by tests only: when true, purchases and consumes succeed.</summary>
-	public static bool Pays;
-
 	public static void init(string publicKey)
 	{
 		GoogleIABManager.BillingSupported();
@@ -23,14 +19,12 @@ public static class GoogleIAB
 
 	public static void purchaseProduct(string sku)
 	{
-		if (Pays) GoogleIABManager.PurchaseSucceeded(new GooglePurchase(sku));
-		else GoogleIABManager.PurchaseFailed("Purchase of " + sku + " not paid (billing stand-in)");
+		GoogleIABManager.PurchaseFailed("Purchase of " + sku + " not paid (billing stand-in)");
 	}
 
 	public static void consumeProduct(string sku)
 	{
-		if (Pays) GoogleIABManager.ConsumeSucceeded(new GooglePurchase(sku));
-		else GoogleIABManager.ConsumeFailed("Item " + sku + " not owned (billing stand-in)");
+		GoogleIABManager.ConsumeFailed("Item " + sku + " not owned (billing stand-in)");
 	}
 
 	public static void consumeProducts(string[] skus)

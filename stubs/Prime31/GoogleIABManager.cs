@@ -48,11 +48,7 @@ public class GoogleIABManager : MonoBehaviour
 		Post(() => { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(purchases, skus); });
 	}
 
-	internal static void PurchaseSucceeded(GooglePurchase purchase) { Post(() => { if (purchaseSucceededEvent != null) purchaseSucceededEvent(purchase); }); }
-
 	internal static void PurchaseFailed(string error) { Post(() => { if (purchaseFailedEvent != null) purchaseFailedEvent(error); }); }
-
-	internal static void ConsumeSucceeded(GooglePurchase purchase) { Post(() => { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(purchase); }); }
 
 	internal static void ConsumeFailed(string error) { Post(() => { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(error); }); }
 }

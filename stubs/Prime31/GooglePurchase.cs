@@ -1,15 +1,6 @@
-// Stand-in for the Prime31 Google IAB plugin's purchase record: the product it is for.
+// Stand-in for the Prime31 Google IAB plugin's purchase record: the product it is for (this stand-in makes none,
+// as its purchases never succeed).
 public class GooglePurchase
 {
-	public string productId { get; private set; }
-
-	public GooglePurchase(string productId)
-	{
-		this.productId = productId;
-	}
-
-	public override string ToString()
-	{
-		return "<GooglePurchase> productId: " + productId;
-	}
+	public string productId { get; }
 }

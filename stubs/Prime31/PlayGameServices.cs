@@ -4,11 +4,8 @@ public static class PlayGameServices
 {
 	const string NotSignedIn = "Not signed in: no Play Game Services here";
 
-	public static bool debugLog;
-
 	public static void enableDebugLog(bool shouldEnable)
 	{
-		debugLog = shouldEnable;
 	}
 
 	public static bool isSignedIn()

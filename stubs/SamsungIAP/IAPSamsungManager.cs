@@ -49,7 +49,5 @@ public class IAPSamsungManager : MonoBehaviour
 		Post(() => { if (retrievePurchasedItemInfoSuccessEvent != null) retrievePurchasedItemInfoSuccessEvent(items); });
 	}
 
-	internal static void PurchasedItemSucceeded(string productId) { Post(() => { if (purchasedItemSuccessEvent != null) purchasedItemSuccessEvent(productId); }); }
-
 	internal static void PurchasedItemFailed(string error) { Post(() => { if (purchasedItemFailureEvent != null) purchasedItemFailureEvent(error); }); }
 }

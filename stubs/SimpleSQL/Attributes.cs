@@ -12,11 +12,8 @@ namespace SimpleSQL
 	[AttributeUsage(AttributeTargets.Property)]
 	public class DefaultAttribute : Attribute
 	{
-		public object Value;
-
 		public DefaultAttribute(object value)
 		{
-			Value = value;
 		}
 	}
 }

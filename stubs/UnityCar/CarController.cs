@@ -1,11 +1,11 @@
 // Stand-in for the UnityCar vehicle asset (CarController): the base of the input controllers. CarDynamics asks the
-// active controller for its input each fixed step (GetInput, written by each subclass) and keeps it in the *Input fields.
+// active controller for its input each fixed step (GetInput, written by each subclass) and keeps the channels it uses
+// in the *Input fields (clutch and engine start are not used).
 using UnityEngine;
 
 public abstract class CarController : MonoBehaviour
 {
-	public float throttleInput, brakeInput, steerInput, handbrakeInput, clutchInput;
-	public bool startEngineInput;
+	public float throttleInput, brakeInput, steerInput, handbrakeInput;
 	public int targetGear;
 
 	Drivetrain dt;
@@ -24,7 +24,9 @@ public abstract class CarController : MonoBehaviour
 
 	internal void ReadInput()
 	{
-		GetInput(out throttleInput, out brakeInput, out steerInput, out handbrakeInput, out clutchInput, out startEngineInput, out targetGear);
+		float clutch;
+		bool startEngine;
+		GetInput(out throttleInput, out brakeInput, out steerInput, out handbrakeInput, out clutch, out startEngine, out targetGear);
 		throttleInput = Mathf.Clamp01(throttleInput);
 		brakeInput = Mathf.Clamp01(brakeInput);
 		handbrakeInput = Mathf.Clamp01(handbrakeInput);

@@ -1,7 +1,5 @@
 // Stand-in for the UnityCar vehicle asset (ExternalCarController): input set from code. Each channel whose use* flag
 // is set gives its default* value; the others are taken from lastActive (the controller it replaced).
-using UnityEngine;
-
 public class ExternalCarController : CarController
 {
 	public float defaultThrottle, defaultBrake, defaultSteer, defaultHandbrake;

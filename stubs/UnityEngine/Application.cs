@@ -1,6 +1,5 @@
 // Engine stand-in (UnityEngine.Application): scene loading through the host's scene builders, a persistentDataPath the
-// host chooses, and OpenURL/Quit/CaptureScreenshot recorded in Host (a screenshot is a blank PNG of Screen's size).
-using System;
+// host chooses, OpenURL/Quit recorded in Host, and CaptureScreenshot writing a blank PNG of Screen's size.
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -46,7 +45,6 @@ namespace UnityEngine
 		{
 			string path = Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename);
 			File.WriteAllBytes(path, BlankPng(Screen.width, Screen.height));
-			Host.Screenshots.Add(path);
 		}
 
 		static byte[] BlankPng(int width, int height)

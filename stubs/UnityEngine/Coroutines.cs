@@ -4,8 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -46,12 +44,11 @@ namespace UnityEngine
 		public float progress { get { return _progress; } }
 	}
 
-	/// <summary>Reads local files (file:// URLs or paths) at once; this stand-in has no network, so any other URL ends
-	/// with an error.</summary>
+	/// <summary>Local files (file:// URLs or paths) are done at once (their bytes are not read: no caller reads them);
+	/// this stand-in has no network, so any other URL ends with an error.</summary>
 	public class WWW
 	{
 		readonly string _url;
-		readonly byte[] _bytes;
 		readonly string _error;
 
 		public WWW(string url)
@@ -60,7 +57,6 @@ namespace UnityEngine
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			if (url.Contains("://") && !url.StartsWith("file://")) _error = "Couldn't resolve host (no network in the engine stand-in)";
 			else if (!File.Exists(path)) _error = "Couldn't open file " + path;
-			else _bytes = File.ReadAllBytes(path);
 		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
@@ -68,8 +64,6 @@ namespace UnityEngine
 		public string url { get { return _url; } }
 		public bool isDone { get { return true; } }
 		public string error { get { return _error; } }
-		public byte[] bytes { get { return _bytes ?? new byte[0]; } }
-		public string text { get { return _bytes == null ? "" : Encoding.UTF8.GetString(_bytes); } }
 		public Texture2D texture { get { return _error == null ? new Texture2D(1, 1) : null; } }
 
 		/// <summary>Images are not decoded: the texture is left as it is.</summary>

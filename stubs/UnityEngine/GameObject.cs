@@ -46,8 +46,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);
+				if (!r.m_Type0.IsAbstract && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c._gameObject = this;
 			components.Add(c);
@@ -136,8 +135,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{

@@ -13,7 +13,7 @@ namespace UnityEngine
 		public static float frameStep = 0.02f;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
+		static readonly List<Object> toDestroy = new List<Object>();
 		static List<MonoBehaviour> pendingAwake;
 		static float fixedAccumulator;
 		internal static bool inFrame;
@@ -32,13 +32,12 @@ namespace UnityEngine
 			public int frame;
 		}
 
-		/// <summary>What the game asked for: Application.OpenURL, CaptureScreenshot (full paths of the written files), Quit.</summary>
+		/// <summary>What the game asked for: Application.OpenURL, Quit.</summary>
 		public static readonly List<string> OpenedURLs = new List<string>();
-		public static readonly List<string> Screenshots = new List<string>();
 		public static int QuitRequests;
 
 		/// <summary>What the host does with an exception thrown by a script: logs it and goes on, as Unity does.</summary>
-		public static Action<Exception> Report = e => Console.Error.WriteLine(e);
+		internal static void Report(Exception e) { Console.Error.WriteLine(e); }
 
 		/// <summary>True while a level load is pending or under way (Application.LoadLevel/LoadLevelAsync).</summary>
 		public static bool Loading { get { return loads.Count > 0 || loading > 0; } }
@@ -125,13 +124,14 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Destroy(Object obj, float delay)
+		/// <summary>Object.Destroy: at the end of the frame (after LateUpdate).</summary>
+		internal static void Destroy(Object obj)
 		{
 			if (ReferenceEquals(obj, null) || obj.destroyed) return;
 			if (obj is Transform) { Debug.LogError("Can't destroy Transform component of '" + obj.name + "'."); return; }
-			foreach (KeyValuePair<Object, float> d in toDestroy)
-				if (ReferenceEquals(d.Key, obj)) return;
-			toDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+			foreach (Object d in toDestroy)
+				if (ReferenceEquals(d, obj)) return;
+			toDestroy.Add(obj);
 		}
 
 		/// <summary>List.Remove by reference: Object's == (and Equals) make two destroyed objects equal, as in Unity.</summary>
@@ -276,8 +276,7 @@ namespace UnityEngine
 				Broadcast("Update");
 				Scheduler.UpdatePass();
 				Broadcast("LateUpdate");
-				for (int i = 0; i < toDestroy.Count; i++)
-					if (Time.time + 1e-5f >= toDestroy[i].Value) { Object o = toDestroy[i].Key; toDestroy.RemoveAt(i--); DestroyNow(o); }
+				while (toDestroy.Count > 0) { Object o = toDestroy[0]; toDestroy.RemoveAt(0); DestroyNow(o); }
 				Scheduler.EndOfFramePass();
 				ProcessLoads();
 			}
@@ -302,8 +301,6 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) Step();
 		}
 
-		/// <summary>For tests: destroys everything and clears time, PlayerPrefs cache (unsaved values are dropped),
-		/// scenes, resources, input and the recorded requests.</summary>
 		/// <summary>Delivers an input event (a click, a tap) as Unity does, during a frame: a scene load its handler
 		/// asks for comes at the end of the frame, after the handler has finished with the scene it was in.</summary>
 		public static void Deliver(Action deliver)
@@ -314,6 +311,8 @@ namespace UnityEngine
 			finally { inFrame = was; }
 		}
 
+		/// <summary>For tests: destroys everything and clears time, PlayerPrefs cache (unsaved values are dropped),
+		/// scenes, resources, input and the recorded requests.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
@@ -337,7 +336,6 @@ namespace UnityEngine
 			Input.Reset();
 			EngineStatics.Reset();
 			OpenedURLs.Clear();
-			Screenshots.Clear();
 			QuitRequests = 0;
 		}
 	}

@@ -57,12 +57,9 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Scheduler.Start(this, routine, null); }
 
 		/// <summary>Starts the IEnumerator method of that name; only these can be stopped by name, as in Unity.</summary>
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			object r = value == null ? Message(methodName) : Message(methodName, value);
-			IEnumerator e = r as IEnumerator;
+			IEnumerator e = Message(methodName) as IEnumerator;
 			if (e == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return Scheduler.Start(this, e, methodName);
 		}

@@ -7,7 +7,6 @@ namespace UnityEngine
 	[Flags]
 	public enum HideFlags
 	{
-		None = 0,
 		DontSave = 4
 	}
 
@@ -36,10 +35,8 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		/// <summary>Destroyed at the end of the frame (after LateUpdate), as in Unity.</summary>
-		public static void Destroy(Object obj) { Host.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Host.Destroy(obj, t); }
-		public static void DestroyObject(Object obj) { Host.Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Host.Destroy(obj, t); }
+		public static void Destroy(Object obj) { Host.Destroy(obj); }
+		public static void DestroyObject(Object obj) { Host.Destroy(obj); }
 		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Host.DestroyNow(obj); }
 
@@ -90,7 +87,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject.transform; } }
 		public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
-		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 		public bool CompareTag(string tag) { return _gameObject.CompareTag(tag); }
 
 		public T GetComponent<T>() where T : class { return _gameObject.GetComponent<T>(); }
@@ -99,7 +95,6 @@ namespace UnityEngine
 		public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
 		public T GetComponentInChildren<T>() where T : class { return _gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 
 		// Unity 4 shortcut properties.

@@ -1,5 +1,5 @@
-// Engine stand-in (UnityEngine.Physics, Rigidbody, Collider, BoxCollider, SphereCollider, Collision, ContactPoint, RaycastHit, ForceMode):
-// plain physics. Rigidbodies integrate forces, gravity and drag; colliders are their world axis-aligned boxes (or spheres);
+// Engine stand-in (UnityEngine.Physics, Rigidbody, Collider, BoxCollider, Collision, ContactPoint, RaycastHit, ForceMode):
+// plain physics. Rigidbodies integrate forces, gravity and angular drag; colliders are their world axis-aligned boxes;
 // each fixed step overlaps give Unity's trigger/collision messages and solid bodies are pushed apart; queries test the same shapes.
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		Force = 0,
 		Impulse = 1,
-		VelocityChange = 2,
 		Acceleration = 5
 	}
 
@@ -21,13 +20,12 @@ namespace UnityEngine
 		[NonSerialized] internal Vector3 pendingVelocity, pendingAngular;
 		[NonSerialized] internal bool sleeping;
 
+		/// <summary>Unity's default; no caller sets drag, angular drag, useGravity (on) or isKinematic (off).</summary>
+		internal const float AngularDrag = 0.05f;
+
 		public float mass = 1f;
-		public float drag = 0f;
-		public float angularDrag = 0.05f;
 		/// <summary>Radians per second.</summary>
 		public float maxAngularVelocity = 7f;
-		public bool useGravity = true;
-		public bool isKinematic;
 
 		public Vector3 velocity { get { return _velocity; } set { _velocity = value; sleeping = false; } }
 		/// <summary>Radians per second about each world axis.</summary>
@@ -46,49 +44,26 @@ namespace UnityEngine
 		}
 
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 		public void Sleep() { sleeping = true; _velocity = _angularVelocity = pendingVelocity = pendingAngular = Vector3.zero; }
 		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
-
-		public Vector3 GetPointVelocity(Vector3 worldPoint) { return _velocity + Vector3.Cross(_angularVelocity, worldPoint - worldCenterOfMass); }
 
 		/// <summary>Forces take effect at the next fixed step, as in Unity; a plain force acts over one fixed step.</summary>
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (isKinematic) return;
 			pendingVelocity += Change(force, mode, mass);
 			sleeping = false;
 		}
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-		public void AddRelativeForce(Vector3 force) { AddRelativeForce(force, ForceMode.Force); }
 
-		public void AddTorque(Vector3 torque, ForceMode mode)
+		/// <summary>The force, and the torque it makes about the centre of mass (over one fixed step, by the body's inertia).</summary>
+		public void AddForceAtPosition(Vector3 force, Vector3 position)
 		{
-			if (isKinematic) return;
-			Vector3 c = Change(torque, mode, 1f), i = Inertia();
-			if (mode == ForceMode.Force || mode == ForceMode.Impulse) c = new Vector3(c.x / i.x, c.y / i.y, c.z / i.z);
-			pendingAngular += c;
-			sleeping = false;
+			AddForce(force, ForceMode.Force);
+			Vector3 c = Change(Vector3.Cross(position - worldCenterOfMass, force), ForceMode.Force, 1f), i = Inertia();
+			pendingAngular += new Vector3(c.x / i.x, c.y / i.y, c.z / i.z);
 		}
-
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
-		public void AddRelativeTorque(Vector3 torque) { AddRelativeTorque(torque, ForceMode.Force); }
-
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
-		{
-			AddForce(force, mode);
-			AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
-		}
-
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
 
 		/// <summary>Pushes away from position, falling off linearly to nothing at radius (radius 0: no fall-off).</summary>
 		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier, ForceMode mode)
@@ -100,16 +75,11 @@ namespace UnityEngine
 			AddForce(d.normalized * (force * k), mode);
 		}
 
-		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier) { AddExplosionForce(force, position, radius, upwardsModifier, ForceMode.Force); }
-		public void AddExplosionForce(float force, Vector3 position, float radius) { AddExplosionForce(force, position, radius, 0f, ForceMode.Force); }
-
 		/// <summary>Moves the body's solid colliders (as one box) along direction and reports the first solid collider met.</summary>
-		public bool SweepTest(Vector3 direction, out RaycastHit hitInfo, float distance)
+		public bool SweepTest(Vector3 direction, out RaycastHit hitInfo)
 		{
-			return Physics.Sweep(this, direction, distance, out hitInfo);
+			return Physics.Sweep(this, direction, Mathf.Infinity, out hitInfo);
 		}
-
-		public bool SweepTest(Vector3 direction, out RaycastHit hitInfo) { return SweepTest(direction, out hitInfo, Mathf.Infinity); }
 
 		static Vector3 Change(Vector3 f, ForceMode mode, float m)
 		{
@@ -156,15 +126,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>The world axis-aligned box around the collider.</summary>
-		public Bounds bounds { get { Vector3 c; float r; return Shape(out c, out r); } }
+		public Bounds bounds { get { return Shape(); } }
 
-		/// <summary>World box; for a sphere also its world centre and radius (r &lt; 0 for boxes).</summary>
-		internal virtual Bounds Shape(out Vector3 sphereCenter, out float radius)
-		{
-			sphereCenter = transform.position;
-			radius = -1f;
-			return new Bounds(sphereCenter, Vector3.zero);
-		}
+		/// <summary>World box (a point at the object for a plain Collider).</summary>
+		internal virtual Bounds Shape() { return new Bounds(transform.position, Vector3.zero); }
 
 		internal bool Live { get { return !destroyed && enabled && gameObject != null && !gameObject.destroyed && gameObject.activeInHierarchy; } }
 	}
@@ -174,43 +139,22 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 
-		internal override Bounds Shape(out Vector3 sphereCenter, out float radius)
+		internal override Bounds Shape()
 		{
 			Transform t = transform;
 			Quaternion q = t.rotation;
 			Vector3 h = Vector3.Scale(size, t.lossyScale) * 0.5f;
 			Vector3 ax = q * Vector3.right * h.x, ay = q * Vector3.up * h.y, az = q * Vector3.forward * h.z;
 			Vector3 e = new Vector3(Mathf.Abs(ax.x) + Mathf.Abs(ay.x) + Mathf.Abs(az.x), Mathf.Abs(ax.y) + Mathf.Abs(ay.y) + Mathf.Abs(az.y), Mathf.Abs(ax.z) + Mathf.Abs(ay.z) + Mathf.Abs(az.z));
-			sphereCenter = t.TransformPoint(center);
-			radius = -1f;
-			return new Bounds(sphereCenter, e * 2f);
-		}
-	}
-
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-
-		internal override Bounds Shape(out Vector3 sphereCenter, out float r)
-		{
-			Vector3 s = transform.lossyScale;
-			r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-			sphereCenter = transform.TransformPoint(center);
-			return new Bounds(sphereCenter, Vector3.one * (2f * r));
+			return new Bounds(t.TransformPoint(center), e * 2f);
 		}
 	}
 
 	public struct ContactPoint
 	{
-		internal Vector3 _point, _normal;
-		internal Collider _this, _other;
+		internal Vector3 _point;
 
 		public Vector3 point { get { return _point; } }
-		/// <summary>Points from the other collider towards this one.</summary>
-		public Vector3 normal { get { return _normal; } }
-		public Collider thisCollider { get { return _this; } }
-		public Collider otherCollider { get { return _other; } }
 	}
 
 	/// <summary>What OnCollisionEnter/Stay/Exit receive: the other collider, its body, and the contact.</summary>
@@ -221,8 +165,6 @@ namespace UnityEngine
 		internal Vector3 _relativeVelocity;
 		internal ContactPoint[] _contacts;
 
-		public Collider collider { get { return _collider; } }
-		public Rigidbody rigidbody { get { return _rigidbody; } }
 		/// <summary>The other body's velocity minus this one's.</summary>
 		public Vector3 relativeVelocity { get { return _relativeVelocity; } }
 		public ContactPoint[] contacts { get { return _contacts; } }
@@ -236,10 +178,9 @@ namespace UnityEngine
 		internal float _distance;
 		internal Collider _collider;
 
-		public Vector3 point { get { return _point; } set { _point = value; } }
-		public Vector3 normal { get { return _normal; } set { _normal = value; } }
-		public float distance { get { return _distance; } set { _distance = value; } }
-		public Collider collider { get { return _collider; } }
+		public Vector3 point { get { return _point; } }
+		public Vector3 normal { get { return _normal; } }
+		public float distance { get { return _distance; } }
 		public Rigidbody rigidbody { get { return _collider != null ? _collider.attachedRigidbody : null; } }
 		/// <summary>The hit body's transform, or the collider's when it has none (as Unity).</summary>
 		public Transform transform
@@ -254,8 +195,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
 		public const int AllLayers = ~0;
 
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
@@ -268,12 +207,8 @@ namespace UnityEngine
 			public Collider c;
 			public Rigidbody rb;
 			public Bounds b;
-			public Vector3 sc;
-			public float r;
 			public bool trigger;
 			public int layer;
-
-			public bool Sphere { get { return r >= 0f; } }
 		}
 
 		class Pair
@@ -287,9 +222,6 @@ namespace UnityEngine
 			if (ignore) { ignored[layer1] |= 1 << layer2; ignored[layer2] |= 1 << layer1; }
 			else { ignored[layer1] &= ~(1 << layer2); ignored[layer2] &= ~(1 << layer1); }
 		}
-
-		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return (ignored[layer1] & (1 << layer2)) != 0; }
 
 		/// <summary>Forgets contacts and layer ignores (for a fresh host).</summary>
 		internal static void Reset()
@@ -312,9 +244,7 @@ namespace UnityEngine
 				{
 					Collider c = comp as Collider;
 					if (c == null || !c.Live) continue;
-					Shape s = new Shape { c = c, rb = c.attachedRigidbody, trigger = c.isTrigger, layer = go.layer };
-					s.b = c.Shape(out s.sc, out s.r);
-					list.Add(s);
+					list.Add(new Shape { c = c, rb = c.attachedRigidbody, b = c.Shape(), trigger = c.isTrigger, layer = go.layer });
 				}
 			}
 			return list;
@@ -333,8 +263,6 @@ namespace UnityEngine
 			return any;
 		}
 
-		static bool Dynamic(Rigidbody rb) { return rb != null && !rb.isKinematic; }
-
 		// ---- the fixed step ----
 
 		/// <summary>Called by the host once per fixed step after FixedUpdate: moves the bodies, then finds contacts,
@@ -351,7 +279,7 @@ namespace UnityEngine
 			List<Shape> shapes = Shapes(AllLayers);
 			Dictionary<long, Pair> now = new Dictionary<long, Pair>();
 			List<KeyValuePair<string, Pair>> events = new List<KeyValuePair<string, Pair>>();
-			Dictionary<long, Vector3[]> hits = new Dictionary<long, Vector3[]>();
+			Dictionary<long, Vector3> hits = new Dictionary<long, Vector3>();
 			Dictionary<long, Vector3[]> velocities = new Dictionary<long, Vector3[]>();
 
 			for (int i = 0; i < shapes.Count; i++)
@@ -362,7 +290,6 @@ namespace UnityEngine
 					if (a.rb != null && a.rb == b.rb) continue;
 					if ((ignored[a.layer] & (1 << b.layer)) != 0) continue;
 					bool trigger = a.trigger || b.trigger;
-					if (!trigger && !Dynamic(a.rb) && !Dynamic(b.rb)) continue;
 					Vector3 normal, point;
 					float depth;
 					if (!Overlap(a, b, out normal, out depth, out point)) continue;
@@ -372,7 +299,7 @@ namespace UnityEngine
 					if (!trigger)
 					{
 						Vector3 va = a.rb != null ? a.rb.velocity : Vector3.zero, vb = b.rb != null ? b.rb.velocity : Vector3.zero;
-						hits[key] = new Vector3[] { point, normal };
+						hits[key] = point;
 						velocities[key] = new Vector3[] { va, vb };
 						Separate(a, b, normal, depth, shapes);
 					}
@@ -397,12 +324,13 @@ namespace UnityEngine
 					continue;
 				}
 				long key = Key(p.a, p.b);
-				Vector3[] hit, vel;
-				hits.TryGetValue(key, out hit);
+				Vector3 point;
+				Vector3[] vel;
+				bool touching = hits.TryGetValue(key, out point);
 				if (!velocities.TryGetValue(key, out vel))
 					vel = new Vector3[] { Velocity(p.a), Velocity(p.b) };
-				Deliver(p.a, "OnCollision" + e.Key, MakeCollision(p.a, p.b, vel[1] - vel[0], hit, 1f));
-				Deliver(p.b, "OnCollision" + e.Key, MakeCollision(p.b, p.a, vel[0] - vel[1], hit, -1f));
+				Deliver(p.a, "OnCollision" + e.Key, MakeCollision(p.b, vel[1] - vel[0], touching, point));
+				Deliver(p.b, "OnCollision" + e.Key, MakeCollision(p.a, vel[0] - vel[1], touching, point));
 			}
 		}
 
@@ -418,11 +346,10 @@ namespace UnityEngine
 			return rb != null ? rb.velocity : Vector3.zero;
 		}
 
-		/// <summary>hit = { point, normal from b towards a }; sign flips the normal for b's side.</summary>
-		static Collision MakeCollision(Collider self, Collider other, Vector3 relative, Vector3[] hit, float sign)
+		/// <summary>One contact at point while touching (none on Exit).</summary>
+		static Collision MakeCollision(Collider other, Vector3 relative, bool touching, Vector3 point)
 		{
-			ContactPoint[] cps = hit == null ? new ContactPoint[0] :
-				new ContactPoint[] { new ContactPoint { _point = hit[0], _normal = hit[1] * sign, _this = self, _other = other } };
+			ContactPoint[] cps = touching ? new ContactPoint[] { new ContactPoint { _point = point } } : new ContactPoint[0];
 			return new Collision { _collider = other, _rigidbody = other.attachedRigidbody, _relativeVelocity = relative, _contacts = cps };
 		}
 
@@ -438,13 +365,11 @@ namespace UnityEngine
 
 		static void Integrate(Rigidbody rb, float dt)
 		{
-			if (rb.isKinematic) { rb.pendingVelocity = rb.pendingAngular = Vector3.zero; return; }
 			if (rb.sleeping) return;
 			Vector3 v = rb.velocity + rb.pendingVelocity, w = rb.angularVelocity + rb.pendingAngular;
 			rb.pendingVelocity = rb.pendingAngular = Vector3.zero;
-			if (rb.useGravity) v += gravity * dt;
-			v *= Mathf.Clamp01(1f - rb.drag * dt);
-			w *= Mathf.Clamp01(1f - rb.angularDrag * dt);
+			v += gravity * dt;
+			w *= Mathf.Clamp01(1f - Rigidbody.AngularDrag * dt);
 			if (w.magnitude > rb.maxAngularVelocity) w = w.normalized * rb.maxAngularVelocity;
 			rb.velocity = v;
 			rb.angularVelocity = w;
@@ -463,29 +388,6 @@ namespace UnityEngine
 		static bool Overlap(Shape a, Shape b, out Vector3 normal, out float depth, out Vector3 point)
 		{
 			normal = Vector3.up; depth = 0f; point = Vector3.zero;
-			if (a.Sphere && b.Sphere)
-			{
-				Vector3 d = a.sc - b.sc;
-				float m = d.magnitude;
-				if (m > a.r + b.r) return false;
-				normal = m > 1e-6f ? d / m : Vector3.up;
-				depth = a.r + b.r - m;
-				point = b.sc + normal * b.r;
-				return true;
-			}
-			if (a.Sphere || b.Sphere)
-			{
-				Shape s = a.Sphere ? a : b, box = a.Sphere ? b : a;
-				Vector3 q = Vector3.Min(Vector3.Max(s.sc, box.b.min), box.b.max), d = s.sc - q;
-				float m = d.magnitude;
-				if (m > s.r) return false;
-				Vector3 n;
-				if (m > 1e-6f) { n = d / m; depth = s.r - m; }
-				else { float pen; BoxAxis(new Bounds(s.sc, Vector3.one * (2f * s.r)), box.b, out n, out pen); depth = pen; }
-				normal = a.Sphere ? n : -n;
-				point = q;
-				return true;
-			}
 			if (!a.b.Intersects(b.b)) return false;
 			BoxAxis(a.b, b.b, out normal, out depth);
 			Vector3 lo = Vector3.Max(a.b.min, b.b.min), hi = Vector3.Min(a.b.max, b.b.max);
@@ -506,7 +408,7 @@ namespace UnityEngine
 		/// approach along it (a shared speed when both move, as a plain inelastic contact).</summary>
 		static void Separate(Shape a, Shape b, Vector3 normal, float depth, List<Shape> shapes)
 		{
-			Rigidbody ra = Dynamic(a.rb) ? a.rb : null, rb = Dynamic(b.rb) ? b.rb : null;
+			Rigidbody ra = a.rb, rb = b.rb;
 			if (ra != null && rb != null)
 			{
 				if (ra.sleeping && !rb.sleeping) ra.WakeUp();
@@ -532,28 +434,17 @@ namespace UnityEngine
 		{
 			body.transform.position = body.transform.position + offset;
 			foreach (Shape s in shapes)
-				if (s.rb == body) { s.b.center += offset; s.sc += offset; }
+				if (s.rb == body) s.b.center += offset;
 		}
 
 		// ---- queries ----
 
-		static bool RayShape(Shape s, Vector3 o, Vector3 d, out float t, out Vector3 n)
+		static bool RayShape(Bounds b, Vector3 o, Vector3 d, out float t, out Vector3 n)
 		{
 			t = 0f; n = Vector3.zero;
-			if (s.Sphere)
-			{
-				Vector3 m = o - s.sc;
-				float c = Vector3.Dot(m, m) - s.r * s.r;
-				if (c <= 0f) return false;
-				float bq = Vector3.Dot(m, d), disc = bq * bq - c;
-				if (bq > 0f || disc < 0f) return false;
-				t = -bq - Mathf.Sqrt(disc);
-				n = (o + d * t - s.sc).normalized;
-				return true;
-			}
-			if (s.b.Contains(o)) return false;
-			if (!s.b.IntersectRay(new Ray(o, d), out t)) return false;
-			Vector3 p = o + d * t, lo = s.b.min, hi = s.b.max;
+			if (b.Contains(o)) return false;
+			if (!b.IntersectRay(new Ray(o, d), out t)) return false;
+			Vector3 p = o + d * t, lo = b.min, hi = b.max;
 			float[] dist = { Mathf.Abs(p.x - lo.x), Mathf.Abs(p.x - hi.x), Mathf.Abs(p.y - lo.y), Mathf.Abs(p.y - hi.y), Mathf.Abs(p.z - lo.z), Mathf.Abs(p.z - hi.z) };
 			int k = 0;
 			for (int i = 1; i < 6; i++) if (dist[i] < dist[k]) k = i;
@@ -572,7 +463,7 @@ namespace UnityEngine
 			foreach (Shape s in Shapes(layerMask))
 			{
 				float t; Vector3 n;
-				if (!RayShape(s, origin, d, out t, out n) || t > best) continue;
+				if (!RayShape(s.b, origin, d, out t, out n) || t > best) continue;
 				best = t;
 				found = true;
 				hitInfo = new RaycastHit { _point = origin + d * t, _normal = n, _distance = t, _collider = s.c };
@@ -586,38 +477,20 @@ namespace UnityEngine
 		{
 			return Cast(origin, direction, distance, layerMask, out hitInfo);
 		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Cast(origin, direction, distance, DefaultRaycastLayers, out hitInfo); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Cast(origin, direction, Mathf.Infinity, DefaultRaycastLayers, out hitInfo); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Cast(origin, direction, distance, layerMask, out h); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Cast(origin, direction, distance, DefaultRaycastLayers, out h); }
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Cast(origin, direction, Mathf.Infinity, DefaultRaycastLayers, out h); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Cast(ray.origin, ray.direction, distance, layerMask, out hitInfo); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Cast(ray.origin, ray.direction, distance, DefaultRaycastLayers, out hitInfo); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Cast(ray.origin, ray.direction, Mathf.Infinity, DefaultRaycastLayers, out hitInfo); }
-		public static bool Raycast(Ray ray, float distance, int layerMask) { RaycastHit h; return Cast(ray.origin, ray.direction, distance, layerMask, out h); }
-		public static bool Raycast(Ray ray, float distance) { RaycastHit h; return Cast(ray.origin, ray.direction, distance, DefaultRaycastLayers, out h); }
 
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
 		{
 			return Cast(start, end - start, (end - start).magnitude, layerMask, out hitInfo);
 		}
 
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Linecast(start, end, out hitInfo, DefaultRaycastLayers); }
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { RaycastHit h; return Linecast(start, end, out h, layerMask); }
-		public static bool Linecast(Vector3 start, Vector3 end) { RaycastHit h; return Linecast(start, end, out h, DefaultRaycastLayers); }
-
 		/// <summary>Whether any collider in the mask touches the sphere.</summary>
 		public static bool CheckSphere(Vector3 position, float radius, int layerMask)
 		{
 			foreach (Shape s in Shapes(layerMask))
-			{
-				if (s.Sphere ? (s.sc - position).magnitude <= s.r + radius : s.b.SqrDistance(position) <= radius * radius) return true;
-			}
+				if (s.b.SqrDistance(position) <= radius * radius) return true;
 			return false;
 		}
-
-		public static bool CheckSphere(Vector3 position, float radius) { return CheckSphere(position, radius, DefaultRaycastLayers); }
 
 		/// <summary>Sweeps the box around the body's solid colliders: a ray from its centre against the other solid boxes
 		/// grown by its half size. Colliders it already overlaps and layers set to ignore each other are skipped.</summary>
@@ -634,9 +507,8 @@ namespace UnityEngine
 			{
 				if (s.trigger || (s.rb != null && s.rb == body) || (ignored[layer] & (1 << s.layer)) != 0) continue;
 				Bounds grown = new Bounds(s.b.center, s.b.size + mine.size);
-				Shape g = new Shape { b = grown, r = -1f };
 				float t; Vector3 n;
-				if (!RayShape(g, mine.center, d, out t, out n) || t > best) continue;
+				if (!RayShape(grown, mine.center, d, out t, out n) || t > best) continue;
 				best = t;
 				found = true;
 				Vector3 c = mine.center + d * t;

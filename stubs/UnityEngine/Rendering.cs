@@ -1,7 +1,7 @@
 // Engine stand-in (UnityEngine.Camera, Renderer, MeshRenderer, Material, Shader, Texture, Texture2D, RenderTexture, Mesh, MeshFilter,
 // Light, lightmaps and light probes, RenderSettings, QualitySettings, Graphics, GUI, GUITexture, StaticBatchingUtility, TextMesh,
 // ParticleSystem and their enums): rendering keeps its values and draws nothing; camera projections are computed from a plain
-// perspective (or orthographic) model; textures hold real pixels and encode real PNGs.
+// perspective model of a full-screen camera; textures hold real pixels and encode real PNGs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,25 +9,18 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7 }
-	public enum QualityLevel { Fastest = 0, Fast = 1, Simple = 2, Good = 3, Beautiful = 4, Fantastic = 5 }
+	public enum FilterMode { Bilinear = 1 }
+	public enum TextureWrapMode { Clamp = 1 }
+	public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
+	public enum RenderTextureFormat { Default = 7 }
+	public enum QualityLevel { }
 
 	public class Camera : Behaviour
 	{
+		/// <summary>Near clip plane distance (Unity's default).</summary>
+		const float NearClipPlane = 0.3f;
+
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public bool orthographic;
-		public float orthographicSize = 5f;
-		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-		/// <summary>The viewport part of the screen the camera draws to (0..1).</summary>
-		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		public RenderTexture targetTexture;
 
 		/// <summary>The first enabled camera tagged "MainCamera" on an active object, else the first enabled camera.</summary>
 		public static Camera main
@@ -55,17 +48,16 @@ namespace UnityEngine
 			}
 		}
 
-		public int pixelWidth { get { return targetTexture != null ? targetTexture.width : (int)(Screen.width * rect.width); } }
-		public int pixelHeight { get { return targetTexture != null ? targetTexture.height : (int)(Screen.height * rect.height); } }
+		/// <summary>The whole screen (no caller sets a viewport rect or a target texture).</summary>
+		public int pixelWidth { get { return Screen.width; } }
+		public int pixelHeight { get { return Screen.height; } }
 		public float aspect { get { return pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; } }
 
-		/// <summary>Draws nothing.</summary>
-		public void Render() { }
 		/// <summary>Draws nothing; reports success for a cubemap target.</summary>
 		public bool RenderToCubemap(RenderTexture cubemap) { return cubemap != null && cubemap.isCubemap; }
 
 		/// <summary>Half the view height at camera distance z.</summary>
-		float HalfHeight(float z) { return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z; }
+		float HalfHeight(float z) { return Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z; }
 
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{
@@ -82,28 +74,16 @@ namespace UnityEngine
 			return transform.position + transform.rotation * l;
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 s)
-		{
-			float w = targetTexture != null ? targetTexture.width : Screen.width, hgt = targetTexture != null ? targetTexture.height : Screen.height;
-			float ox = targetTexture != null ? 0f : rect.x * w, oy = targetTexture != null ? 0f : rect.y * hgt;
-			return new Vector3((s.x - ox) / pixelWidth, (s.y - oy) / pixelHeight, s.z);
-		}
+		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
 
-		public Vector3 ViewportToScreenPoint(Vector3 v)
-		{
-			float ox = targetTexture != null ? 0f : rect.x * Screen.width, oy = targetTexture != null ? 0f : rect.y * Screen.height;
-			return new Vector3(ox + v.x * pixelWidth, oy + v.y * pixelHeight, v.z);
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
 		/// <summary>z is the distance in front of the camera.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
 
-		/// <summary>From the near plane, through the point (along the view for an orthographic camera).</summary>
+		/// <summary>From the near plane, through the point.</summary>
 		public Ray ViewportPointToRay(Vector3 v)
 		{
-			Vector3 o = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
-			return new Ray(o, orthographic ? transform.forward : o - transform.position);
+			Vector3 o = ViewportToWorldPoint(new Vector3(v.x, v.y, NearClipPlane));
+			return new Ray(o, o - transform.position);
 		}
 
 		public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
@@ -113,36 +93,23 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Transform lightProbeAnchor;
-		public bool useLightProbes;
-		public int lightmapIndex = -1;
-		public bool castShadows = true, receiveShadows = true;
 		Material[] _materials = new Material[0];
 		[NonSerialized] bool[] _owned = new bool[0];
 
 		public Material sharedMaterial
 		{
 			get { return _materials.Length > 0 ? _materials[0] : null; }
-			set { if (_materials.Length == 0) sharedMaterials = new Material[] { value }; else { _materials[0] = value; Owned()[0] = false; } }
-		}
-
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])_materials.Clone(); }
-			set { _materials = value == null ? new Material[0] : (Material[])value.Clone(); _owned = new bool[_materials.Length]; }
+			set { if (_materials.Length == 0) { _materials = new Material[] { value }; _owned = new bool[1]; } else { _materials[0] = value; Owned()[0] = false; } }
 		}
 
 		/// <summary>This renderer's own copy of its first material (made on first use, as Unity does; a blank one when it has none).</summary>
-		public Material material
-		{
-			get { return materials.Length > 0 ? _materials[0] : null; }
-			set { sharedMaterial = value; Owned()[0] = true; }
-		}
+		public Material material { get { return materials.Length > 0 ? _materials[0] : null; } }
 
 		public Material[] materials
 		{
 			get
 			{
-				if (_materials.Length == 0) sharedMaterials = new Material[] { new Material(Shader.Find("Diffuse")) { name = "Default-Diffuse" } };
+				if (_materials.Length == 0) { _materials = new Material[] { new Material(Shader.Find("Diffuse")) { name = "Default-Diffuse" } }; _owned = new bool[1]; }
 				bool[] owned = Owned();
 				for (int i = 0; i < _materials.Length; i++)
 					if (!owned[i])
@@ -153,7 +120,6 @@ namespace UnityEngine
 					}
 				return (Material[])_materials.Clone();
 			}
-			set { sharedMaterials = value; for (int i = 0; i < _owned.Length; i++) _owned[i] = true; }
 		}
 
 		bool[] Owned()
@@ -161,24 +127,6 @@ namespace UnityEngine
 			if (_owned == null || _owned.Length != _materials.Length) _owned = new bool[_materials.Length];
 			return _owned;
 		}
-
-		/// <summary>The world box of the object's mesh (a point at the object when it has none).</summary>
-		public Bounds bounds
-		{
-			get
-			{
-				MeshFilter f = GetComponent<MeshFilter>();
-				Mesh m = f != null ? f.sharedMesh : null;
-				if (m == null) return new Bounds(transform.position, Vector3.zero);
-				Bounds lb = m.bounds, wb = new Bounds(transform.TransformPoint(lb.center), Vector3.zero);
-				for (int i = 0; i < 8; i++)
-					wb.Encapsulate(transform.TransformPoint(lb.center + Vector3.Scale(lb.extents, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
-				return wb;
-			}
-		}
-
-		/// <summary>No view test: visible while enabled on an active object.</summary>
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -219,25 +167,17 @@ namespace UnityEngine
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
-		public bool HasProperty(string name) { return props.ContainsKey(name); }
 		public void SetColor(string name, Color c) { props[name] = c; }
 		public Color GetColor(string name) { object v; return props.TryGetValue(name, out v) && v is Color ? (Color)v : (v is Vector4 ? (Color)(Vector4)v : Color.white); }
 		public void SetFloat(string name, float f) { props[name] = f; }
-		public float GetFloat(string name) { object v; return props.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
 		public void SetVector(string name, Vector4 v) { props[name] = v; }
-		public Vector4 GetVector(string name) { object v; return props.TryGetValue(name, out v) && v is Vector4 ? (Vector4)v : (v is Color ? (Vector4)(Color)v : Vector4.zero); }
 		public void SetTexture(string name, Texture t) { props[name] = t; }
-		public Texture GetTexture(string name) { object v; return props.TryGetValue(name, out v) ? v as Texture : null; }
 	}
 
 	public class Texture : Object
 	{
 		internal int _width, _height;
-		public FilterMode filterMode = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
-		public int anisoLevel = 1;
 
 		public virtual int width { get { return _width; } }
 		public virtual int height { get { return _height; } }
@@ -247,7 +187,6 @@ namespace UnityEngine
 	{
 		Color[] pixels;
 		public TextureFormat format;
-		public bool mipmap;
 
 		Texture2D() : this(1, 1) { }
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
@@ -255,18 +194,12 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			_width = width; _height = height;
-			this.format = format; this.mipmap = mipmap;
+			this.format = format;
 			name = "";
 			pixels = new Color[width * height];
 		}
 
-		public Color GetPixel(int x, int y)
-		{
-			x = Mathf.Clamp(x, 0, _width - 1); y = Mathf.Clamp(y, 0, _height - 1);
-			return pixels[y * _width + x];
-		}
-
-		/// <summary>Bilinear sample at normalized (u, v), clamped or repeated by wrapMode.</summary>
+		/// <summary>Bilinear sample at normalized (u, v), repeated (wrap mode Repeat, as no caller sets another).</summary>
 		public Color GetPixelBilinear(float u, float v)
 		{
 			float fx = u * _width - 0.5f, fy = v * _height - 0.5f;
@@ -278,22 +211,13 @@ namespace UnityEngine
 
 		Color Texel(int x, int y)
 		{
-			if (wrapMode == TextureWrapMode.Repeat) { x = ((x % _width) + _width) % _width; y = ((y % _height) + _height) % _height; }
-			return GetPixel(x, y);
+			x = ((x % _width) + _width) % _width; y = ((y % _height) + _height) % _height;
+			return pixels[y * _width + x];
 		}
 
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < _width && y < _height) pixels[y * _width + x] = c; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-
-		public bool Resize(int width, int height)
-		{
-			_width = width; _height = height;
-			pixels = new Color[width * height];
-			return true;
-		}
 
 		/// <summary>Copies the rect of the active render target into the texture at (destX, destY): nothing is drawn,
 		/// so the pixels read are opaque black.</summary>
@@ -303,10 +227,10 @@ namespace UnityEngine
 				for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.black);
 		}
 
-		/// <summary>A real PNG of the pixels (RGB for RGB24/RGB565, else RGBA), rows top first.</summary>
+		/// <summary>A real PNG of the pixels (RGB for RGB24, else RGBA), rows top first.</summary>
 		public byte[] EncodeToPNG()
 		{
-			bool alpha = format != TextureFormat.RGB24 && format != TextureFormat.RGB565;
+			bool alpha = format != TextureFormat.RGB24;
 			int bpp = alpha ? 4 : 3;
 			byte[] raw = new byte[_height * (1 + _width * bpp)];
 			int k = 0;
@@ -358,31 +282,20 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public int depth;
-		public RenderTextureFormat format;
 		public bool isCubemap;
-		bool created;
 
 		/// <summary>The current render target (null: the screen).</summary>
 		public static RenderTexture active;
 
 		RenderTexture() : this(256, 256, 0) { }
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
-
-		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+		public RenderTexture(int width, int height, int depth)
 		{
 			_width = width; _height = height;
-			this.depth = depth; this.format = format;
 			name = "";
 		}
 
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
-		public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-		public static void ReleaseTemporary(RenderTexture temp) { if (temp != null) temp.created = false; }
-		public bool Create() { created = true; return true; }
-		public void Release() { created = false; }
-		public bool IsCreated() { return created; }
+		public static void ReleaseTemporary(RenderTexture temp) { }
 	}
 
 	public class Mesh : Object
@@ -427,19 +340,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1f;
-		public float range = 10f;
-	}
+	public class Light : Behaviour { }
 
 	public class LightProbes : Object { }
 
 	public class LightmapData
 	{
 		public Texture2D lightmapFar;
-		public Texture2D lightmapNear;
 	}
 
 	public static class LightmapSettings
@@ -450,18 +357,14 @@ namespace UnityEngine
 
 	public static class RenderSettings
 	{
-		public static bool fog;
 		public static Color fogColor = Color.gray;
 		public static float fogDensity = 0.01f;
 	}
 
+	/// <summary>Nothing is drawn, and no caller reads the level back: setting it changes nothing.</summary>
 	public static class QualitySettings
 	{
-		static int level = (int)QualityLevel.Good;
-
-		public static int GetQualityLevel() { return level; }
-		public static void SetQualityLevel(int index) { level = index; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+		public static void SetQualityLevel(int index) { }
 	}
 
 	/// <summary>Draws nothing.</summary>
@@ -469,14 +372,12 @@ namespace UnityEngine
 	{
 		public static void Blit(Texture source, RenderTexture dest) { }
 		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
 		public static void BlitMultiTap(Texture source, RenderTexture dest, Material mat, params Vector2[] offsets) { }
 	}
 
 	/// <summary>Immediate-mode GUI: draws nothing.</summary>
 	public static class GUI
 	{
-		public static GUISkin skin;
 		public static void Label(Rect position, string text) { }
 		public static void DrawTexture(Rect position, Texture image) { }
 	}
@@ -484,12 +385,7 @@ namespace UnityEngine
 	public class GUISkin : Object { }
 	public class GUIElement : Behaviour { }
 
-	public class GUITexture : GUIElement
-	{
-		public Texture texture;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Rect pixelInset;
-	}
+	public class GUITexture : GUIElement { }
 
 	/// <summary>Nothing to combine: the objects stay as they are.</summary>
 	public static class StaticBatchingUtility
@@ -501,35 +397,16 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
-	/// <summary>Keeps its settings and counts what it is asked to emit; simulates no particles.</summary>
+	/// <summary>Keeps its settings; simulates no particles.</summary>
 	public class ParticleSystem : Component
 	{
 		public float startSize = 1f;
 		public float startLifetime = 5f;
-		public float startSpeed = 5f;
 		public Color startColor = Color.white;
-		public float emissionRate = 10f;
-		public bool enableEmission = true;
-		public bool loop = true;
-		public bool playOnAwake = true;
-		[NonSerialized] int state = -1;
-		[NonSerialized] int emitted;
 
-		/// <summary>Particles emitted by Emit since the last Clear.</summary>
-		public int particleCount { get { return emitted; } }
-		public bool isPlaying { get { return state < 0 ? playOnAwake && gameObject.activeInHierarchy : state == 1; } }
-		public bool isPaused { get { return state == 2; } }
-		public bool isStopped { get { return !isPlaying && !isPaused; } }
-
-		public void Play() { state = 1; }
-		public void Stop() { state = 0; }
-		public void Pause() { state = 2; }
-		public void Clear() { emitted = 0; }
-		public void Emit(int count) { emitted += count; }
-		public void Emit(Vector3 position, Vector3 velocity, float size, float lifetime, Color color) { emitted++; }
+		public void Emit(Vector3 position, Vector3 velocity, float size, float lifetime, Color color) { }
 	}
 
 	/// <summary>Not a Unity type: puts the static state of physics, rendering, audio and Random back to its start (for Host.Reset).</summary>
@@ -542,12 +419,9 @@ namespace UnityEngine
 			RenderTexture.active = null;
 			LightmapSettings.lightmaps = new LightmapData[0];
 			LightmapSettings.lightProbes = null;
-			RenderSettings.fog = false;
 			RenderSettings.fogColor = Color.gray;
 			RenderSettings.fogDensity = 0.01f;
-			QualitySettings.SetQualityLevel((int)QualityLevel.Good);
 			AudioListener.volume = 1f;
-			AudioListener.pause = false;
 		}
 	}
 }

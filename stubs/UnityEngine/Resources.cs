@@ -55,8 +55,6 @@ namespace UnityEngine
 			return new TextAsset(File.ReadAllBytes(path)) { name = Path.GetFileNameWithoutExtension(path) };
 		}
 
-		public byte[] bytes { get { return _bytes; } }
-
 		public string text
 		{
 			get

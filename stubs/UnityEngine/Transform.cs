@@ -1,5 +1,4 @@
 // Engine stand-in (UnityEngine.Transform): parent/child hierarchy with local and world position, rotation and scale.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -75,7 +74,7 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } }
 		public Vector3 lossyScale { get { return ReferenceEquals(_parent, null) ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -91,7 +90,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		/// <summary>Moves along the object's own axes (Space.Self).</summary>
 		public void Translate(Vector3 translation) { position = position + TransformDirection(translation); }
@@ -105,8 +103,6 @@ namespace UnityEngine
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-
-		public void LookAt(Transform target) { LookAt(target, Vector3.up); }
 
 		public void LookAt(Transform target, Vector3 worldUp)
 		{

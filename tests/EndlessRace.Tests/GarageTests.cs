@@ -12,11 +12,9 @@ public class GarageTests
 	const string Upgrade = "tap UpgradeButton\nwait 1\n";
 	const string Body = "show ModelCarPaint.CarInfo.0.CarBody.renderer.sharedMaterial.name";
 
-	static string[] Lines(string output) { return output.Split('\n').Select(l => l.Trim()).ToArray(); }
-
 	static string[] Run(string commands)
 	{
-		using (Session s = new Session()) return Lines(s.Run(commands));
+		using (Session s = new Session()) return s.Lines(commands);
 	}
 
 	[Fact]
@@ -25,10 +23,10 @@ public class GarageTests
 		using (Session s = new Session())
 		{
 			Assert.Equal(new[] { "GarageScene", "50000", "True", "True", "AutoAccelerateLRArrowsBreak", "5", "True" },
-				Lines(s.Run("scene\nshow SettingsUI.Money\nshow ModelSettings.IsMagnet\nshow IfYouNeedHelpUI.IsVisible\nshow ModelSettings.ControlScheme\nshow ModelSettings.SteeringSensitivity\nshow ModelSettings.TractionAssist")));
+				s.Lines("scene\nshow SettingsUI.Money\nshow ModelSettings.IsMagnet\nshow IfYouNeedHelpUI.IsVisible\nshow ModelSettings.ControlScheme\nshow ModelSettings.SteeringSensitivity\nshow ModelSettings.TractionAssist"));
 			Assert.True(PlayerSettingsModel.Instance.MagnetCount >= 3);
 			s.Restart();
-			Assert.Equal(new[] { "50000", "False", "2" }, Lines(s.Run("show SettingsUI.Money\nshow IfYouNeedHelpUI.IsVisible\nshow ModelSettings.GameStartsNumber")));
+			Assert.Equal(new[] { "50000", "False", "2" }, s.Lines("show SettingsUI.Money\nshow IfYouNeedHelpUI.IsVisible\nshow ModelSettings.GameStartsNumber"));
 		}
 	}
 
@@ -46,12 +44,12 @@ public class GarageTests
 	{
 		using (Session s = new Session())
 		{
-			Assert.Equal(new[] { "True", "Coupe", "50000", "30000", "False", "True", "True" }, Lines(s.Run(Ready +
+			Assert.Equal(new[] { "True", "Coupe", "50000", "30000", "False", "True", "True" }, s.Lines(Ready +
 				"click PlayerCarUI.OnRightArrowClick\nclick PlayerCarUI.OnBuy\nshow ConfirmDialogUI.IsVisible\nshow ConfirmDialogUI.Text\nshow SettingsUI.Money\n" +
-				"click ConfirmDialogUI.OnConfirmed\nshow SettingsUI.Money\nshow PlayerCarUI.IsBuyButtonVisible\nshow PlayerCarUI.CarsTable.2.IsBought\nshow PlayerCarUI.CarsTable.2.IsSelected")));
-			Assert.Equal(30000 ^ 520771100, PlayerPrefs.GetInt("PlayersMoney"));
+				"click ConfirmDialogUI.OnConfirmed\nshow SettingsUI.Money\nshow PlayerCarUI.IsBuyButtonVisible\nshow PlayerCarUI.CarsTable.2.IsBought\nshow PlayerCarUI.CarsTable.2.IsSelected"));
+			Assert.Equal(30000, Session.Money);
 			s.Restart();
-			Assert.Equal(new[] { "Coupe", "True", "30000" }, Lines(s.Run("show PlayerCarUI.SelectedCarName\nshow PlayerCarUI.CarsTable.2.IsBought\nshow SettingsUI.Money")));
+			Assert.Equal(new[] { "Coupe", "True", "30000" }, s.Lines("show PlayerCarUI.SelectedCarName\nshow PlayerCarUI.CarsTable.2.IsBought\nshow SettingsUI.Money"));
 		}
 	}
 
@@ -76,8 +74,8 @@ public class GarageTests
 	{
 		using (Session s = new Session())
 		{
-			string[] shown = Lines(s.Run(Ready + Upgrade + "select UpgradeSelectTableUI.Table 0\nshow CarUpgradeProgressBarsUI.UpgradableCarAcceleration\nshow UpgradeUI.Table.0.Price\n" +
-				"select UpgradeUI.Table 0\nshow ConfirmDialogUI.Text\nclick ConfirmDialogUI.OnConfirmed\nshow UpgradeUI.Table.0.IsBought\nshow UpgradeUI.Table.1.IsLocked\nshow CarUpgradeProgressBarsUI.UpgradableCarAcceleration\nshow SettingsUI.Money"));
+			string[] shown = s.Lines(Ready + Upgrade + "select UpgradeSelectTableUI.Table 0\nshow CarUpgradeProgressBarsUI.UpgradableCarAcceleration\nshow UpgradeUI.Table.0.Price\n" +
+				"select UpgradeUI.Table 0\nshow ConfirmDialogUI.Text\nclick ConfirmDialogUI.OnConfirmed\nshow UpgradeUI.Table.0.IsBought\nshow UpgradeUI.Table.1.IsLocked\nshow CarUpgradeProgressBarsUI.UpgradableCarAcceleration\nshow SettingsUI.Money");
 			int price = int.Parse(shown[1]);
 			Assert.Equal(new[] { "ENGINE1_NAME", "True", "False" }, shown.Skip(2).Take(3));
 			Assert.True(float.Parse(shown[5]) > float.Parse(shown[0]));
@@ -121,7 +119,7 @@ public class GarageTests
 		{
 			s.Run(Ready + Upgrade + "select UpgradeSelectTableUI.Table 6\nselect WheelsUI.Table 5");
 			Assert.Equal("wheel_02(Clone)", Wheel());
-			Assert.Equal(new[] { "Wheels 2", "48500", "True", "True" }, Lines(s.Run("select WheelsUI.Table 4\nclick WheelsUI.OnBuyTableItem\nshow ConfirmDialogUI.Text\nclick ConfirmDialogUI.OnConfirmed\nshow SettingsUI.Money\nshow WheelsUI.Table.4.IsBought\nshow WheelsUI.Table.4.IsSelected")));
+			Assert.Equal(new[] { "Wheels 2", "48500", "True", "True" }, s.Lines("select WheelsUI.Table 4\nclick WheelsUI.OnBuyTableItem\nshow ConfirmDialogUI.Text\nclick ConfirmDialogUI.OnConfirmed\nshow SettingsUI.Money\nshow WheelsUI.Table.4.IsBought\nshow WheelsUI.Table.4.IsSelected"));
 			s.Run("select WheelsUI.Table 7\nclick BackButtonUI.OnClick\nwait 1");
 			Assert.Equal("wheel_01(Clone)", Wheel());
 			s.Restart();
@@ -134,8 +132,8 @@ public class GarageTests
 	{
 		using (Session s = new Session())
 		{
-			string[] shown = Lines(s.Run(Ready + "show CarUpgradeProgressBarsUI.UpgradableCarAcceleration\n" + Upgrade + "select UpgradeSelectTableUI.Table 7\nselect ExhaustUI.Table 2\n" +
-				"click ExhaustUI.OnBuyTableItem\nshow ConfirmDialogUI.Text\nclick ConfirmDialogUI.OnConfirmed\nshow SettingsUI.Money\nshow ExhaustUI.Table.2.IsBought\nclick BackButtonUI.OnClick\nwait 1\nshow CarUpgradeProgressBarsUI.UpgradableCarAcceleration"));
+			string[] shown = s.Lines(Ready + "show CarUpgradeProgressBarsUI.UpgradableCarAcceleration\n" + Upgrade + "select UpgradeSelectTableUI.Table 7\nselect ExhaustUI.Table 2\n" +
+				"click ExhaustUI.OnBuyTableItem\nshow ConfirmDialogUI.Text\nclick ConfirmDialogUI.OnConfirmed\nshow SettingsUI.Money\nshow ExhaustUI.Table.2.IsBought\nclick BackButtonUI.OnClick\nwait 1\nshow CarUpgradeProgressBarsUI.UpgradableCarAcceleration");
 			Assert.Equal(new[] { "Exhaust 3", "46000", "True" }, shown.Skip(1).Take(3));
 			Assert.True(float.Parse(shown[4]) > float.Parse(shown[0]));
 			Assert.Contains(CarExhaustModel.Instance.CarInfo[0].CarParentBody.transform.Cast<Transform>(), t => t.name == "exhaust_02(Clone)");
@@ -149,9 +147,9 @@ public class GarageTests
 		const string plate = "show ModelCarPaint.CarInfo.0.NumberMeshes.0.text";
 		using (Session s = new Session())
 		{
-			Assert.Equal(new[] { "True", "RACE1", "35000", "False", "35000", "RACE1" }, Lines(s.Run(Ready + Upgrade + "select UpgradeSelectTableUI.Table 8\nshow NumberUI.IsVisible\ntype CarNumberInput RACE1\n" + plate +
+			Assert.Equal(new[] { "True", "RACE1", "35000", "False", "35000", "RACE1" }, s.Lines(Ready + Upgrade + "select UpgradeSelectTableUI.Table 8\nshow NumberUI.IsVisible\ntype CarNumberInput RACE1\n" + plate +
 				"\nclick NumberUI.OnBuyNumber\nclick ConfirmDialogUI.OnConfirmed\nshow SettingsUI.Money\nclick NumberUI.OnBuyNumber\nshow ConfirmDialogUI.IsVisible\nshow SettingsUI.Money\n" +
-				"type CarNumberInput TEMP\nclick BackButtonUI.OnClick\nwait 1\n" + plate)));
+				"type CarNumberInput TEMP\nclick BackButtonUI.OnClick\nwait 1\n" + plate));
 			s.Restart();
 			Assert.Equal("RACE1", PlayerPrefs.GetString("CarNumber1"));
 		}
@@ -181,9 +179,9 @@ public class GarageTests
 				"click PauseUI.OnControls\nselect ControlSchemesUI.ControlsTable 2\nset ControlSchemesUI.SteeringSensitivity 8\nclick PauseUI.OnAssists\n" +
 				"tap SteeringAssistButton\ntap TractionAssistButton\ntap ShareStatisticsButton\nclick HelpUI.OnRace\nclick PauseUI.OnBackButton");
 			s.Restart();
-			Assert.Equal(new[] { "0.3", "0.2", "True", "True", "TiltAutoAccelerateBreak", "8", "False", "False", "False", "False", "True" }, Lines(s.Run(
+			Assert.Equal(new[] { "0.3", "0.2", "True", "True", "TiltAutoAccelerateBreak", "8", "False", "False", "False", "False", "True" }, s.Lines(
 				"show ModelSettings.MusicVolume\nshow ModelSettings.SoundEffects\nshow SettingsUI.LanguageTable.2.IsActive\nshow ModelSettings.IsMilesPerHour\nshow ModelSettings.ControlScheme\n" +
-				"show ModelSettings.SteeringSensitivity\nshow ModelSettings.SteeringAssist\nshow ModelSettings.TractionAssist\nshow ModelSettings.IsShareStatistics\nshow HelpUI.IsRace\nshow HelpUI.IsSettings")));
+				"show ModelSettings.SteeringSensitivity\nshow ModelSettings.SteeringAssist\nshow ModelSettings.TractionAssist\nshow ModelSettings.IsShareStatistics\nshow HelpUI.IsRace\nshow HelpUI.IsSettings"));
 			Assert.Equal("German", Localization.instance.currentLanguage);
 			Assert.Equal(SpeedUnits.Mph, UnitsConverter.instance.units);
 		}
@@ -216,9 +214,9 @@ public class GarageTests
 			PlayerSettingsModel settings = PlayerSettingsModel.Instance;
 			settings.LotteryCount = 1;
 			int before = settings.Money + settings.MagnetCount + settings.RecoveryCount;
-			Assert.Equal(new[] { "True", "0", "True", "YOU WON" }, Lines(s.Run("click LotteryUI.Show\nshow LotteryUI.IsLotteryAvailable\nclick LotteryUI.OpenBox\nshow ModelSettings.LotteryCount\nwait 60\nshow InfoDialogUI.IsVisible\nshow InfoDialogUI.Title")));
+			Assert.Equal(new[] { "True", "0", "True", "YOU WON" }, s.Lines("click LotteryUI.Show\nshow LotteryUI.IsLotteryAvailable\nclick LotteryUI.OpenBox\nshow ModelSettings.LotteryCount\nwait 60\nshow InfoDialogUI.IsVisible\nshow InfoDialogUI.Title"));
 			Assert.True(settings.Money + settings.MagnetCount + settings.RecoveryCount > before);
-			Assert.Equal(new[] { "False", "True" }, Lines(s.Run("click InfoDialogUI.OnOk\nclick LotteryUI.OpenBox\nshow LotteryUI.IsVisible\nshow PurchaseUI.IsVisible")));
+			Assert.Equal(new[] { "False", "True" }, s.Lines("click InfoDialogUI.OnOk\nclick LotteryUI.OpenBox\nshow LotteryUI.IsVisible\nshow PurchaseUI.IsVisible"));
 		}
 	}
 
@@ -234,9 +232,9 @@ public class GarageTests
 	{
 		using (Session s = new Session())
 		{
-			Assert.Equal(new[] { "True", "60000", "YOU WON", "60000", "False", "70000", "NO VIDEO AVAILABLE", "70000" }, Lines(s.Run(Ready +
+			Assert.Equal(new[] { "True", "60000", "YOU WON", "60000", "False", "70000", "NO VIDEO AVAILABLE", "70000" }, s.Lines(Ready +
 				"click FreeUI.Show\nshow FreeUI.IsVisible\nclick SocialUI.OnFBPage\nshow SettingsUI.Money\nshow InfoDialogUI.Title\nclick SocialUI.OnFBPage\nshow SettingsUI.Money\nshow SocialUI.IsFBGiftAvailable\n" +
-				"click SocialUI.OnTwitterPage\nshow SettingsUI.Money\nclick SocialUI.WatchVideo\nshow InfoDialogUI.Title\nshow SettingsUI.Money")));
+				"click SocialUI.OnTwitterPage\nshow SettingsUI.Money\nclick SocialUI.WatchVideo\nshow InfoDialogUI.Title\nshow SettingsUI.Money"));
 			Assert.Equal(3, Host.OpenedURLs.Count);
 		}
 	}
@@ -266,10 +264,10 @@ public class GarageTests
 		{
 			PlayerPrefs.SetInt("QuestLevel", 3);
 			s.Restart();
-			Assert.Equal(new[] { "True", "True", "comp_1", "level 1", "1:00", "2000", "False", "True", "GameScene" }, Lines(s.Run(Ready +
+			Assert.Equal(new[] { "True", "True", "comp_1", "level 1", "1:00", "2000", "False", "True", "GameScene" }, s.Lines(Ready +
 				"click CompetitionTableUI.Show\nshow CompetitionTableUI.Table.1.IsActive\nselect CompetitionTableUI.Table 1\nshow CompetitionUI.IsVisible\nshow CompetitionUI.Title\n" +
 				"show CompetitionUI.Level\nshow CompetitionUI.Time1P\nshow CompetitionUI.P1Reward\nclick CompetitionUI.Hide\nshow CompetitionUI.IsVisible\nshow CompetitionTableUI.IsVisible\n" +
-				"select CompetitionTableUI.Table 2\nclick CompetitionUI.OnRace\nscene")));
+				"select CompetitionTableUI.Table 2\nclick CompetitionUI.OnRace\nscene"));
 			Assert.Equal(GameSceneArgs.RaceModes.Competition, GameSceneArgs.Instance.Get().RaceMode);
 			Assert.Equal(2, GameSceneArgs.Instance.Get().Id);
 		}
@@ -301,8 +299,8 @@ public class GarageTests
 	{
 		using (Session s = new Session())
 		{
-			Assert.Equal(new[] { "True", "False", "True", "False", "False" }, Lines(s.Run(Ready + Upgrade + "show BackButtonUI.IsVisible\nkey Escape\nwait 1\n" +
-				"show UpgradeSelectTableUI.IsVisible\nshow BackButtonUI.IsVisible\nkey Escape\nshow BackButtonUI.IsVisible\nshow PlayerCarUI.IsCharBarVisible")));
+			Assert.Equal(new[] { "True", "False", "True", "False", "False" }, s.Lines(Ready + Upgrade + "show BackButtonUI.IsVisible\nkey Escape\nwait 1\n" +
+				"show UpgradeSelectTableUI.IsVisible\nshow BackButtonUI.IsVisible\nkey Escape\nshow BackButtonUI.IsVisible\nshow PlayerCarUI.IsCharBarVisible"));
 			Assert.Equal(0, Host.QuitRequests);
 			s.Run("key Escape");
 			Assert.Equal(1, Host.QuitRequests);
@@ -315,9 +313,9 @@ public class GarageTests
 		using (Session s = new Session())
 		{
 			s.Run(Ready + Upgrade + "select UpgradeSelectTableUI.Table 0");
-			Assert.Equal(new[] { "False" }, Lines(s.Run("select UpgradeUI.Table 3\nshow ConfirmDialogUI.IsVisible")));
+			Assert.Equal(new[] { "False" }, s.Lines("select UpgradeUI.Table 3\nshow ConfirmDialogUI.IsVisible"));
 			PlayerSettingsModel.Instance.Money = 100;
-			Assert.Equal(new[] { "True", "False", "100", "False" }, Lines(s.Run("select UpgradeUI.Table 0\nshow NotEnoughMoneyUI.IsVisible\nshow ConfirmDialogUI.IsVisible\nshow SettingsUI.Money\nshow UpgradeUI.Table.0.IsBought")));
+			Assert.Equal(new[] { "True", "False", "100", "False" }, s.Lines("select UpgradeUI.Table 0\nshow NotEnoughMoneyUI.IsVisible\nshow ConfirmDialogUI.IsVisible\nshow SettingsUI.Money\nshow UpgradeUI.Table.0.IsBought"));
 			Assert.Equal(1, CarBuyedStagesModel.Instance.QueryStages(ViewModelGarage.Instance.RootGarage.PlayerCarUI.SelectedCar).Engine);
 		}
 	}

@@ -17,9 +17,6 @@ public class ModesTests
 	const string Drive = "wait 4.5\npress LeftArrow 1\n";
 	const string Quit = "tap PauseButton\nclick PauseUI.OnQuit\nwait 1\n";
 
-	static string[] Lines(string output) { return output.Split('\n').Select(l => l.Trim()).ToArray(); }
-	static int Money { get { return PlayerPrefs.GetInt("PlayersMoney") ^ 520771100; } }
-
 	/// <summary>Runs the commands, then the race until the end screen (at most 90 s).</summary>
 	static void Race(Session s, string commands)
 	{
@@ -34,9 +31,11 @@ public class ModesTests
 		return string.Format("{0:0}:{1:00}", t.Minutes, t.Seconds);
 	}
 
+	static SimpleSQLManager Db { get { return (SimpleSQLManager)UnityEngine.Object.FindObjectOfType(typeof(SimpleSQLManager)); } }
+
 	static T Row<T>(string sql) where T : new()
 	{
-		return ((SimpleSQLManager)UnityEngine.Object.FindObjectOfType(typeof(SimpleSQLManager))).Query<T>(sql).First();
+		return Db.Query<T>(sql).First();
 	}
 
 	[Fact]
@@ -45,21 +44,21 @@ public class ModesTests
 		using (Session s = new Session())
 		{
 			s.Run(Ready + Levels + "1\nclick QuestsUI.OnRace\n" + Drive + "wait 4.5");
-			Assert.Equal(new[] { "3", "3", "3", "1" }, Lines(s.Run("show QuestsUI.Table.0.State\nshow QuestsUI.Table.1.State\nshow QuestsUI.Table.2.State\nshow QuestsUI.Table.3.State")));
+			Assert.Equal(new[] { "3", "3", "3", "1" }, s.Lines("show QuestsUI.Table.0.State\nshow QuestsUI.Table.1.State\nshow QuestsUI.Table.2.State\nshow QuestsUI.Table.3.State"));
 			Race(s, "");
 			Assert.Equal(30, PlayerPrefs.GetInt("quest"));
 			Assert.True(EndGameArgs.currentArgs.nextActive);
 			int story = EndGameArgs.currentArgs.totalCash;
 			Assert.Equal(new[] { "CompName1", "FINISHED", "shown: Quest1Name, Quest1Desc, Quest1Done", "shown: Quest4Name, Quest4Desc, Quest4Done",
-				"hidden", "shown", "shown: HasNextRace", "LEVEL 1", "comp_1", "2000", "1:00", "GameScene" }, Lines(s.Run(
+				"hidden", "shown", "shown: HasNextRace", "LEVEL 1", "comp_1", "2000", "1:00", "GameScene" }, s.Lines(
 				"label QuestName\ntap Next\nwait 6\nlabel FinishText\nshow Quest1\nshow Quest4\nshow Restart\nshow RestartGrayed\nshow NextRace\n" +
-				"tap Next\nlabel NextLevel\nlabel NextTitle\nlabel Reward1\nlabel Time1\ntap Race\nscene")));
+				"tap Next\nlabel NextLevel\nlabel NextTitle\nlabel Reward1\nlabel Time1\ntap Race\nscene"));
 			Assert.Equal(GameSceneArgs.RaceModes.Competition, GameSceneArgs.Instance.Get().RaceMode);
 			Assert.IsType<CompetitionDistance>(Player.competiton);
 			Race(s, Drive);
 			int competition = EndGameArgs.currentArgs.totalCash;
 			Assert.Equal("GarageScene", s.Run("tap Next\ntap Garage\nscene"));
-			Assert.Equal(50000 + story + competition, Money);
+			Assert.Equal(50000 + story + competition, Session.Money);
 		}
 	}
 
@@ -77,9 +76,9 @@ public class ModesTests
 			int total = a.pointsCash + a.bonusCash + a.achievementsCash + a.reward;
 			Assert.Equal(total, a.totalCash);
 			Assert.Equal(new[] { Time(a.time), "YOU WON", "You are number 1!", "shown", "hidden", "WIN", "2000", total.ToString(), Time(a.time),
-				"LN2_1", "GarageScene", (50000 + total).ToString(), "True", "level 2" }, Lines(s.Run(
+				"LN2_1", "GarageScene", (50000 + total).ToString(), "True", "level 2" }, s.Lines(
 				"label CompTime\nlabel YouWin\nlabel YouAreNumber\nshow Cup1\nshow Cup2\ntap Next\nwait 6\nlabel FinishText\nlabel CompetitionCash\nlabel Total\nlabel CompTop1\n" +
-				"tap Next\nlabel NextQuest1Name\ntap Back\ntap Garage\nscene\nshow SettingsUI.Money\n" + Levels + "2\nshow CompetitionTableUI.Table.1.IsFirstPlace\nshow QuestsUI.Level")));
+				"tap Next\nlabel NextQuest1Name\ntap Back\ntap Garage\nscene\nshow SettingsUI.Money\n" + Levels + "2\nshow CompetitionTableUI.Table.1.IsFirstPlace\nshow QuestsUI.Level"));
 			Assert.Equal(0, PlayerPrefs.GetInt("quest"));
 			Assert.Equal(1, Row<Competition>("SELECT * FROM Competition WHERE Id = 1").Place);
 			Assert.Equal(1, Row<EndlessRace.PlayerStatistics>("SELECT * FROM PlayerStatistics WHERE Key = 'Number of victories in all competitions'").Value);
@@ -93,7 +92,7 @@ public class ModesTests
 		{
 			PlayerPrefs.SetInt("QuestLevel", 9);
 			s.Restart();
-			string[] o = Lines(s.Run(Ready + Levels + "5\nclick CompetitionUI.OnRace\n" + Drive + "label DistanceGoal\nlabel RemainTimeTarget\nshow FuelGauge\nwait 34\nshow FuelGauge"));
+			string[] o = s.Lines(Ready + Levels + "5\nclick CompetitionUI.OnRace\n" + Drive + "label DistanceGoal\nlabel RemainTimeTarget\nshow FuelGauge\nwait 34\nshow FuelGauge");
 			Assert.Equal(new[] { "2.0", "First place time" }, o.Take(2));
 			Func<string, int> lit = g => g.Split(',').Count(d => System.Text.RegularExpressions.Regex.IsMatch(d, @"Fuel\d"));
 			Assert.True(lit(o[3]) < lit(o[2]) && lit(o[3]) > 0, "the gauge goes down: " + o[2] + " -> " + o[3]);
@@ -113,14 +112,14 @@ public class ModesTests
 			EndGameArgs a = EndGameArgs.currentArgs;
 			int first = a.totalCash;
 			Assert.True(a.achievements.Contains("achv_driving_1") && a.achievementsCash >= 1000);
-			Assert.Equal(new[] { "FINISHED", a.totalPoints.ToString(), a.bonusCash.ToString(), first.ToString(), "Speed I", "1000", "GameScene", "0" }, Lines(s.Run(
+			Assert.Equal(new[] { "FINISHED", a.totalPoints.ToString(), a.bonusCash.ToString(), first.ToString(), "Speed I", "1000", "GameScene", "0" }, s.Lines(
 				"wait 6\nlabel FinishText\nlabel Points\nlabel BonusCash\nlabel Total\ntap Icon\nlabel AchievementName\nlabel AchievementReward\n" +
-				"tap Next\nscene\nshow QuestsUI.Table.Count")));
+				"tap Next\nscene\nshow QuestsUI.Table.Count"));
 			Race(s, "wait 10\n" + Quit);
 			int second = EndGameArgs.currentArgs.totalCash;
 			Assert.Equal("GarageScene", s.Run("tap Garage\nscene"));
 			Assert.Equal(1, PlayerPrefs.GetInt("LotteryCount"));
-			Assert.Equal(50000 + first + second, Money);
+			Assert.Equal(50000 + first + second, Session.Money);
 			Assert.True(Row<EndlessRace.PlayerStatistics>("SELECT * FROM PlayerStatistics WHERE Key = 'Total distance'").Value > 1000);
 			Assert.Equal(a.totalPoints, int.Parse(PlayerPrefs.GetString("TopFree").Split('|')[0]));
 		}
@@ -139,8 +138,8 @@ public class ModesTests
 			GameSceneArgs.Instance.Set(new GameSceneArgs.Values(GameSceneArgs.RaceModes.Competition, 2, false));
 			Application.LoadLevel("EndGameScene");
 			Assert.Equal(new[] { "EndGameScene", "CompName2", "1:15", "YOU LOST", "", "hidden", "LOSE", "2345", "0", "23", "hidden", "shown alpha 0: TotalEarnedRow", "GameScene" },
-				Lines(s.Run("frames 2\nscene\nlabel CompName\nlabel CompTime\nlabel YouWin\nshow YouAreNumber\nshow Cup1\ntap Next\nwait 6\nlabel FinishText\n" +
-				"label Points\nlabel CompetitionCash\nlabel Total\nshow QuestCashRow\nshow BustedPanel\ntap Restart\nscene")));
+				s.Lines("frames 2\nscene\nlabel CompName\nlabel CompTime\nlabel YouWin\nshow YouAreNumber\nshow Cup1\ntap Next\nwait 6\nlabel FinishText\n" +
+				"label Points\nlabel CompetitionCash\nlabel Total\nshow QuestCashRow\nshow BustedPanel\ntap Restart\nscene"));
 			Assert.Equal(2, Player.competiton.index);
 		}
 	}
@@ -153,7 +152,7 @@ public class ModesTests
 			PlayerPrefs.SetInt("QuestLevel", 3);
 			s.Restart();
 			Race(s, Ready + Levels + "2\nclick CompetitionUI.OnRace\nwait 8\n" + Quit);
-			Assert.Equal(new[] { "YOU LOST", "LOSE", "0", "comp_3", "3000" }, Lines(s.Run("label YouWin\ntap Next\nwait 6\nlabel FinishText\nlabel CompetitionCash\ntap Next\nlabel NextTitle\nlabel Reward1")));
+			Assert.Equal(new[] { "YOU LOST", "LOSE", "0", "comp_3", "3000" }, s.Lines("label YouWin\ntap Next\nwait 6\nlabel FinishText\nlabel CompetitionCash\ntap Next\nlabel NextTitle\nlabel Reward1"));
 			Assert.Equal(4, EndGameArgs.currentArgs.place);
 			Assert.Equal(3, PlayerPrefs.GetInt("QuestLevel"));
 			Assert.Equal(4, Row<Competition>("SELECT * FROM Competition WHERE Id = 2").Place);
@@ -171,8 +170,8 @@ public class ModesTests
 			Race(s, Ready + Levels + "1\nclick QuestsUI.OnRace\nwait 8\n" + Quit);
 			Assert.Equal(16, PlayerPrefs.GetInt("quest"));
 			Assert.Equal(new[] { "shown: Quest1Name, Quest1Desc, Quest1Done", "LN1_4", "shown: Quest2Name, Quest2Desc, Quest2NotDone", "shown", "GameScene" },
-				Lines(s.Run("show Quest1\nlabel Quest1Name\nshow Quest2\nshow Restart\ntap Restart\nscene")));
-			Assert.Equal(new[] { "LN1_1", "LN1_2", "LN1_3" }, Lines(s.Run("show QuestsUI.Table")).Select(r => r.Split(new[] { "QuestName=" }, 0)[1].Split(',')[0]));
+				s.Lines("show Quest1\nlabel Quest1Name\nshow Quest2\nshow Restart\ntap Restart\nscene"));
+			Assert.Equal(new[] { "LN1_1", "LN1_2", "LN1_3" }, s.Lines("show QuestsUI.Table").Select(r => r.Split(new[] { "QuestName=" }, 0)[1].Split(',')[0]));
 		}
 	}
 
@@ -182,15 +181,15 @@ public class ModesTests
 		using (Session s = new Session())
 		{
 			s.Run(Ready);
-			((SimpleSQLManager)UnityEngine.Object.FindObjectOfType(typeof(SimpleSQLManager))).Execute("UPDATE CarTires SET Wear = 3 WHERE CarId = 1");
+			Db.Execute("UPDATE CarTires SET Wear = 3 WHERE CarId = 1");
 			Race(s, FreeRide + "wait 12\npress BrakeButton 14");
 			EndGameArgs a = EndGameArgs.currentArgs;
 			Assert.Equal(Death.Type.Busted, a.deathType);
 			int cut = (int)(0.75f * (a.pointsCash + a.bonusCash)) + a.achievementsCash;
 			Assert.Equal(cut, a.totalCashEarned);
 			Assert.True(cut < a.totalCash);
-			Assert.Equal(new[] { "BUSTED", a.totalCash.ToString(), "shown alpha 1: TotalEarnedRow", cut.ToString() }, Lines(s.Run("wait 8\nlabel FinishText\nlabel Total\nshow BustedPanel\nlabel TotalEarned")));
-			Assert.Equal(50000 + cut, Money);
+			Assert.Equal(new[] { "BUSTED", a.totalCash.ToString(), "shown alpha 1: TotalEarnedRow", cut.ToString() }, s.Lines("wait 8\nlabel FinishText\nlabel Total\nshow BustedPanel\nlabel TotalEarned"));
+			Assert.Equal(50000 + cut, Session.Money);
 			Assert.Equal(2, Row<EndlessRace.Cars.CarTires>("SELECT * FROM CarTires WHERE CarId = 1").Wear);
 		}
 	}

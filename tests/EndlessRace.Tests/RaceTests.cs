@@ -11,7 +11,6 @@ public class RaceTests
 {
 	const string Story = "click QuestsUI.OnRace\n";
 
-	static string[] Lines(string output) { return output.Split('\n').Select(l => l.Trim()).ToArray(); }
 	static float Number(string s) { return float.Parse(s.Split(' ')[0], CultureInfo.InvariantCulture); }
 	static Vector3 Car { get { return PlayerCar.currentTransform.position; } }
 
@@ -21,11 +20,13 @@ public class RaceTests
 		return "tap PauseButton\nclick PauseUI.OnControls\nselect ControlSchemesUI.ControlsTable " + row + "\nclick PauseUI.OnBackButton\ntap ResumeButton\nwait 0.5\n";
 	}
 
-	/// <summary>The race start, with the car moved off its lane centre to x (between lanes, clear of the item row).</summary>
+	/// <summary>The race start, with the car moved off its lane centre to x (between lanes, clear of the item row), then
+	/// 5 s on: the countdown is over and the car is the player's.</summary>
 	static void StartAt(Session s, float x)
 	{
 		s.Run(Story + "frames 2");
 		PlayerCar.currentTransform.position = new Vector3(x, 0.5f, Car.z);
+		s.Run("wait 5");
 	}
 
 	/// <summary>A pooled traffic car of the type put on ongoing lane 2 (x 4) of the current segment, dz ahead of the player.</summary>
@@ -44,6 +45,12 @@ public class RaceTests
 		return car;
 	}
 
+	/// <summary>The traffic cars on the road (active, on lanes).</summary>
+	static IEnumerable<TrafficController> Driving()
+	{
+		return Object.FindObjectsOfType(typeof(TrafficController)).Cast<TrafficController>().Where(c => c.gameObject.activeInHierarchy && c.lanes != null);
+	}
+
 	/// <summary>Picks up the item (Resources "Items/name") where the car is.</summary>
 	static void Pick(Session s, string item)
 	{
@@ -56,7 +63,7 @@ public class RaceTests
 	{
 		using (Session s = new Session())
 		{
-			string[] o = Lines(s.Run(Story + "scene\nwait 1\nshow Countdown\nwait 1\nshow Countdown\npress BrakeButton 1\nshow Countdown\nlabel Speed\nwait 1\nshow Countdown\npress BrakeButton 2\nlabel Speed"));
+			string[] o = s.Lines(Story + "scene\nwait 1\nshow Countdown\nwait 1\nshow Countdown\npress BrakeButton 1\nshow Countdown\nlabel Speed\nwait 1\nshow Countdown\npress BrakeButton 2\nlabel Speed");
 			Assert.Equal(new[] { "GameScene", "shown: Count3", "shown: Count2", "shown: Count1" }, o.Take(4));
 			Assert.True(Number(o[4]) > 40, "braking does nothing while the countdown drives: " + o[4]);
 			Assert.Equal("shown: Go", o[5]);
@@ -70,7 +77,6 @@ public class RaceTests
 		using (Session s = new Session())
 		{
 			StartAt(s, 4f);
-			s.Run("wait 5");
 			float x = Car.x;
 			s.Run("press LeftArrow 0.6\nwait 1");
 			Assert.True(Car.x < x - 0.5f, "arrows steer left: " + x + " -> " + Car.x);
@@ -78,14 +84,14 @@ public class RaceTests
 			x = Car.x;
 			s.Run("wait 0.6");
 			Assert.True(Car.x > x, "tilt steers right");
-			string[] o = Lines(s.Run(Scheme(5) + "label Speed\npress BrakeButton 2\nlabel Speed\npress ThrottleButton 2\nlabel Speed\nlabel Gear\nlabel Distance"));
+			string[] o = s.Lines(Scheme(5) + "label Speed\npress BrakeButton 2\nlabel Speed\npress ThrottleButton 2\nlabel Speed\nlabel Gear\nlabel Distance");
 			Assert.True(Number(o[1]) < Number(o[0]) - 20, "the wheel scheme's brake: " + o[0] + " -> " + o[1]);
 			Assert.True(Number(o[2]) > Number(o[1]) + 5, "and its throttle: " + o[1] + " -> " + o[2]);
 			Assert.True(Number(o[3]) >= 1 && Number(o[4]) > 100);
 			x = Car.x;
 			s.Run("press Wheel 0.6 -500");
 			Assert.True(Car.x < x, "the wheel steers left when dragged left");
-			Assert.Equal(new[] { "True", "False", "False" }, Lines(s.Run("show ModelSettings.SteeringAssist\ntap PauseButton\ntap SteeringAssistButton\ntap TractionAssistButton\ntap ResumeButton\nshow ModelSettings.SteeringAssist\nshow ModelSettings.TractionAssist")));
+			Assert.Equal(new[] { "True", "False", "False" }, s.Lines("show ModelSettings.SteeringAssist\ntap PauseButton\ntap SteeringAssistButton\ntap TractionAssistButton\ntap ResumeButton\nshow ModelSettings.SteeringAssist\nshow ModelSettings.TractionAssist"));
 			Assert.False(Player.lane.forwardPulling);
 			Assert.Equal(PlayerCar.arcader.lowSlipCompensation, PlayerCar.arcader.slipCompensation);
 		}
@@ -123,7 +129,7 @@ public class RaceTests
 		using (Session s = new Session())
 		{
 			s.Run(Story + "wait 20");
-			List<TrafficController> cars = Object.FindObjectsOfType(typeof(TrafficController)).Cast<TrafficController>().Where(c => c.gameObject.activeInHierarchy && c.lanes != null).ToList();
+			List<TrafficController> cars = Driving().ToList();
 			Assert.Contains(cars, c => c.reverse);
 			Assert.Contains(cars, c => !c.reverse);
 			Assert.All(cars, c => Assert.InRange(c.transform.position.x * (c.reverse ? -1f : 1f), 2.5f, 13.5f));
@@ -138,7 +144,7 @@ public class RaceTests
 			for (int i = 0; i < 1500 && !stopped; i++)
 			{
 				s.Run("frames 1");
-				stopped = Object.FindObjectsOfType(typeof(TrafficController)).Cast<TrafficController>().Any(c => c.gameObject.activeInHierarchy && c.lanes != null && c.reverse && c.obstacleAvoidanceDesicion.decision == TrafficObstacleAvoidanceDecision.Decision.Stop);
+				stopped = Driving().Any(c => c.reverse && c.obstacleAvoidanceDesicion.decision == TrafficObstacleAvoidanceDecision.Decision.Stop);
 			}
 			Assert.True(stopped, "an oncoming car stops for the player on its side");
 		}
@@ -150,13 +156,12 @@ public class RaceTests
 		using (Session s = new Session())
 		{
 			StartAt(s, 6f);
-			s.Run("wait 5");
 			float d = PlayerCar.current.distance;
 			int points = Player.cash.points;
 			s.Run("wait 1");
 			Assert.True(Player.cash.points - points >= (int)((PlayerCar.current.distance - d) / 10f) - 1);
 			Traffic(TrafficType.Family, 30f);
-			Assert.Equal(new[] { "1", "2", "2" }, Lines(s.Run("show PlayerCarGameUI.NearMissCashMultiplier\nwait 4\nshow PlayerCarGameUI.NearMissCashMultiplier\nlabel NearMissMultiplier")));
+			Assert.Equal(new[] { "1", "2", "2" }, s.Lines("show PlayerCarGameUI.NearMissCashMultiplier\nwait 4\nshow PlayerCarGameUI.NearMissCashMultiplier\nlabel NearMissMultiplier"));
 		}
 	}
 
@@ -166,7 +171,7 @@ public class RaceTests
 		using (Session s = new Session())
 		{
 			s.Run(Story + "wait 12");
-			string[] o = Lines(s.Run("label JumpLength"));
+			string[] o = s.Lines("label JumpLength");
 			Assert.EndsWith(" m", o[0]);
 			Assert.True(Number(o[0]) > 10f && Player.jump.lastLength > 10f);
 			Assert.True(Player.cash.points > 100 * Player.jump.lastLength);
@@ -199,11 +204,11 @@ public class RaceTests
 		using (Session s = new Session())
 		{
 			s.Run(Story + "wait 4");
-			Assert.Equal(new[] { "0.7" }, Lines(s.Run("press RightArrow 1\nwait 3\nshow HP")));
+			Assert.Equal(new[] { "0.7" }, s.Lines("press RightArrow 1\nwait 3\nshow HP"));
 			Player.damage.ReduceHP(70f);
 			Assert.Equal(Death.Type.Dead, Player.death.type);
 			Assert.Equal(new[] { "hidden", "shown: RecoveryButton, RecoveryCount, RecoveryCountdown", "2", "hidden", "1", "1" },
-				Lines(s.Run("show RecoveryPanel\nwait 3.5\nshow RecoveryPanel\nlabel RecoveryCount\ntap RecoveryButton\nshow RecoveryPanel\nshow ModelSettings.RecoveryCount\nshow HP")));
+				s.Lines("show RecoveryPanel\nwait 3.5\nshow RecoveryPanel\nlabel RecoveryCount\ntap RecoveryButton\nshow RecoveryPanel\nshow ModelSettings.RecoveryCount\nshow HP"));
 			Assert.Equal(Death.Type.Alive, Player.death.type);
 		}
 	}
@@ -216,7 +221,7 @@ public class RaceTests
 			PlayerSettingsModel.Instance.RecoveryCount = 0;
 			s.Run(Story + "wait 4");
 			Player.damage.hp = 10f;
-			string[] o = Lines(s.Run("press RightArrow 1\nwait 7\nlabel RecoveryCount\ntap RecoveryButton\nshow InfoDialogUI.Title\nshow RecoveryPanel\nscene\nwait 5\nscene"));
+			string[] o = s.Lines("press RightArrow 1\nwait 7\nlabel RecoveryCount\ntap RecoveryButton\nshow InfoDialogUI.Title\nshow RecoveryPanel\nscene\nwait 5\nscene");
 			Assert.Equal(new[] { "0", "PURCHASE CANCELED", "shown: RecoveryButton, RecoveryCount, RecoveryCountdown", "GameScene", "EndGameScene" }, o);
 		}
 	}
@@ -234,7 +239,7 @@ public class RaceTests
 			Assert.Equal("hidden", s.Run("show WrongWay"));
 			s.Run("wait 3");
 			int points = Player.cash.points;
-			Assert.Equal(new[] { "-1000 pt" }, Lines(s.Run("tap RespawnButton\nlabel RespawnWithdraw")));
+			Assert.Equal(new[] { "-1000 pt" }, s.Lines("tap RespawnButton\nlabel RespawnWithdraw"));
 			Assert.Equal(Mathf.Max(0, points - 1000), Player.cash.points);
 		}
 	}
@@ -244,15 +249,14 @@ public class RaceTests
 	{
 		using (Session s = new Session())
 		{
-			string[] o = Lines(s.Run(Story + "wait 5\npress BrakeButton 5\nshow BustedPanel\npress BrakeButton 4\nshow BustedPanel\nwait 3.5\nscene"));
+			string[] o = s.Lines(Story + "wait 5\npress BrakeButton 5\nshow BustedPanel\npress BrakeButton 4\nshow BustedPanel\nwait 3.5\nscene");
 			Assert.Equal(new[] { "shown: Busted1, Busted2, Busted3", "shown: Busted1, Busted2, Busted3, Busted4, Busted5, Busted6", "EndGameScene" }, o);
 		}
 		using (Session s = new Session())
 		{
 			StartAt(s, 6f);
-			s.Run("wait 5");
 			Traffic(TrafficType.Cop, 60f);
-			string[] o = Lines(s.Run("wait 4.5\nshow PoliceLights\npress BrakeButton 4\nwait 3.5\nshow BustedPanel\nwait 3.5\nscene"));
+			string[] o = s.Lines("wait 4.5\nshow PoliceLights\npress BrakeButton 4\nwait 3.5\nshow BustedPanel\nwait 3.5\nscene");
 			Assert.Equal(new[] { "shown", "shown: Busted6", "EndGameScene" }, o);
 		}
 	}
@@ -262,11 +266,11 @@ public class RaceTests
 	{
 		using (Session s = new Session())
 		{
-			string[] o = Lines(s.Run(Story + "wait 6\ntap PauseButton\nwait 1\nshow PauseUI.Resume\nlabel Distance\nwait 2\nlabel Distance\ntap ResumeButton\nwait 1\nlabel Distance"));
+			string[] o = s.Lines(Story + "wait 6\ntap PauseButton\nwait 1\nshow PauseUI.Resume\nlabel Distance\nwait 2\nlabel Distance\ntap ResumeButton\nwait 1\nlabel Distance");
 			Assert.Equal("True", o[0]);
 			Assert.Equal(o[1], o[2]);
 			Assert.True(Number(o[3]) > Number(o[2]));
-			Assert.Equal(new[] { "GameScene", "0", "shown: Count3" }, Lines(s.Run("tap PauseButton\nclick PauseUI.OnRestart\nscene\nlabel Distance\nwait 1\nshow Countdown")));
+			Assert.Equal(new[] { "GameScene", "0", "shown: Count3" }, s.Lines("tap PauseButton\nclick PauseUI.OnRestart\nscene\nlabel Distance\nwait 1\nshow Countdown"));
 			Assert.Equal("EndGameScene", s.Run("wait 5\ntap PauseButton\nclick PauseUI.OnQuit\nwait 1\nscene"));
 		}
 	}
@@ -277,7 +281,7 @@ public class RaceTests
 		using (Session s = new Session())
 		{
 			StartAt(s, 6f);
-			s.Run("wait 5\npress BrakeButton 4");
+			s.Run("press BrakeButton 4");
 			System.Func<float, float> stopFrom = kmh =>
 			{
 				float hp = Player.damage.hp;
@@ -301,13 +305,12 @@ public class RaceTests
 		using (Session s = new Session())
 		{
 			StartAt(s, 6f);
-			s.Run("wait 5");
 			int points = Player.cash.points;
 			float m = Player.cash.effectiveMultiplier;
 			Player.cash.SendMessage("OnNearMiss", Player.cash.gameObject);
 			Assert.Equal((int)(m * 10), Player.cash.points - points);
 			for (int i = 0; i < 25; i++) Player.cash.SendMessage("OnNearMiss", Player.cash.gameObject);
-			Assert.Equal(new[] { "21", "21", "1" }, Lines(s.Run("show PlayerCarGameUI.NearMissCashMultiplier\nwait 4.5\nshow PlayerCarGameUI.NearMissCashMultiplier\nwait 1\nshow PlayerCarGameUI.NearMissCashMultiplier")));
+			Assert.Equal(new[] { "21", "21", "1" }, s.Lines("show PlayerCarGameUI.NearMissCashMultiplier\nwait 4.5\nshow PlayerCarGameUI.NearMissCashMultiplier\nwait 1\nshow PlayerCarGameUI.NearMissCashMultiplier"));
 		}
 	}
 
@@ -317,7 +320,6 @@ public class RaceTests
 		using (Session s = new Session())
 		{
 			StartAt(s, 6f);
-			s.Run("wait 5");
 			Pick(s, "Turbo");
 			Assert.Equal(1.5f, PlayerCar.drivetain.powerMultiplier);
 			Pick(s, "Anchor");
