@@ -31,7 +31,7 @@ namespace Play
 			Common.Model<CarPaintModel>(db, "CarPaint");
 			Common.Add<QuestsModel>("QuestsModel", models);
 			Common.Add<PlayerEventsModel>("PlayerEventsModel", models);
-			Common.Add<ScreenshotModel>("ScreenshotModel", models);
+			ScreenshotModel screenshots = Common.Add<ScreenshotModel>("ScreenshotModel", models);
 			Common.Add<SocialModel>("SocialModel", models);
 			Common.Add<CarHoodModel>("CarHoodModel", models);
 			if (PlayerLeaderboardModel.Instance == null) Common.Add<PlayerLeaderboardModel>("PlayerLeaderboardModel");
@@ -65,6 +65,14 @@ namespace Play
 			traffic.namePrefix = "Traffic";
 			pool.AddComponent<TrafficEffectsController>();
 			Hud(ui, player, viewModel, camerasController);
+
+			// The share screen's capture (as in the garage): the screenshot master, its panel, the backdrop and the preview.
+			GameObject shot = Common.Obj("Screenshot", ui);
+			screenshots.ScreenshotMaster = screenshots.ScreenshotMasterShare = shot.AddComponent<ScreenshotMaster>();
+			screenshots.ScreenshotPanel = shot.AddComponent<UIPanel>();
+			screenshots.ScreenshotTexture = Common.Add<UITexture>("Texture", shot);
+			screenshots.ScreenshotPreviewTexture = Common.Add<UITexture>("Preview", shot);
+			Common.Add<UIScreenshotButtonController>("ScreenshotButton", ui).ViewModel = viewModel;
 		}
 
 		/// <summary>The "Player" object: every component Player.Awake caches, with its inspector values, in wake order.</summary>

@@ -276,6 +276,26 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void TheScreenshotButtonPausesTheRaceAndSharesItsPicture()
+	{
+		using (Session s = new Session())
+		{
+			string[] o = s.Lines(Story + "wait 6\ntap ScreenshotButton\nwait 1\nshow ScreenshotUI.IsVisible\nlabel Distance\nwait 1\nlabel Distance\nclick ScreenshotUI.PostToGallery\nshow InfoDialogUI.Text\nclick ScreenshotUI.PostToTwitter");
+			Assert.Equal(new[] { "True", o[1], o[1], "The screenshot could not be saved." }, o);
+			System.Func<int, string> size = n =>
+			{
+				byte[] png = System.IO.File.ReadAllBytes(System.IO.Path.Combine(s.DataPath, "MuscleRun_" + n + ".png"));
+				return ((png[18] << 8) | png[19]) + "x" + ((png[22] << 8) | png[23]);
+			};
+			Assert.Equal(new[] { "1280x720", "896x504" }, new[] { size(0), size(1) });
+			float paused = Number(o[1]);
+			o = s.Lines("click ScreenshotUI.Hide\nwait 1\nlabel Distance\nscene");
+			Assert.True(Number(o[0]) > paused, "the race goes on: " + o[0]);
+			Assert.Equal("GameScene", o[1]);
+		}
+	}
+
+	[Fact]
 	public void DamageFollowsTheDecelerationBetweenAFloorAndACap()
 	{
 		using (Session s = new Session())
