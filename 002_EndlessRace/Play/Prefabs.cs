@@ -48,7 +48,9 @@ namespace Play
 			Host.Prefab(() =>
 			{
 				Horizon = Common.Obj("Horizon");
-				Barrier = Box("Barrier", null, new Vector3(0f, 0.75f, 0f), new Vector3(3f, 1.5f, 1f), false);
+				// The barrier's root stands where ObstacleController places it; its solid box rises 0.75 m from there.
+				Barrier = Box("Barrier", null, Vector3.zero, new Vector3(3f, 1.5f, 1f), false);
+				Barrier.GetComponent<BoxCollider>().center = new Vector3(0f, 0.75f, 0f);
 				Barrier.layer = Obstacles;
 				Item<ItemCash>("Cash", ItemType.Cash, true);
 				Item<ItemCashOrange>("CashOrange", ItemType.Cash, true);

@@ -214,6 +214,16 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void ABarrierStandsItsFullHeightWhereverItIsPlaced()
+	{
+		using (Session s = new Session())
+		{
+			Assert.Equal(new[] { "0.7" }, s.Lines(Story + "wait 4\npress RightArrow 0.95\nwait 6\nshow HP"));
+			Assert.True(Car.z < 601f && Mathf.Abs(Car.x - 12f) < 1.5f, "stopped at the barrier at z 600: " + Car);
+		}
+	}
+
+	[Fact]
 	public void WithNoRecoveryLeftTheShopIsTriedThenTheRunEnds()
 	{
 		using (Session s = new Session())
