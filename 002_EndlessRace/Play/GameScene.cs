@@ -105,6 +105,8 @@ namespace Play
 			go.AddComponent<PlayerSpawner>();
 			go.AddComponent<JumpWatcher>();
 			go.AddComponent<ControlController>();
+			// StatisticsController hears a death (and so counts the crash) before GameManager ends the run on it.
+			go.AddComponent<StatisticsController>().ViewModel = viewModel;
 			go.AddComponent<GameManager>();
 			Busted busted = go.AddComponent<Busted>();
 			busted.PoliceLights = Common.Hidden("PoliceLights", go);
@@ -113,7 +115,6 @@ namespace Play
 			go.AddComponent<Death>();
 			go.AddComponent<BringBackCar>();
 			go.AddComponent<CarInterface>();
-			go.AddComponent<StatisticsController>().ViewModel = viewModel;
 			go.AddComponent<Backpack>();
 			go.AddComponent<FlightController>();
 			player.startGame = go.AddComponent<StartGame>();

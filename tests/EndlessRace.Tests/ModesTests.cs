@@ -1,6 +1,6 @@
 // The race modes and their ends, raced from the garage through Play's scenes and commands (a story level, a competition,
 // a free ride with its daily event), EndGameScene's windows, then the rules they rest on: a lost competition and the
-// place kept, quest objectives saved one by one, the busted cut and the doubled bonus cash.
+// place kept, quest objectives saved one by one, the busted cut, the doubled bonus cash and the crash count.
 using System;
 using System.Linq;
 using SimpleSQL;
@@ -191,6 +191,28 @@ public class ModesTests
 			Assert.Equal(new[] { "BUSTED", a.totalCash.ToString(), "shown alpha 1: TotalEarnedRow", cut.ToString() }, s.Lines("wait 8\nlabel FinishText\nlabel Total\nshow BustedPanel\nlabel TotalEarned"));
 			Assert.Equal(50000 + cut, Session.Money);
 			Assert.Equal(2, Row<EndlessRace.Cars.CarTires>("SELECT * FROM CarTires WHERE CarId = 1").Wear);
+		}
+	}
+
+	[Fact]
+	public void ACrashedRunCountsACrashAndAQuitRunDoesNot()
+	{
+		using (Session s = new Session())
+		{
+			s.Run(Ready);
+			PlayerSettingsModel.Instance.RecoveryCount = 0;
+			Func<string, string> crashes = commands =>
+			{
+				Race(s, commands);
+				return s.Run("tap Garage\ntap StatisticsButton\nshow StatisticsUI.StatisticsTable.3.Description\nshow StatisticsUI.StatisticsTable.3.Value").Replace("\n", " ") + " " +
+					Row<EndlessRace.PlayerStatistics>("SELECT * FROM PlayerStatistics WHERE Key = 'Number of crashes'").Value;
+			};
+			string crash = FreeRide + "wait 6\n";
+			s.Run(crash);
+			Player.damage.ReduceHP(100f);
+			Assert.Equal("Number of crashes 1 1", crashes("wait 1"));
+			s.Run("click StatisticsUI.Hide\n" + FreeRide + "wait 6\n");
+			Assert.Equal("Number of crashes 1 1", crashes(Quit));
 		}
 	}
 
