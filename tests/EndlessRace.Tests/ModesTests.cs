@@ -207,11 +207,10 @@ public class ModesTests
 				return s.Run("tap Garage\ntap StatisticsButton\nshow StatisticsUI.StatisticsTable.3.Description\nshow StatisticsUI.StatisticsTable.3.Value").Replace("\n", " ") + " " +
 					Row<EndlessRace.PlayerStatistics>("SELECT * FROM PlayerStatistics WHERE Key = 'Number of crashes'").Value;
 			};
-			string crash = FreeRide + "wait 6\n";
-			s.Run(crash);
+			s.Run(FreeRide + "wait 6");
 			Player.damage.ReduceHP(100f);
 			Assert.Equal("Number of crashes 1 1", crashes("wait 1"));
-			s.Run("click StatisticsUI.Hide\n" + FreeRide + "wait 6\n");
+			s.Run("click StatisticsUI.Hide\n" + FreeRide + "wait 6");
 			Assert.Equal("Number of crashes 1 1", crashes(Quit));
 		}
 	}
