@@ -105,6 +105,11 @@ namespace UnityEngine
 				if (ReferenceEquals(co.owner, owner) && co.name == name) End(co);
 		}
 
+		internal static void Stop(MonoBehaviour owner, Coroutine co)
+		{
+			if (co != null && ReferenceEquals(co.owner, owner)) End(co);
+		}
+
 		/// <summary>Stops every coroutine of the behaviour (destroyed, or its object deactivated).</summary>
 		internal static void StopAll(MonoBehaviour owner)
 		{

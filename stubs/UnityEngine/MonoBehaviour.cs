@@ -64,7 +64,16 @@ namespace UnityEngine
 			return Scheduler.Start(this, e, methodName);
 		}
 
+		/// <summary>Starts the IEnumerator method of that name with its one argument; stoppable by name too.</summary>
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			IEnumerator e = Message(methodName, value) as IEnumerator;
+			if (e == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			return Scheduler.Start(this, e, methodName);
+		}
+
 		public void StopCoroutine(string methodName) { Scheduler.Stop(this, methodName); }
+		public void StopCoroutine(Coroutine routine) { Scheduler.Stop(this, routine); }
 
 		/// <summary>Calls the method of that name after time seconds of scaled time.</summary>
 		public void Invoke(string methodName, float time) { Scheduler.Invoke(this, methodName, time, -1f); }
