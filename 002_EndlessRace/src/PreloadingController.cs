@@ -39,7 +39,7 @@ public class PreloadingController : MonoBehaviour {
 				EtceteraAndroid.showAlert("Warning!", "External storage is not available! Isert SD card", "OK");
 				IsAlertDlg = true;
 			}
-			else {
+			else if (expPath != null) {
 				Log("Try get MainPath");
 				string mainPath = string.Empty; 				
 				mainPath = GooglePlayDownloader.GetMainOBBPath(expPath);

@@ -153,7 +153,7 @@ public class SamsungIAPEventListenerGarage : MonoBehaviour {
         Debug.Log(log);
         showPurchaseCanceledDialog(Error);
         
-        StartCoroutine(this.ShowSuccessInfoDialog("Restore purchases failed"));
+        ViewModel.RootGarage.InfoDialogUI.Text = "Restore purchases failed";
     }
 
     public void purchasedItemFailureEvent(string Error) {

@@ -33,8 +33,9 @@ public class TextureReplacerLoader : MonoBehaviour
     {
         int selectedCarId = PlayerSettingsModel.Instance.SelectedCarId;
         // Indexes from and to inclusive, minus the selected car's own. Example: defaults 2..7 with
-        // selected car 3 skip index 4 and fill the 5 slots back to front with 7, 6, 5, 3, 2.
-        int arrayLength = CarTexReplacerToIndex - CarTexReplacerFromIndex;
+        // selected car 3 skip index 4 and fill the 6 slots back to front with 7, 6, 5, 3, 2,
+        // leaving the first slot 0.
+        int arrayLength = CarTexReplacerToIndex - CarTexReplacerFromIndex + 1;
         int[] array = new int[arrayLength];
         for (int i = CarTexReplacerFromIndex; i <= CarTexReplacerToIndex; i++)
         {

@@ -26,8 +26,8 @@ public class UICompetitionInfoPanelController : MonoBehaviour
 	{
 		VisiblePanel.SetActive(true);
 		UpdateAll();
-		// Subscribes again on every competition start and never unsubscribes. Repeated starts
-		// therefore add duplicate handlers.
+		// Removed first, so repeated starts keep one handler; OnDestroy removes it.
+		UnitsConverter.instance.onUnitsUpdate -= UpdateText;
 		UnitsConverter.instance.onUnitsUpdate += UpdateText;
 	}
 
@@ -74,5 +74,6 @@ public class UICompetitionInfoPanelController : MonoBehaviour
 	{
 		CompetitionBase.OnCompetitionStartEvent -= OnCompetitionStart;
 		CompetitionBase.onCompetitionEnd -= OnCompetitionEnd;
+		UnitsConverter.instance.onUnitsUpdate -= UpdateText;
 	}
 }

@@ -11,8 +11,13 @@ public class UnitsLocalizedNguiTextBinding : NguiTextBinding
 
 	void Start()
 	{
-		// The handler is never unsubscribed from the converter singleton.
 		UnitsConverter.instance.onUnitsUpdate += UpdateText;
+	}
+
+	void OnDestroy()
+	{
+		UnitsConverter.instance.onUnitsUpdate -= UpdateText;
+		Unbind();
 	}
 
 	protected override void ApplyNewValue(string newValue)

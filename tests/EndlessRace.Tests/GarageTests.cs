@@ -40,6 +40,14 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void TheBarsFollowACarWithLowerStatsThanTheOneShownBefore()
+	{
+		const string bars = "show CarUpgradeProgressBarsUI.UpgradableCarAcceleration\nshow CarUpgradeProgressBarsUI.UpgradableCarSpeed\n";
+		string[] shown = Run(Ready + bars + "select PlayerCarUI.CarsTable 6\nselect PlayerCarUI.CarsTable 1\n" + bars);
+		Assert.Equal(shown.Take(2), shown.Skip(2));
+	}
+
+	[Fact]
 	public void BuyingACarTakesItsPriceAfterTheConfirmAndTheCarStaysOwned()
 	{
 		using (Session s = new Session())
@@ -94,6 +102,17 @@ public class GarageTests
 			Body + "\n" + Upgrade + "select UpgradeSelectTableUI.Table 4\nshow PaintUI.IsVisible\nshow PaintUI.Table.2.Name\nselect PaintUI.Table 2\n" + Body +
 			"\nclick PaintUI.OnBuyTableItem\nclick ConfirmDialogUI.OnConfirmed\nshow SettingsUI.Money\nshow PaintUI.Table.2.IsBought\nshow PaintUI.Table.2.IsActive\n" +
 			"select PaintUI.Table 3\n" + Body + "\nclick BackButtonUI.OnClick\nwait 1\n" + Body));
+	}
+
+	[Fact]
+	public void APaintPreviewKeepsTheSimpleCarShaderSetting()
+	{
+		using (Session s = new Session())
+		{
+			PerformanceController.Instance.CurrentPerfSetting.IsSimpleCarShader = true;
+			s.Run(Ready + Upgrade + "select UpgradeSelectTableUI.Table 4\nselect PaintUI.Table 2");
+			Assert.True(PerformanceController.Instance.CurrentPerfSetting.IsSimpleCarShader);
+		}
 	}
 
 	[Fact]

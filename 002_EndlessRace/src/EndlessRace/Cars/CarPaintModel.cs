@@ -126,10 +126,6 @@ public class CarPaintModel : SqliteDataAccessModel
 
     private void SetBodyMaterial(string colorMaterialName, CarMetaInfo metaInfo)
     {
-        // The flag is reset to false here, so the simple shader branch below never runs from this
-        // method.
-        PerformanceController.Instance.CurrentPerfSetting.IsSimpleCarShader = false;
-
         if (metaInfo.CarBody != null)
         {
             Material bodyMaterial = null;

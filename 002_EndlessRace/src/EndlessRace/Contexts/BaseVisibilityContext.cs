@@ -22,12 +22,12 @@ namespace EndlessRace.Contexts
         }
 
         /// <summary>
-        /// Its getter reads the same flag as IsVisible.
+        /// Reads and writes the same flag as IsVisible.
         /// </summary>
         public bool IsActive
         {
             get { return IsVisibleProperty.GetValue(); }
-            set { IsVisibleProperty.SetValue(!value); }
+            set { IsVisibleProperty.SetValue(value); }
         }
 
         public bool IsHidden

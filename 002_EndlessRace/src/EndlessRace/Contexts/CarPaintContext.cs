@@ -220,6 +220,7 @@ namespace EndlessRace.Contexts
             if (_root.NumberUI.IsVisible)
                 _root.NumberUI.Hide();
 
+            Table.OnSelectionChange -= OnPaintSelected;
             Table.OnSelectionChange += OnPaintSelected;
             FillTable();
             base.Show();

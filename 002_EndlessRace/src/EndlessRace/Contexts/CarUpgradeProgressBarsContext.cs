@@ -176,12 +176,12 @@ namespace EndlessRace.Contexts
             // This is the same object as currentParams, not a copy, so the zeroing below writes to
             // currentParams.
             var progressBarsValues = currentParams;
-            progressBarsValues.Engine =
-            progressBarsValues.Suspension =
-            progressBarsValues.Transmission = 0.0f;
+            progressBarsValues.Acceleration =
+            progressBarsValues.Steering =
+            progressBarsValues.Speed = 0.0f;
 
-            // These run while currentParams still holds the previous stats. They are only used to
-            // fill the Increase bars, which are copied to the other bars below.
+            // These run while currentParams holds zeroed stats, so they always fill the Increase
+            // bars, which are copied to the other bars below.
             SetNewCurrentLevelEngine(upgradeParams.InstalledEngineStage);
             SetNewCurrentLevelSuspension(upgradeParams.InstalledSuspensionStage);
             SetNewCurrentLevelTransmission(upgradeParams.InstalledTransmissionStage);

@@ -28,8 +28,7 @@ namespace EndlessRace.Contexts
 
         public void OnOk()
         {
-            // Only clears the flag, so Hide and OnHideCallback do not run.
-            IsVisible = false;
+            Hide();
         }
     }
 

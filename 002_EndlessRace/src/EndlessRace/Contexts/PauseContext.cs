@@ -200,8 +200,9 @@ namespace EndlessRace.Contexts {
             _root.ControlSchemesUI.SaveSelectedControlScheme();
             SetCurrentSectionText("SETTINGS");
 
-            // Subscribed here and removed in OnBackButton. Opening settings twice without going
-            // back adds the handler twice.
+            // Subscribed here and removed in OnBackButton. Removed first, so opening settings twice
+            // without going back keeps one handler.
+            _root.SettingsUI.LanguageTable.OnSelectionChange -= OnLanguageChanged;
             _root.SettingsUI.LanguageTable.OnSelectionChange += OnLanguageChanged;
         }
 

@@ -168,7 +168,7 @@ namespace EndlessRace.Contexts
 					LevelNum = i - 1,
 					Level = "Level" + " " + i,
 					IsBought = (boughtLvl > i),
-					IsAvailable = (boughtLvl <= i && price < this._root.ModelSettings.Money),
+					IsAvailable = (boughtLvl <= i && price <= this._root.ModelSettings.Money),
 					Name = type.ToString().ToUpper() + i + "_NAME",
 					Description = type.ToString().ToUpper() + i + "_DESC",
 					Sprite = "upgrade_big_" + type.ToString().ToLower(),

@@ -158,8 +158,8 @@ namespace EndlessRace.Contexts
 
 		/// <summary>
 		/// The star needs all of these: the car is bought, a price exists for the next stage, the
-		/// stage is below its cap (20 for Engine, 10 for the others), and that price is strictly
-		/// below the player's money.
+		/// stage is below its cap (20 for Engine, 10 for the others), and that price is not above
+		/// the player's money.
 		/// </summary>
 		private void UpdateStars()
 		{
@@ -178,28 +178,28 @@ namespace EndlessRace.Contexts
 								if (name == "Suspension")
 								{
 									StagePrice stagePrice = this._root.ModelStagePrice.QueryStagePrice(this._root.PlayerCarUI.SelectedCar, carBuyedStages.Suspension + 1);
-									bool isAvailable = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Suspension < 10 && stagePrice.Suspension < this._root.ModelSettings.Money;
+									bool isAvailable = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Suspension < 10 && stagePrice.Suspension <= this._root.ModelSettings.Money;
 									current.IsAvailable = isAvailable;
 								}
 							}
 							else
 							{
 								StagePrice stagePrice = this._root.ModelStagePrice.QueryStagePrice(this._root.PlayerCarUI.SelectedCar, carBuyedStages.Body + 1);
-								bool isAvailable2 = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Body < 10 && stagePrice.Body < this._root.ModelSettings.Money;
+								bool isAvailable2 = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Body < 10 && stagePrice.Body <= this._root.ModelSettings.Money;
 								current.IsAvailable = isAvailable2;
 							}
 						}
 						else
 						{
 							StagePrice stagePrice = this._root.ModelStagePrice.QueryStagePrice(this._root.PlayerCarUI.SelectedCar, carBuyedStages.Transmission + 1);
-							bool isAvailable3 = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Transmission < 10 && stagePrice.Transmission < this._root.ModelSettings.Money;
+							bool isAvailable3 = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Transmission < 10 && stagePrice.Transmission <= this._root.ModelSettings.Money;
 							current.IsAvailable = isAvailable3;
 						}
 					}
 					else
 					{
 						StagePrice stagePrice = this._root.ModelStagePrice.QueryStagePrice(this._root.PlayerCarUI.SelectedCar, carBuyedStages.Engine + 1);
-						bool isAvailable4 = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Engine < 20 && stagePrice.Engine < this._root.ModelSettings.Money;
+						bool isAvailable4 = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Engine < 20 && stagePrice.Engine <= this._root.ModelSettings.Money;
 						current.IsAvailable = isAvailable4;
 					}
 				}
@@ -305,7 +305,7 @@ namespace EndlessRace.Contexts
 			}
 			this._root.ModelSwitchCameraSurvayMode.SwitchToModes();
 			this.FillTable();
-			this.Table.SelectItem(1);
+			this.Table.SelectItem(0);
 			// Called directly so the selected mode opens even if SelectItem raises no change
 			// event. The handler may therefore run twice.
 			this.OnSelectTableItem();
