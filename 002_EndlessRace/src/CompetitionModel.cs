@@ -18,7 +18,7 @@ public class CompetitionModel : SqliteDataAccessModel {
     }
 
     public override void DropIndex() {
-        string sqlCommand = "DROP INDEX \"Competition_Id\"";
+        string sqlCommand = "DROP INDEX IF EXISTS \"Competition_Id\"";
         dbManager.Execute(sqlCommand);
     }
 
@@ -34,7 +34,7 @@ public class CompetitionModel : SqliteDataAccessModel {
     public void UpdatePlace(int competitionId, int place) {
         Competition competition = QueryRecordByPrimaryKey<Competition>(competitionId);
 
-        if(place < competition.Place) {
+        if(competition.Place < 1 || place < competition.Place) {
             competition.Place = place;
         }
 

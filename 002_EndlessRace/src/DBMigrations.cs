@@ -135,13 +135,15 @@ public class DBMigrationController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Awake runs before Start, so only a DBManager set in the inspector or by Reset is available
+	/// Awake runs before Start, so a DBManager not set in the inspector or by Reset is looked up
 	/// here.
 	/// </summary>
 	void Awake()
 	{
 		if (!IsAwaked)
 		{
+			if (DBManager==null)
+				DBManager = FindObjectOfType(typeof(SimpleSQLManager)) as SimpleSQLManager;
 			DBVersion currentDBVersion = new DBVersion(PlayerPrefs.GetString("DBVersion"));
 			bool changed = false;
 			// Entries apply in array order and must ascend. From stored 1.0 with entries 1.1, 1.3,
@@ -155,11 +157,12 @@ public class DBMigrationController : MonoBehaviour
 					cmdExecuter.ExecuteAll(DBManager);
 					Log("Done");
 					currentDBVersion = cmdExecuter.DBVersion;
+					PlayerPrefs.SetString("DBVersion", currentDBVersion.ToString());
 					changed = true;
 				}				
 			}
-			// The version is saved only after the whole loop. If a step throws, earlier steps run
-			// again on the next launch.
+			// The version is saved after each step, so if a later step throws the earlier ones
+			// do not run again on the next launch.
 			if (changed)
 				PlayerPrefs.SetString("DBVersion", currentDBVersion.ToString());	
 			Log("Latest version is " + currentDBVersion.ToString());	

@@ -327,7 +327,7 @@ public class GameManager : MonoBehaviour
             // reloads the game scene.
             case TransitionType.Retry:
                 {
-                    DestroyObject(args);
+                    DestroyObject(args.gameObject);
 
                     nextScene = "GameScene";
                 }

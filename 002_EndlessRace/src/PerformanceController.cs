@@ -45,7 +45,7 @@ public class PerformanceController : MonoBehaviour
 
     void Awake()
     {
-        if(_instance == null)
+        if(_instance == null || _instance == this)
         {
             _instance = this;
             DontDestroyOnLoad(gameObject);

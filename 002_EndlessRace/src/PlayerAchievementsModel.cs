@@ -260,7 +260,7 @@ public class PlayerAchievementsModel : SqliteDataAccessModel {
 		}
 		public void BuySecondCar() {
 			SumCountRow row = QuerySumAndCount("PlayerCar", "IsBought");
-			if (row.Count >= 2) { 
+			if (row.Sum >= 2) { 
 				UpdateCount("achv_garage_1");
 			}
 		}
@@ -355,9 +355,9 @@ public class PlayerAchievementsModel : SqliteDataAccessModel {
  					&& installedUpgrades.Transmission >= TransmissionStagesCount) 
  				{ installedUpgradesCount++; }
  			}
- 			// This uses an exact match, not >=. For example, with 2 cars maxed, only carsNum 2
- 			// grants anything.
- 			if (installedUpgradesCount == carsNum) { 
+ 			// At least carsNum cars must be maxed. For example, with 2 cars maxed, carsNum 1 and 2
+ 			// both grant.
+ 			if (installedUpgradesCount >= carsNum) { 
  				if (carsNum == 1) { UpdateCount("achv_garage_14", 1); }
  				if (carsNum == 2) { UpdateCount("achv_garage_22", 1); }
  				if (carsNum == 3) { UpdateCount("achv_garage_23", 1); }

@@ -117,6 +117,7 @@ public class PlayerEventsModel : MonoBehaviour {
 				if (Events.CurrentEventId < Events.DAILY_EVENTS_COUNT-1) { 
 					Events.CurrentEventId++; 
 				}
+				Events.CurrentDailyEvent.IsCompleted = false;
 				Events.DaysInStreak++;
 				ShowGoldBannerOnStart = true;
 				ShowStockingBannerOnStart = true;

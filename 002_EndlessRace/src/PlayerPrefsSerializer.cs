@@ -32,68 +32,68 @@ public class PlayerPrefsSerializer
         string autoSaveString = PlayerPrefs.GetString(prefKey);
         if (!string.IsNullOrEmpty(autoSaveString))
         {
-            string[] splittedValues = autoSaveString.Split(delimiters, System.StringSplitOptions.RemoveEmptyEntries);
-            if(splittedValues.Length != fields.Count)
+            string[] splittedValues = autoSaveString.Split(delimiters, System.StringSplitOptions.None);
+            if(splittedValues.Length != fields.Count + 1)
                 return default(T);
             for (int i = 0; i < fields.Count; i++)
             {
                 
-                DebugNeutralizeOutput.Log(string.Format("Load field: {0} Value: {1} Type: {2}", fields[i], splittedValues[i], fields[i].GetValue(obj).GetType()));
+                DebugNeutralizeOutput.Log(string.Format("Load field: {0} Value: {1} Type: {2}", fields[i], splittedValues[i], fields[i].FieldType));
                 string strVal = splittedValues[i];
-                if (fields[i].GetValue(obj).GetType().BaseType == typeof (System.Enum))
+                if (fields[i].FieldType.BaseType == typeof (System.Enum))
                 {
-                    var val = System.Enum.Parse(fields[i].GetValue(obj).GetType(), strVal);
+                    var val = System.Enum.Parse(fields[i].FieldType, strVal);
                     fields[i].SetValue(obj, val);
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof (bool))
+                else if (fields[i].FieldType == typeof (bool))
                 {
                     fields[i].SetValue(obj, bool.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(float))
+                else if (fields[i].FieldType == typeof(float))
                 {
                     fields[i].SetValue(obj, float.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(short))
+                else if (fields[i].FieldType == typeof(short))
                 {
                     fields[i].SetValue(obj, short.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(int))
+                else if (fields[i].FieldType == typeof(int))
                 {
                     fields[i].SetValue(obj, int.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(long))
+                else if (fields[i].FieldType == typeof(long))
                 {
                     fields[i].SetValue(obj, long.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(char))
+                else if (fields[i].FieldType == typeof(char))
                 {
                     fields[i].SetValue(obj, char.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(System.Decimal))
+                else if (fields[i].FieldType == typeof(System.Decimal))
                 {
                     fields[i].SetValue(obj, System.Decimal.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(double))
+                else if (fields[i].FieldType == typeof(double))
                 {
                     fields[i].SetValue(obj, double.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(byte))
+                else if (fields[i].FieldType == typeof(byte))
                 {
                     fields[i].SetValue(obj, byte.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(ushort))
+                else if (fields[i].FieldType == typeof(ushort))
                 {
                     fields[i].SetValue(obj, ushort.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(uint))
+                else if (fields[i].FieldType == typeof(uint))
                 {
                     fields[i].SetValue(obj, uint.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(ulong))
+                else if (fields[i].FieldType == typeof(ulong))
                 {
                     fields[i].SetValue(obj, ulong.Parse(strVal));
                 }
-                else if (fields[i].GetValue(obj).GetType() == typeof(sbyte))
+                else if (fields[i].FieldType == typeof(sbyte))
                 {
                     fields[i].SetValue(obj, sbyte.Parse(strVal));
                 }

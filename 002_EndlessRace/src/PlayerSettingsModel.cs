@@ -442,8 +442,8 @@ public class PlayerSettingsModel : MonoBehaviour
 
 		set {
 			PlayerPrefs.SetInt ("RecoveryCount", value);
-			PlayerPrefs.Save ();
 			UpdateCRC ();
+			PlayerPrefs.Save ();
 
 		}
 
@@ -459,8 +459,8 @@ public class PlayerSettingsModel : MonoBehaviour
 
 		set {
 			PlayerPrefs.SetInt ("MagnetCount", value);
-			PlayerPrefs.Save ();
 			UpdateCRC ();
+			PlayerPrefs.Save ();
 
 			if (this.OnMagnetCountChanged != null) {
 				this.OnMagnetCountChanged.Invoke ();
@@ -482,9 +482,9 @@ public class PlayerSettingsModel : MonoBehaviour
 
 		set {
 			PlayerPrefs.SetInt ("LotteryCount", value);
-			PlayerPrefs.Save ();
-
 			UpdateCRC ();
+
+			PlayerPrefs.Save ();
 
 			if (this.OnLotteryCountChanged != null) {
 				

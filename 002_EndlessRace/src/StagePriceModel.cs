@@ -31,9 +31,9 @@ public class StagePriceModel : SqliteDataAccessModel {
 	}
 	
 	override public void DropIndex(){
-		string sql = "DROP INDEX \"StagePrice_CarId\"";
+		string sql = "DROP INDEX IF EXISTS \"StagePrice_CarId\"";
 		dbManager.Execute (sql);
-		sql = "DROP INDEX \"StagePrice_StageId\"";
+		sql = "DROP INDEX IF EXISTS \"StagePrice_StageId\"";
 		dbManager.Execute (sql);
 	}
 	

@@ -31,6 +31,19 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void ThePerformanceSettingsLoadWhenAnotherScriptReadsTheControllerBeforeItWakes()
+	{
+		using (Session s = new Session())
+		{
+			Object.DestroyImmediate(PerformanceController.Instance.gameObject);
+			PerformanceController performance = null;
+			Host.Build(() => { performance = Play.Common.Performance(); Assert.Same(performance, PerformanceController.Instance); });
+			s.Run("frames 1");
+			Assert.Same(performance, PerformanceController.Instance);
+		}
+	}
+
+	[Fact]
 	public void ArrowsAndTableSelectACarAndShowItsPriceAndBars()
 	{
 		Assert.Equal(new[] { "Coupe", "20000", "True", "x1.2", "Muscle", "True", "True", "Compact", "False" }, Run(Ready +
@@ -44,10 +57,13 @@ public class GarageTests
 	{
 		using (Session s = new Session())
 		{
+			PlayerAchievementsModel.Instance.BuySecondCar();
+			Assert.False(PlayerAchievementsModel.Instance.IsAchievementAchieved("achv_garage_1"));
 			Assert.Equal(new[] { "True", "Coupe", "50000", "30000", "False", "True", "True" }, s.Lines(Ready +
 				"click PlayerCarUI.OnRightArrowClick\nclick PlayerCarUI.OnBuy\nshow ConfirmDialogUI.IsVisible\nshow ConfirmDialogUI.Text\nshow SettingsUI.Money\n" +
 				"click ConfirmDialogUI.OnConfirmed\nshow SettingsUI.Money\nshow PlayerCarUI.IsBuyButtonVisible\nshow PlayerCarUI.CarsTable.2.IsBought\nshow PlayerCarUI.CarsTable.2.IsSelected"));
 			Assert.Equal(30000, Session.Money);
+			Assert.True(PlayerAchievementsModel.Instance.IsAchievementAchieved("achv_garage_1"));
 			s.Restart();
 			Assert.Equal(new[] { "Coupe", "True", "30000" }, s.Lines("show PlayerCarUI.SelectedCarName\nshow PlayerCarUI.CarsTable.2.IsBought\nshow SettingsUI.Money"));
 		}
@@ -217,6 +233,21 @@ public class GarageTests
 			Assert.Equal(new[] { "True", "0", "True", "YOU WON" }, s.Lines("click LotteryUI.Show\nshow LotteryUI.IsLotteryAvailable\nclick LotteryUI.OpenBox\nshow ModelSettings.LotteryCount\nwait 60\nshow InfoDialogUI.IsVisible\nshow InfoDialogUI.Title"));
 			Assert.True(settings.Money + settings.MagnetCount + settings.RecoveryCount > before);
 			Assert.Equal(new[] { "False", "True" }, s.Lines("click InfoDialogUI.OnOk\nclick LotteryUI.OpenBox\nshow LotteryUI.IsVisible\nshow PurchaseUI.IsVisible"));
+		}
+	}
+
+	[Fact]
+	public void ALotteryDrawIsKeptWhenTheAppIsKilledRightAfterIt()
+	{
+		using (Session s = new Session())
+		{
+			PlayerSettingsModel.Instance.LotteryCount = 1;
+			s.Restart();
+			s.Run("click LotteryUI.Show\nclick LotteryUI.OpenBox");
+			System.Func<string> counts = () => PlayerSettingsModel.Instance.LotteryCount + " " + PlayerSettingsModel.Instance.MagnetCount + " " + PlayerSettingsModel.Instance.RecoveryCount;
+			string drawn = counts();
+			Play.Game.Start(s.DataPath);
+			Assert.Equal(drawn, counts());
 		}
 	}
 

@@ -126,6 +126,27 @@ public class ModesTests
 	}
 
 	[Fact]
+	public void TheRepeatingLastDailyEventMustBeCompletedAgainEachDay()
+	{
+		using (Session s = new Session())
+		{
+			PlayerEventsModel.DailyEventsSet events = PlayerEventsModel.Instance.Events;
+			events.CurrentEventId = events.DaysInStreak = 3;
+			events.CurrentDailyEvent.IsCompleted = true;
+			events.InitialDateTime = DateTime.Now.AddDays(-4);
+			PlayerEventsModel.Instance.Save();
+			s.Restart();
+			events = PlayerEventsModel.Instance.Events;
+			Assert.Equal(4, events.DaysInStreak);
+			Assert.False(events.CurrentDailyEvent.IsCompleted);
+			events.InitialDateTime = events.InitialDateTime.AddDays(-1);
+			PlayerEventsModel.Instance.Save();
+			s.Restart();
+			Assert.Equal(0, PlayerEventsModel.Instance.Events.DaysInStreak);
+		}
+	}
+
+	[Fact]
 	public void TheEndScreenAloneShowsALostCompetitionAndItsRetryRacesItAgain()
 	{
 		using (Session s = new Session())
@@ -159,6 +180,9 @@ public class ModesTests
 			CompetitionModel model = (CompetitionModel)UnityEngine.Object.FindObjectOfType(typeof(CompetitionModel));
 			foreach (int place in new[] { 2, 3, 1, 2 }) model.UpdatePlace(2, place);
 			Assert.Equal(1, Row<Competition>("SELECT * FROM Competition WHERE Id = 2").Place);
+			Db.Execute("UPDATE Competition SET Place = 0 WHERE Id = 3");
+			model.UpdatePlace(3, 2);
+			Assert.Equal(2, Row<Competition>("SELECT * FROM Competition WHERE Id = 3").Place);
 		}
 	}
 
