@@ -62,6 +62,7 @@ public class CameraInterface : MonoBehaviour {
 	}
 	
 	RotateAroundData rotateAround = new RotateAroundData();
+	Coroutine flashRoutine;
 	
 	void Awake() {
 		myCamera = camera;
@@ -93,8 +94,8 @@ public class CameraInterface : MonoBehaviour {
 	
 	public void ApplyFlash(Vector4 target, float duration, float fade)
 	{
-		StopCoroutine("ApplyFlashHelper");
-		StartCoroutine(ApplyFlashHelper(target, duration, fade));
+		if (flashRoutine != null) StopCoroutine(flashRoutine);
+		flashRoutine = StartCoroutine(ApplyFlashHelper(target, duration, fade));
 	}
 	
 	public void SetDimming(bool dim) {
@@ -102,7 +103,7 @@ public class CameraInterface : MonoBehaviour {
 	}
 	
 	public void FollowPoints(Transform[] points, float T) {
-		if (points == null || points.Length == 0)
+		if (points == null || points.Length < 2)
 			return;
 		if (carCam != null)
 		{
@@ -115,7 +116,7 @@ public class CameraInterface : MonoBehaviour {
 		followPoints.points = points;
 		followPoints.T = T;
 		// Each pair gets an equal share of T; for example, 4 points with T = 2 give ti = 1.
-		followPoints.ti = 2 * T / points.Length;
+		followPoints.ti = T / (points.Length / 2);
 		followPoints.state = true;
 	}
 	
@@ -142,7 +143,7 @@ public class CameraInterface : MonoBehaviour {
 	void Update() {
 		if (followPoints.state) {
 			float dt = Time.time - followPoints.t0;
-			if (dt <= followPoints.T) {
+			if (dt < followPoints.T) {
 				// calc current t range 
 				int i = Mathf.FloorToInt(dt/followPoints.ti);
 				float lt = dt/followPoints.ti - i;

@@ -5,6 +5,7 @@ public class CarInterface : MonoBehaviour
 {
     private float applyForceStart, applyForceDuration;
     private float force;
+    private Coroutine powerMultRoutine, gripRoutine;
 
     /// <summary>
     /// After the duration the multiplier goes back to 1, not to whatever value it had before.
@@ -18,8 +19,8 @@ public class CarInterface : MonoBehaviour
 
     public void ApplyPowerMult(float target, float duration)
     {
-        StopCoroutine("ApplyPowerMultHelper");
-        StartCoroutine(ApplyPowerMultHelper(target, duration));
+        if (powerMultRoutine != null) StopCoroutine(powerMultRoutine);
+        powerMultRoutine = StartCoroutine(ApplyPowerMultHelper(target, duration));
     }
 
     /// <summary>
@@ -37,8 +38,8 @@ public class CarInterface : MonoBehaviour
 
     public void ApplyGrip(float target, float duration)
     {
-        StopCoroutine("ApplyGripHelper");
-        StartCoroutine(ApplyGripHelper(target, duration));
+        if (gripRoutine != null) StopCoroutine(gripRoutine);
+        gripRoutine = StartCoroutine(ApplyGripHelper(target, duration));
     }
 
     /// <summary>

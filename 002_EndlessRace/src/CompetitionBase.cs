@@ -90,6 +90,7 @@ public class CompetitionBase : MonoBehaviour
 		{
 			Debug.LogWarning("No times for the competition");
 			Complete();
+			return;
 		}
 
 		Player.countdown.onGo += Go;

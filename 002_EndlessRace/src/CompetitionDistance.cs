@@ -63,7 +63,7 @@ public class CompetitionDistance : CompetitionBase
 			// zero.
 			validDistance = PlayerCar.current.distance;
 		}
-		else if (currentDistance >= distance) {
+		else if (enabled && currentDistance >= distance) {
 			Complete(true);
 		}
 	}

@@ -49,13 +49,13 @@ public class DamageCounter : MonoBehaviour
     public void Invincible(float duration)
     {
         StopCoroutine("Invincibility");
-        StartCoroutine(Invincibility(duration));
+        StartCoroutine("Invincibility", duration);
     }
 
     private void SetHP(float newHP)
 	{
-		// hp is not clamped, so it can fall below zero.
-		hp = newHP;
+		// hp is clamped at zero, so a fatal hit leaves it at exactly zero.
+		hp = Mathf.Max(newHP, 0);
 
 		if(PerformanceController.Instance.CurrentPerfSetting.IsCarSmokeFire)
 		{

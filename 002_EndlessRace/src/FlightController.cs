@@ -18,7 +18,8 @@ using UnityEngine;
 		}
 
 		void OnDisable () {
-			if (PlayerCar.IsActive()) {
+			// Restores only a limit that OnEnable saved.
+			if (PlayerCar.IsActive() && oldAngularVelocity > 0f) {
 				PlayerCar.currentRigidbody.maxAngularVelocity = oldAngularVelocity;
 			}
 		}

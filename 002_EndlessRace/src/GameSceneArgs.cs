@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Small stack of race arguments that survives scene loads. index points one past the current
-/// entry, and capacity counts the entries pushed.
+/// entry, and capacity counts the entries held; a push drops those after the current one.
 /// </summary>
 public class GameSceneArgs : MonoBehaviour
 {
@@ -91,7 +91,7 @@ public class GameSceneArgs : MonoBehaviour
 		if (this.index < this.values.Length)
 		{
 			this.values[this.index++] = vals;
-			this.capacity++;
+			this.capacity = this.index;
 		}
 		else
 		{

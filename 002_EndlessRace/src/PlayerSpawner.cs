@@ -50,7 +50,7 @@ public class PlayerSpawner : MonoBehaviour {
         // Restarting resets the timer, so calling this again during the phase extends it.
         StopCoroutine("Etherial");
         ethereal = true;
-        StartCoroutine(Etherial());
+        StartCoroutine("Etherial");
     }
 
     IEnumerator Etherial() {

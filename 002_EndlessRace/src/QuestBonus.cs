@@ -68,16 +68,15 @@ public class QuestBonus : QuestBase
 			// and is not counted.
 			if (objective.forbid != null && objective.forbid == true && (objective.mask & (int)type) != 0) { lastForbiddenItem = PlayerCar.current.distance; return; }
 			// Without forbid, only pickups matching the mask count; others reset the run.
-			if ((objective.mask & (int)type) == 0) { lastForbiddenItem = PlayerCar.current.distance; return; } // Not found
+			if (objective.forbid != true && (objective.mask & (int)type) == 0) { lastForbiddenItem = PlayerCar.current.distance; return; } // Not found
 		}
 		else {
 			// With no mask and forbid set, every pickup resets the run.
 			if (objective.forbid != null && objective.forbid == true) { lastForbiddenItem = PlayerCar.current.distance; return; }
 		}
 		count++;
-		// Casting a null count throws here, so count mode and a null count do not mix on this
-		// path.
-		if (onQuestBonus != null) onQuestBonus(index, count, (int)objective.count);
+		// Only a count quest reports its count, as in Start.
+		if (onQuestBonus != null && objective.count.HasValue) onQuestBonus(index, count, (int)objective.count);
 		if (objective.count != null && objective.count != null && count >= objective.count) Suspend(true);
 	}
 }

@@ -20,7 +20,7 @@ public abstract class QuestObjective
 	}
 
 	protected float? ParseFloat(string s) {
-		return string.IsNullOrEmpty(s) ? null : float.Parse(s) as float?;
+		return string.IsNullOrEmpty(s) ? null : float.Parse(s, System.Globalization.CultureInfo.InvariantCulture) as float?;
 	}
 
 	protected bool? ParseFlag(string s) {

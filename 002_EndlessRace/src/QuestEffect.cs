@@ -22,6 +22,13 @@ public class QuestEffect : QuestBase
 		if (objective.crashes != null) PlayerCar.current.onCollide += OnCollide;
 	}
 	
+	protected override void CleanUp()
+	{
+		base.CleanUp();
+		Player.effects.onEffect -= OnEffect;
+		PlayerCar.current.onCollide -= OnCollide;
+	}
+	
 	void OnEffect(PlayerEffect e, PlayerEffectController.Status status)
 	{
 		if (!objective.effect.HasValue || e.type != objective.effect) return;

@@ -12,6 +12,12 @@ public class QuestJump : QuestBase
 		Player.jump.onJump += OnJump;
 	}
 
+	protected override void CleanUp()
+	{
+		base.CleanUp();
+		Player.jump.onJump -= OnJump;
+	}
+
 	void OnJump(bool status)
 	{
 		// A jump counts on landing (status false) when it reaches the minimum length, or always

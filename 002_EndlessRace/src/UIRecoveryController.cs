@@ -23,7 +23,7 @@ public class UIRecoveryController : IPauseSubscriber
     public UISlider CountdownSlider;
     public float startAnimTime;
 
-    float AnimationSpeed = .0055f;
+    float AnimationSpeed = .275f;
 
 
 	void Reset()
@@ -127,7 +127,7 @@ public class UIRecoveryController : IPauseSubscriber
 	{
 		if (IsRecovering)
 		{
-			CountdownSlider.sliderValue -= AnimationSpeed;
+			CountdownSlider.sliderValue -= AnimationSpeed * dt;
 			if (CountdownSlider.sliderValue <= 0)
 			{
 				IsRecovering = false;
@@ -140,7 +140,7 @@ public class UIRecoveryController : IPauseSubscriber
     {
         if (RecoveryPanel != null)
         {
-#if !UNITY_WEBPLAYER && !UNITY_BLACKBERRY && !UNITY_WP8
+#if !UNITY_WEBPLAYER && !UNITY_BLACKBERRY
         if (TapjoyController.Instance != null)
             TapjoyController.Instance.ReviveReceived -= OnReviveReceived;
 #endif

@@ -145,6 +145,21 @@ public class ModesTests
 	}
 
 	[Fact]
+	public void ARaceWonAfterARetryOffersOnlyTheNextRaceItQueued()
+	{
+		using (Session s = new Session())
+		{
+			GameSceneArgs args = GameSceneArgs.Instance;
+			args.Set(new GameSceneArgs.Values(GameSceneArgs.RaceModes.Competition, 1, false));
+			args.Push(new GameSceneArgs.Values(GameSceneArgs.RaceModes.Story, 1, false));
+			args.CollapseToPrevious();
+			args.Push(new GameSceneArgs.Values(GameSceneArgs.RaceModes.Story, 1, false));
+			Assert.False(args.HasMoreArgs());
+			Assert.Equal(GameSceneArgs.RaceModes.Story, args.GetNext().RaceMode);
+		}
+	}
+
+	[Fact]
 	public void ALostCompetitionPaysNoRewardKeepsItsBestPlaceAndOffersTheLevelsCompetition()
 	{
 		using (Session s = new Session())

@@ -199,6 +199,25 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void AForbidBonusQuestRestartsItsDistanceOnlyOnAForbiddenPickUp()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, 6f);
+			QuestBonus q = (QuestBonus)new ObjectiveBonus { mask = (int)ItemType.Oil, distance = 5000, forbid = true }.AddSelf(new GameObject("Quest"));
+			s.Run("wait 1");
+			int picked = 0;
+			q.onQuestBonus += (i, c, t) => { };
+			Player.backpack.onItem += i => picked++;
+			Pick(s, "Cash");
+			Assert.Equal(1, picked);
+			Assert.True(q.CurrentDistance() > 10f, "an allowed pick-up keeps the run: " + q.CurrentDistance());
+			Pick(s, "Oil");
+			Assert.True(q.CurrentDistance() < 5f);
+		}
+	}
+
+	[Fact]
 	public void ACrashDamagesDeathOffersARecoveryAndOneIsSpent()
 	{
 		using (Session s = new Session())
@@ -231,8 +250,9 @@ public class RaceTests
 			PlayerSettingsModel.Instance.RecoveryCount = 0;
 			s.Run(Story + "wait 4");
 			Player.damage.hp = 10f;
-			string[] o = s.Lines("press RightArrow 1\nwait 7\nlabel RecoveryCount\ntap RecoveryButton\nshow InfoDialogUI.Title\nshow RecoveryPanel\nscene\nwait 5\nscene");
-			Assert.Equal(new[] { "0", "PURCHASE CANCELED", "shown: RecoveryButton, RecoveryCount, RecoveryCountdown", "GameScene", "EndGameScene" }, o);
+			PerformanceController.Instance.CurrentPerfSetting.IsCarSmokeFire = true;
+			string[] o = s.Lines("press RightArrow 1\nwait 7\nshow DeathFire\nlabel RecoveryCount\ntap RecoveryButton\nshow InfoDialogUI.Title\nshow RecoveryPanel\nscene\nwait 5\nscene");
+			Assert.Equal(new[] { "shown", "0", "PURCHASE CANCELED", "shown: RecoveryButton, RecoveryCount, RecoveryCountdown", "GameScene", "EndGameScene" }, o);
 		}
 	}
 
@@ -341,6 +361,24 @@ public class RaceTests
 			Assert.Equal((int)(m * 10), Player.cash.points - points);
 			for (int i = 0; i < 25; i++) Player.cash.SendMessage("OnNearMiss", Player.cash.gameObject);
 			Assert.Equal(new[] { "21", "21", "1" }, s.Lines("show PlayerCarGameUI.NearMissCashMultiplier\nwait 4.5\nshow PlayerCarGameUI.NearMissCashMultiplier\nwait 1\nshow PlayerCarGameUI.NearMissCashMultiplier"));
+		}
+	}
+
+	[Fact]
+	public void APickUpTakenAgainLastsItsFullTimeAgain()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, 6f);
+			string[] items = { "Turbo", "Oil", "Invincibility" };
+			foreach (string item in items) Pick(s, item);
+			s.Run("wait 3");
+			foreach (string item in items) Pick(s, item);
+			s.Run("wait 2.5");
+			Assert.Equal(1.5f, PlayerCar.drivetain.powerMultiplier);
+			Assert.True(PlayerCar.arcader.allowSlips);
+			s.Run("wait 5");
+			Assert.True(Player.damage.invincible);
 		}
 	}
 
