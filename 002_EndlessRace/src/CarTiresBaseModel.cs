@@ -16,9 +16,9 @@ public class CarTiresBaseModel : SqliteDataAccessModel
 	}
 	
 	override public void DropIndex(){
-		string sql = "DROP INDEX \"CarTires_CarId\"";
+		string sql = "DROP INDEX IF EXISTS \"CarTires_CarId\"";
 		dbManager.Execute (sql);
-		sql = "DROP INDEX \"CarTires_TiresTypeId\"";
+		sql = "DROP INDEX IF EXISTS \"CarTires_TiresTypeId\"";
 		dbManager.Execute (sql);
 	}
 	

@@ -38,9 +38,9 @@ public class CarUpgradeParamsModel : SqliteDataAccessModel
     {
         // These names must match the indexes the table creation makes for the indexed CarId and
         // StageId columns.
-        string sql = "DROP INDEX \"CarUpgradeParams_CarId\"";
+        string sql = "DROP INDEX IF EXISTS \"CarUpgradeParams_CarId\"";
         dbManager.Execute(sql);
-        sql = "DROP INDEX \"CarUpgradeParams_StageId\"";
+        sql = "DROP INDEX IF EXISTS \"CarUpgradeParams_StageId\"";
         dbManager.Execute(sql);
     }
 

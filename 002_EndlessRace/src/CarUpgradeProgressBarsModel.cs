@@ -115,7 +115,7 @@ public class CarUpgradeProgressBarsModel : SqliteDataAccessModel
 	}
 	
 	override public void DropIndex(){
-		string sql = "DROP INDEX \"CarUpgradeProgressBars_CarId\"";
+		string sql = "DROP INDEX IF EXISTS \"CarUpgradeProgressBars_CarId\"";
 		dbManager.Execute (sql);
 	}
 }

@@ -44,7 +44,7 @@ public class CarVisualUpgradeParamsModel : SqliteDataAccessModel {
 	}
 	
 	override public void DropIndex(){
-		string sql = "DROP INDEX \"CarVisualUpgradeParams_CarId\"";
+		string sql = "DROP INDEX IF EXISTS \"CarVisualUpgradeParams_CarId\"";
 		dbManager.Execute (sql);
 	}
 }

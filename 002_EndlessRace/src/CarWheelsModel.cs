@@ -79,9 +79,9 @@ public class CarWheelsModel : SqliteDataAccessModel {
 	}
 	
 	override public void DropIndex(){
-		string sql = "DROP INDEX \"CarWheels_Id\"";
+		string sql = "DROP INDEX IF EXISTS \"CarWheels_Id\"";
 		dbManager.Execute (sql);
-		sql = "DROP INDEX \"CarWheels_CarId\"";
+		sql = "DROP INDEX IF EXISTS \"CarWheels_CarId\"";
 		dbManager.Execute (sql);
 	}
 

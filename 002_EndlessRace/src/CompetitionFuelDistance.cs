@@ -41,11 +41,11 @@ public class CompetitionFuelDistance : CompetitionBase
 		base.FixedUpdate();
 		// After the tank empties, the run fails once the remaining distance is beyond the coasting
 		// estimate. With k = 0.1 and speed 20, 25 m left gives 50 > 40, so it fails.
-		if (empty && 2.0f * (distance - PlayerCar.current.distance) > lowStopCoefficient * PlayerCar.current.speed * PlayerCar.current.speed)
+		if (enabled && empty && 2.0f * (distance - PlayerCar.current.distance) > lowStopCoefficient * PlayerCar.current.speed * PlayerCar.current.speed)
 		{
 			Complete(false);
 		}
-		if (currentDistance >= distance) {
+		if (enabled && currentDistance >= distance) {
 			Complete(true);
 		}
 	}

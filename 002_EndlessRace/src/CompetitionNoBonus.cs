@@ -19,9 +19,9 @@ public class CompetitionNoBonus : CompetitionBase {
 	protected override void FixedUpdate() {
 		base.FixedUpdate();
 
-		// Checked every physics step; Complete may run on more than one step once the distance is
-		// reached.
-		if (PlayerCar.current.distance >= distance) {
+		// Checked every physics step; Complete disables this, so it runs once, and not after the
+		// time ran out in the same step.
+		if (enabled && PlayerCar.current.distance >= distance) {
 			Complete(true, null);
 		}
 	}

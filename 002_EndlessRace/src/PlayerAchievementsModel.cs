@@ -157,9 +157,9 @@ public class PlayerAchievementsModel : SqliteDataAccessModel {
 
 	public override void DropIndex() {
 		string query;
-		query = "DROP INDEX \"PlayerAchievement_Key\"";
+		query = "DROP INDEX IF EXISTS \"PlayerAchievement_Key\"";
 		dbManager.Execute(query);
-		query = "DROP INDEX \"PlayerAchievement_Type\"";
+		query = "DROP INDEX IF EXISTS \"PlayerAchievement_Type\"";
 		dbManager.Execute(query);
 	}
 	/// <summary>

@@ -19,7 +19,7 @@ public class PlayerCarBaseModel : SqliteDataAccessModel
 	public override void DropIndex() 
     {
 		string query;
-		query = "DROP INDEX \"PlayerCar_Id\"";
+		query = "DROP INDEX IF EXISTS \"PlayerCar_Id\"";
 		dbManager.Execute(query);
 	}
 

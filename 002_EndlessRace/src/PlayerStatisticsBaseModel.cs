@@ -20,7 +20,7 @@ public class PlayerStatisticsBaseModel : SqliteDataAccessModel
 
 		public override void DropIndex ()
 		{
-				string query = "DROP INDEX \"PlayerStatistics_Key\"";
+				string query = "DROP INDEX IF EXISTS \"PlayerStatistics_Key\"";
 
 				dbManager.Execute (query);
 		}

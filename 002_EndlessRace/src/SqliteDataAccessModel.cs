@@ -54,7 +54,7 @@ public abstract class SqliteDataAccessModel : GameObjectController
     {
         // Indexes are dropped first through the subclass, which names them as "Table_Column".
         DropIndex();
-        string query = "DROP TABLE \"" + TableName + "\"";
+        string query = "DROP TABLE IF EXISTS \"" + TableName + "\"";
         dbManager.Execute(query);
     }
 

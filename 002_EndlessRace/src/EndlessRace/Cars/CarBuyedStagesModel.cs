@@ -54,7 +54,7 @@ public class CarBuyedStagesModel : SqliteDataAccessModel
 
     public override void DropIndex()
     {
-        string query = "DROP INDEX \"CarBuyedStages_CarId\"";
+        string query = "DROP INDEX IF EXISTS \"CarBuyedStages_CarId\"";
         dbManager.Execute(query);
     }
 

@@ -78,9 +78,9 @@ public class CarExhaustModel : SqliteDataAccessModel
 
     public override void DropIndex()
     {
-        string query = "DROP INDEX \"CarExhaust_Id\"";
+        string query = "DROP INDEX IF EXISTS \"CarExhaust_Id\"";
         dbManager.Execute(query);
-        query = "DROP INDEX \"CarExhaust_CarId\"";
+        query = "DROP INDEX IF EXISTS \"CarExhaust_CarId\"";
         dbManager.Execute(query);
     }
 

@@ -52,7 +52,7 @@ public class CarInstalledUpgradesModel : SqliteDataAccessModel
 
     public override void DropIndex()
     {
-        string query = "DROP INDEX \"CarInstalledUpgrades_CarId\"";
+        string query = "DROP INDEX IF EXISTS \"CarInstalledUpgrades_CarId\"";
         dbManager.Execute(query);
     }
 

@@ -41,7 +41,7 @@ public class CarPaintModel : SqliteDataAccessModel
 
     public override void DropIndex()
     {
-        string query = "DROP INDEX \"CarPaint_CarId\"";
+        string query = "DROP INDEX IF EXISTS \"CarPaint_CarId\"";
         dbManager.Execute(query);
     }
 

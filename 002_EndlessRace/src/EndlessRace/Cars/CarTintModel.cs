@@ -53,7 +53,7 @@ public class CarTintModel : SqliteDataAccessModel
 
     public override void DropIndex()
     {
-        string query = "DROP INDEX \"CarTint_CarId\"";
+        string query = "DROP INDEX IF EXISTS \"CarTint_CarId\"";
         dbManager.Execute(query);
     }
 
