@@ -12,7 +12,7 @@ public class Batcher : MonoBehaviour {
 	}
 	
 	public void Batch() {
-		if (objects == null) {
+		if (objects == null || objects.Length == 0) {
 			batchOk = true;
 			// With no list, every child of this object is combined.
 			StaticBatchingUtility.Combine(gameObject);

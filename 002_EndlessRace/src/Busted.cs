@@ -55,7 +55,7 @@ using UnityEngine;
 			if (bustedSoon) {
 				// One step per reportTimeout of slow or backward driving; with defaults the car is
 				// busted after 6 seconds.
-				if (timeFromStarted / reportTimeout > reportedStep) {
+				if (timeFromStarted / reportTimeout >= reportedStep + 1) {
 					reportedStep ++;
 
 					// Equality fires busted once; the component then disables itself so the count

@@ -112,7 +112,7 @@ public class CameraToPosition : MonoBehaviour {
 				// Counts as arrived within about 0.32 units (squared distance 0.1) and 0.1 degrees
 				// of yaw.
 				if ( ( transform.position - NewPivot.transform.position ).sqrMagnitude < 0.1 ) {
-					if ( Mathf.Abs( transform.localRotation.eulerAngles.y - NewPivot.transform.localRotation.eulerAngles.y ) < 0.1 ) {
+					if ( Mathf.Abs( Mathf.DeltaAngle( transform.localRotation.eulerAngles.y, NewPivot.transform.localRotation.eulerAngles.y ) ) < 0.1 ) {
 						if ( state != States.Modes ) {
 							state = States.RotateOver;
 							if ( !ActionButtonsUI.IsVisible ) {

@@ -15,9 +15,9 @@ public class ExhaustCameraController : BaseUpgradesCameraController {
 
 	public override void InitRotating(){
 		base.InitRotating();
-		float diff = Camera3d.transform.eulerAngles.y - currentPedestal.transform.eulerAngles.y ;
-		// Chooses the spin direction from the signed yaw gap, e.g. a gap of 90 spins up and a gap
-		// of 270 spins down.
+		float diff = Mathf.DeltaAngle(currentPedestal.transform.eulerAngles.y, Camera3d.transform.eulerAngles.y);
+		// Chooses the spin direction from the signed yaw gap taken the short way round, e.g. a gap
+		// of 90 spins up and a gap of 270 (-90) spins down.
 		if(diff >= 0 && diff <= 180){
 			pedestalRotate.SetRotationDir(Vector3.up);
 		}else{
@@ -27,7 +27,7 @@ public class ExhaustCameraController : BaseUpgradesCameraController {
 
 	protected override void HandleRotateState (){
 		base.HandleRotateState ();
-		float diff = Mathf.Abs(currentPedestal.transform.rotation.eulerAngles.y - YCamAngle);
+		float diff = Mathf.Abs(Mathf.DeltaAngle(currentPedestal.transform.rotation.eulerAngles.y, YCamAngle));
 		SlowDownPedestalRotation(diff);
 		// Within 1 degree the pedestal stops.
 		if(diff<1){

@@ -36,7 +36,7 @@ public class FS_ShadowAtlas : MonoBehaviour
 		index %= atlasCount;
 		
 		s.uvs.x = (float)(index % atlasXCount) / atlasXCount;
-		s.uvs.y = (float)(index / atlasYCount) / atlasYCount;
+		s.uvs.y = (float)(index / atlasXCount) / atlasYCount;
 		
 		s.uvs.width = 1.0f / atlasXCount;
 		s.uvs.height = 1.0f / atlasYCount;

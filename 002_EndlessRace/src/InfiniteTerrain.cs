@@ -127,9 +127,11 @@ public class InfiniteTerrain : MonoBehaviour
 
         if (trafficPool == null)
         {
-            // Find returns null when no such object exists, and reading its gameObject then throws
-            // before the null check below.
-            trafficPool = GameObject.Find("Traffic Pool").gameObject.GetComponent<GameObjectPool>();
+            GameObject poolObject = GameObject.Find("Traffic Pool");
+            if (poolObject != null)
+            {
+                trafficPool = poolObject.GetComponent<GameObjectPool>();
+            }
         }
         
         

@@ -48,6 +48,8 @@ public class PlayerLane : MonoBehaviour {
 
     void Start() { dynamics = PlayerCar.current.GetComponent<CarDynamics>(); }
 
+    void OnDestroy() { TerrainFork.onFork -= OnFork; }
+
     void OnNewSegment(GameObject segment) {
         CenterLine lines = segment.GetComponent<CenterLine>();
 

@@ -103,7 +103,7 @@ public class ScreenshotMenuEffect : MonoBehaviour
 		FourTapCone  (buffer2, buffer, 1);
 		Material extraMat = extraMaterial;
 		if (extraMat == null)
-			Graphics.Blit(buffer2, destination);
+			Graphics.Blit(buffer, destination);
 		else
 			Graphics.Blit(buffer, destination, extraMat);
 		

@@ -48,7 +48,7 @@ public class SimpleParticles : MonoBehaviour
     
 	private void Update ()
     {
-        if (timeStart > 0)
+        if (timeStart >= 0)
         {
             float t = Time.time - timeStart;
 
@@ -67,7 +67,7 @@ public class SimpleParticles : MonoBehaviour
             if (t >= duration)
             {
                 gameObject.SetActive(false);
-                timeStart = 0;
+                timeStart = -1;
             }
         }
 	}

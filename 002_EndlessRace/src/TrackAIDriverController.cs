@@ -193,15 +193,14 @@ public class TrackAIDriverController : MonoBehaviour
             return null;
         }
 
-        // Counted before AddCar, so a failed AddCar leaves the count one higher with the car
-        // already pooled.
-        carsCount++;
-
 		TrafficController ctrl = car.GetComponent<TrafficController>();
 		if (!AddCar(car.transform, ctrl, lanes, laneIndex, p)) {
 			trafficPool.Put(car);
 			return null;
 		}
+
+        // Counted only once AddCar has taken the car.
+        carsCount++;
 
         return car;
     }
@@ -264,6 +263,9 @@ public class TrackAIDriverController : MonoBehaviour
         }
 
 		GameObject car = CopPoolController.pool.Get(position, Quaternion.identity);
+		if (car == null) {
+			return;
+		}
         AIDriverController ctrl = car.GetComponent<AIDriverController>();
         ctrl.SetNewWaypointSet(gameObject.name, "WP", 60F, 1, "FreePoints");
 
@@ -308,6 +310,7 @@ public class TrackAIDriverController : MonoBehaviour
             if (CheckIfRunner(c)) {
                 IsRunnerOnTrack = false;
             }
+			c.GetComponent<TrafficPosition>().onLastWaypoint -= OnLastWaypoint;
 			FreeCar(c);
 		}
         // Subtracted in one step after the loop, since FreeCar does not touch the count.

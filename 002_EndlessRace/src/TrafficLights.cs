@@ -124,11 +124,11 @@ public class TrafficLights : MonoBehaviour
 		if (Random.Range (0, 100) >= signallingPercentage) {
 			return ;
 		}
-		if (horns != null && Random.Range (0, 100) < hornProbability) {
+		if (horns.Length > 0 && Random.Range (0, 100) < hornProbability) {
 			horns [Random.Range (0, horns.Length)].Play ();
 		}
 		StopCoroutine ("TimedEmergency");
-		StartCoroutine (TimedEmergency (flashPerioud));
+		StartCoroutine ("TimedEmergency", flashPerioud);
 	}
 
 }

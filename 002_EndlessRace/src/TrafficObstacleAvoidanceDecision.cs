@@ -38,7 +38,7 @@ public class TrafficObstacleAvoidanceTiming
 
 	/// <summary>
 	/// True once need has held for the random interval, then clears need, which starts the hold
-	/// period.
+	/// period, and starts the wait again.
 	/// </summary>
 	public bool ReadyCheck ()
 	{
@@ -46,6 +46,7 @@ public class TrafficObstacleAvoidanceTiming
 			return false;
 		}
 		need = false;
+		needTime = Time.time;
 		return true;
 	}
 }

@@ -119,13 +119,13 @@ public class TrafficObstacleDetector : MonoBehaviour
 		dirForward.direction = Vector3.forward;
 		// The angled probes sit at half the avoidance angle, 25 degrees by default, off the
 		// forward and rear axes.
-		dirLeftForward.direction = Quaternion.Euler (0, obstacleAvoidanceAngle / 2, 0) * dirForward.direction;
-		dirRightForward.direction = Quaternion.Euler (0, -obstacleAvoidanceAngle / 2, 0) * dirForward.direction;
+		dirLeftForward.direction = Quaternion.Euler (0, -obstacleAvoidanceAngle / 2, 0) * dirForward.direction;
+		dirRightForward.direction = Quaternion.Euler (0, obstacleAvoidanceAngle / 2, 0) * dirForward.direction;
 		dirLeft.direction = -1 * Vector3.right;
 		dirRight.direction = Vector3.right;
 		Vector3 rv = -1 * dirForward.direction;
-		dirLeftRear.direction = Quaternion.Euler (0, -obstacleAvoidanceAngle / 2, 0) * rv;
-		dirRightRear.direction = Quaternion.Euler (0, obstacleAvoidanceAngle / 2, 0) * rv;
+		dirLeftRear.direction = Quaternion.Euler (0, obstacleAvoidanceAngle / 2, 0) * rv;
+		dirRightRear.direction = Quaternion.Euler (0, -obstacleAvoidanceAngle / 2, 0) * rv;
 		// dirForward is left out because Update probes it on its own from two origins.
 		directions = new DirectionData[]{ dirLeftForward, dirRightForward, dirLeft, dirRight, dirLeftRear, dirRightRear };
 	}

@@ -77,7 +77,7 @@ public class UIButtonPressed : MonoBehaviour
 		alphaAnimation.duration = alphaInitialFadeTime;
 		alphaAnimation.startValue = alphaMaxVal;
 		alphaAnimation.delta = alphaMinVal - alphaMaxVal + 0.01f;
-		alphaAnimation.state = true;
+		alphaAnimation.state = panel != null;
 		
     }
 

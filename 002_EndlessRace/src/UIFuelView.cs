@@ -55,8 +55,7 @@ public class UIFuelView : MonoBehaviour {
 				EmptyArrow.transform.localPosition = new Vector3(tmpStep, EmptyArrow.transform.localPosition.y, EmptyArrow.transform.localPosition.z);
 			}
 			float tmpNvolume = Player.fuel.normalizedVolume;
-			// Each eighth of the tank lights one more division. At 0.875 or above no branch runs,
-			// so the divisions keep whatever they showed last.
+			// Each eighth of the tank lights one more division.
 			if(tmpNvolume <= 0)
 			{
 				EnableFuelDivs(0);
@@ -99,6 +98,10 @@ public class UIFuelView : MonoBehaviour {
 			else if(tmpNvolume < 0.875f)
 			{
 				EnableFuelDivs(7);
+			}
+			else
+			{
+				EnableFuelDivs(8);
 			}
 		}
 

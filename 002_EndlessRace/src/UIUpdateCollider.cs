@@ -44,7 +44,7 @@ public class UIUpdateCollider : MonoBehaviour
 		{
 			if (targetTransform.GetComponent<UISlicedSprite>().pivot==UIWidget.Pivot.Bottom)
 			{
-				cachedCollider.center=cachedCollider.center+new Vector3(0,sizeoffset.y*targetTransform.localScale.y/-2,depth);
+				cachedCollider.center=cachedCollider.center+new Vector3(0,sizeoffset.y*targetTransform.localScale.y/2,depth);
 			}
 			else if (targetTransform.GetComponent<UISlicedSprite>().pivot==UIWidget.Pivot.BottomLeft)
 			{
@@ -56,8 +56,7 @@ public class UIUpdateCollider : MonoBehaviour
 			}
 			else if (targetTransform.GetComponent<UISlicedSprite>().pivot==UIWidget.Pivot.Top)
 			{
-				// The Top pivot adds 0 in z, unlike the other branches, which add depth.
-				cachedCollider.center=cachedCollider.center+new Vector3(0,sizeoffset.y*targetTransform.localScale.y/-2,0);
+				cachedCollider.center=cachedCollider.center+new Vector3(0,sizeoffset.y*targetTransform.localScale.y/-2,depth);
 			}
 			else if (targetTransform.GetComponent<UISlicedSprite>().pivot==UIWidget.Pivot.TopLeft)
 			{
@@ -77,8 +76,7 @@ public class UIUpdateCollider : MonoBehaviour
 			}
 			else if (targetTransform.GetComponent<UISlicedSprite>().pivot==UIWidget.Pivot.Center)
 			{
-				// The Center pivot adds the current center to itself.
-				cachedCollider.center=cachedCollider.center+new Vector3(cachedCollider.center.x,cachedCollider.center.y,depth);
+				cachedCollider.center=cachedCollider.center+new Vector3(0,0,depth);
 			}
 		}
      }

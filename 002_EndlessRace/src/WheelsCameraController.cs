@@ -25,7 +25,7 @@ public class WheelsCameraController : BaseUpgradesCameraController
 		// Each pedestal needs children named LPointName and RPointName, or later reads throw.
 		LPoint = currentPedestal.transform.Find(LPointName);
 		RPoint = currentPedestal.transform.Find(RPointName);
-		float num = base.Camera3d.transform.eulerAngles.y - LPoint.eulerAngles.y;
+		float num = Mathf.DeltaAngle(LPoint.eulerAngles.y, base.Camera3d.transform.eulerAngles.y);
 		if (0f <= num && num <= 180f)
 		{
 			pedestalRotate.SetRotationDir(Vector3.up);
@@ -39,9 +39,9 @@ public class WheelsCameraController : BaseUpgradesCameraController
 	protected override void HandleRotateState()
 	{
 		base.HandleRotateState();
-		// No 360 wrap is applied. For example, 359 against 1 gives 358, not 2.
-		float angle = Mathf.Abs(LPoint.transform.rotation.eulerAngles.y - this.YCamAngle);
-		float angle2 = Mathf.Abs(RPoint.transform.rotation.eulerAngles.y - this.YCamAngle);
+		// The gap is taken the short way round, so 359 against 1 gives 2.
+		float angle = Mathf.Abs(Mathf.DeltaAngle(LPoint.transform.rotation.eulerAngles.y, this.YCamAngle));
+		float angle2 = Mathf.Abs(Mathf.DeltaAngle(RPoint.transform.rotation.eulerAngles.y, this.YCamAngle));
 		base.SlowDownPedestalRotation(angle);
 		base.SlowDownPedestalRotation(angle2);
 		// Rotation stops once either side is within 1 degree of the camera yaw.
