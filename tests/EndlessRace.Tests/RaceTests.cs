@@ -151,6 +151,46 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void TrafficProbesSeeThePlayerOnTheSideItIsOn()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, 6f);
+			TrafficObstacleDetector probes = Traffic(TrafficType.Family, 20f).GetComponent<TrafficObstacleDetector>();
+			foreach (float dx in new[] { -2.5f, 2.5f })
+			{
+				for (int i = 0; i < 15; i++)
+				{
+					PlayerCar.currentTransform.position = probes.transform.position + new Vector3(dx, 0.5f, 5f);
+					s.Run("frames 1");
+				}
+				TrafficObstacleDetector.DirectionData seeing = dx < 0 ? probes.dirLeftForward : probes.dirRightForward;
+				TrafficObstacleDetector.DirectionData other = dx < 0 ? probes.dirRightForward : probes.dirLeftForward;
+				Assert.True(seeing.target != null && seeing.target.root == PlayerCar.currentTransform, "the forward probe on the player's side (" + dx + ") sees it");
+				Assert.False(other.target != null && other.target.root == PlayerCar.currentTransform, "the other side's does not");
+			}
+		}
+	}
+
+	[Fact]
+	public void AnOvertakeIsReadyOnceEachWaitAndNotEveryFrameAfterIt()
+	{
+		using (Session s = new Session())
+		{
+			TrafficObstacleAvoidanceTiming timing = new TrafficObstacleAvoidanceTiming { timeMin = 1f, timeMax = 1f, timeRel = 0.5f };
+			int ready = 0;
+			s.Run("wait 1");
+			for (int i = 0; i < 125; i++)
+			{
+				timing.need = true;
+				if (timing.ReadyCheck()) ready++;
+				s.Run("frames 1");
+			}
+			Assert.Equal(2, ready);
+		}
+	}
+
+	[Fact]
 	public void PointsComeWithDistanceAndNearMissesRaiseTheMultiplier()
 	{
 		using (Session s = new Session())
