@@ -40,6 +40,20 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void TheCameraArrivesAtACarFromEitherSideOfYawZero()
+	{
+		using (Session s = new Session())
+		{
+			s.Run(Ready + "click PlayerCarUI.OnRightArrowClick\nwait 1");
+			CameraToPosition camera = CameraToPosition.Instance.GetComponent<CameraToPosition>();
+			camera.transform.rotation = Quaternion.Euler(0f, -5f, 0f);
+			camera.SetMoveToPosState();
+			s.Run("wait 0.5");
+			Assert.Equal(CameraToPosition.States.RotateOver, camera.state);
+		}
+	}
+
+	[Fact]
 	public void BuyingACarTakesItsPriceAfterTheConfirmAndTheCarStaysOwned()
 	{
 		using (Session s = new Session())
