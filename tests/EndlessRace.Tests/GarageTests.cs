@@ -54,6 +54,27 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void AButtonsColliderCoversItsSlicedSpriteWhateverThePivot()
+	{
+		using (Session s = new Session())
+		{
+			UIUpdateCollider updater = new GameObject("Button").AddComponent<UIUpdateCollider>();
+			BoxCollider box = updater.gameObject.AddComponent<BoxCollider>();
+			UISlicedSprite sprite = new GameObject("Background").AddComponent<UISlicedSprite>();
+			sprite.transform.parent = updater.transform;
+			sprite.transform.localPosition = new Vector3(10f, 20f, 0f);
+			sprite.transform.localScale = new Vector3(200f, 40f, 1f);
+			updater.targetTransform = sprite.transform;
+			sprite.pivot = UIWidget.Pivot.Bottom;
+			s.Run("frames 1");
+			Assert.Equal(new Vector3(10f, 40f, 0f), box.center);
+			sprite.pivot = UIWidget.Pivot.Center;
+			s.Run("frames 1");
+			Assert.Equal(new Vector3(10f, 20f, 0f), box.center);
+		}
+	}
+
+	[Fact]
 	public void BuyingACarTakesItsPriceAfterTheConfirmAndTheCarStaysOwned()
 	{
 		using (Session s = new Session())
