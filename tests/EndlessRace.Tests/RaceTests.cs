@@ -151,6 +151,37 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void ACarStoppingForThePlayerFlashesItsHeadlightsAndASecondAlarmStartsTheFlashesAgain()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, -8f);
+			// An oncoming car on the player's lane (reverse lane 1, x -8), 60 m ahead.
+			GameObject car = TrackAIDriverController.trafficPool.Pool.First(c => !c.activeSelf && c.GetComponent<TrafficMetaInfo>().type == TrafficType.Family);
+			TrackAIDriverController track = InfiniteTerrain.Instance.currentSegment.GetComponent<TrackAIDriverController>();
+			float z = Car.z + 60f;
+			car.transform.position = new Vector3(-8f, 0f, z);
+			car.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+			car.SetActive(true);
+			int p = 0;
+			while (p < track.reverse.PointsCount - 1 && track.reverse[1, p].position.z > z) p++;
+			Assert.True(track.AddCar(car.transform, car.GetComponent<TrafficController>(), track.reverse, 1, p));
+			TrafficLights lights = car.GetComponent<TrafficLights>();
+			lights.signallingPercentage = lights.hornProbability = 100;
+			lights.flashPerioud = 2f;
+			lights.flashRand = 1000f;
+			TrafficObstacleAvoidanceDecision decision = car.GetComponent<TrafficController>().obstacleAvoidanceDesicion;
+			for (int i = 0; i < 200 && decision.decision != TrafficObstacleAvoidanceDecision.Decision.Stop; i++) s.Run("frames 1");
+			Assert.Equal(TrafficObstacleAvoidanceDecision.Decision.Stop, decision.decision);
+			Assert.False(lights.headLights.activeSelf, "the alarm flashes the headlights");
+			s.Run("wait 1.26");
+			car.SendMessage("OnAlarm");
+			s.Run("wait 0.36");
+			Assert.False(lights.headLights.activeSelf, "the second alarm's flashes replace the first's");
+		}
+	}
+
+	[Fact]
 	public void TrafficProbesSeeThePlayerOnTheSideItIsOn()
 	{
 		using (Session s = new Session())
