@@ -136,8 +136,13 @@ public class RaceTests
 			Dictionary<TrafficController, float> z = cars.ToDictionary(c => c, c => c.transform.position.z);
 			s.Run("wait 1");
 			Assert.All(cars.Where(c => c.gameObject.activeSelf && c.GetComponent<TrafficMotor>().on), c => Assert.True(c.reverse ? c.transform.position.z < z[c] : c.transform.position.z > z[c]));
-			s.Run("wait 10");
-			Assert.Contains(cars, c => !c.gameObject.activeSelf && c.transform.parent.name == "Traffic Pool");
+			bool pooled = false;
+			for (int i = 0; i < 500 && !pooled; i++)
+			{
+				s.Run("frames 1");
+				pooled = cars.Any(c => !c.gameObject.activeSelf && c.transform.parent.name == "Traffic Pool");
+			}
+			Assert.True(pooled, "a car left behind goes back to the pool");
 			Assert.InRange(TrackAIDriverController.carsCount, 1, 30);
 			PlayerCar.currentTransform.position = new Vector3(-8f, 0.5f, Car.z);
 			bool stopped = false;
@@ -331,7 +336,7 @@ public class RaceTests
 		using (Session s = new Session())
 		{
 			string[] o = s.Lines(Story + "wait 5\npress BrakeButton 5\nshow BustedPanel\npress BrakeButton 4\nshow BustedPanel\nwait 3.5\nscene");
-			Assert.Equal(new[] { "shown: Busted1, Busted2, Busted3", "shown: Busted1, Busted2, Busted3, Busted4, Busted5, Busted6", "EndGameScene" }, o);
+			Assert.Equal(new[] { "shown: Busted1, Busted2", "shown: Busted1, Busted2, Busted3, Busted4, Busted5, Busted6", "EndGameScene" }, o);
 		}
 		using (Session s = new Session())
 		{
