@@ -98,6 +98,22 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void ADrivingButtonOutsideAPanelIsPressedWithoutErrors()
+	{
+		using (Session s = new Session())
+		{
+			UIButtonPressed button = new GameObject("Button").AddComponent<UIButtonPressed>();
+			button.transform.parent = new GameObject("NoPanel").transform;
+			System.IO.TextWriter error = System.Console.Error;
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			System.Console.SetError(log);
+			try { s.Run("frames 2\npress Button 0.2"); }
+			finally { System.Console.SetError(error); }
+			Assert.DoesNotContain("Exception", log.ToString());
+		}
+	}
+
+	[Fact]
 	public void TheRoadQueuesSegmentsAheadDropsThemBehindAndTakesAFork()
 	{
 		using (Session s = new Session())
