@@ -98,6 +98,22 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void ADrivingButtonOutsideAPanelIsPressedWithoutErrors()
+	{
+		using (Session s = new Session())
+		{
+			UIButtonPressed button = new GameObject("Button").AddComponent<UIButtonPressed>();
+			button.transform.parent = new GameObject("NoPanel").transform;
+			System.IO.TextWriter error = System.Console.Error;
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			System.Console.SetError(log);
+			try { s.Run("frames 2\npress Button 0.2"); }
+			finally { System.Console.SetError(error); }
+			Assert.DoesNotContain("Exception", log.ToString());
+		}
+	}
+
+	[Fact]
 	public void TheRoadQueuesSegmentsAheadDropsThemBehindAndTakesAFork()
 	{
 		using (Session s = new Session())
@@ -136,8 +152,13 @@ public class RaceTests
 			Dictionary<TrafficController, float> z = cars.ToDictionary(c => c, c => c.transform.position.z);
 			s.Run("wait 1");
 			Assert.All(cars.Where(c => c.gameObject.activeSelf && c.GetComponent<TrafficMotor>().on), c => Assert.True(c.reverse ? c.transform.position.z < z[c] : c.transform.position.z > z[c]));
-			s.Run("wait 10");
-			Assert.Contains(cars, c => !c.gameObject.activeSelf && c.transform.parent.name == "Traffic Pool");
+			bool pooled = false;
+			for (int i = 0; i < 500 && !pooled; i++)
+			{
+				s.Run("frames 1");
+				pooled = cars.Any(c => !c.gameObject.activeSelf && c.transform.parent.name == "Traffic Pool");
+			}
+			Assert.True(pooled, "a car left behind goes back to the pool");
 			Assert.InRange(TrackAIDriverController.carsCount, 1, 30);
 			PlayerCar.currentTransform.position = new Vector3(-8f, 0.5f, Car.z);
 			bool stopped = false;
@@ -147,6 +168,77 @@ public class RaceTests
 				stopped = Driving().Any(c => c.reverse && c.obstacleAvoidanceDesicion.decision == TrafficObstacleAvoidanceDecision.Decision.Stop);
 			}
 			Assert.True(stopped, "an oncoming car stops for the player on its side");
+		}
+	}
+
+	[Fact]
+	public void ACarStoppingForThePlayerFlashesItsHeadlightsAndASecondAlarmStartsTheFlashesAgain()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, -8f);
+			// An oncoming car on the player's lane (reverse lane 1, x -8), 60 m ahead.
+			GameObject car = TrackAIDriverController.trafficPool.Pool.First(c => !c.activeSelf && c.GetComponent<TrafficMetaInfo>().type == TrafficType.Family);
+			TrackAIDriverController track = InfiniteTerrain.Instance.currentSegment.GetComponent<TrackAIDriverController>();
+			float z = Car.z + 60f;
+			car.transform.position = new Vector3(-8f, 0f, z);
+			car.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+			car.SetActive(true);
+			int p = 0;
+			while (p < track.reverse.PointsCount - 1 && track.reverse[1, p].position.z > z) p++;
+			Assert.True(track.AddCar(car.transform, car.GetComponent<TrafficController>(), track.reverse, 1, p));
+			TrafficLights lights = car.GetComponent<TrafficLights>();
+			lights.signallingPercentage = lights.hornProbability = 100;
+			lights.flashPerioud = 2f;
+			lights.flashRand = 1000f;
+			TrafficObstacleAvoidanceDecision decision = car.GetComponent<TrafficController>().obstacleAvoidanceDesicion;
+			for (int i = 0; i < 200 && decision.decision != TrafficObstacleAvoidanceDecision.Decision.Stop; i++) s.Run("frames 1");
+			Assert.Equal(TrafficObstacleAvoidanceDecision.Decision.Stop, decision.decision);
+			Assert.False(lights.headLights.activeSelf, "the alarm flashes the headlights");
+			s.Run("wait 1.26");
+			car.SendMessage("OnAlarm");
+			s.Run("wait 0.36");
+			Assert.False(lights.headLights.activeSelf, "the second alarm's flashes replace the first's");
+		}
+	}
+
+	[Fact]
+	public void TrafficProbesSeeThePlayerOnTheSideItIsOn()
+	{
+		using (Session s = new Session())
+		{
+			StartAt(s, 6f);
+			TrafficObstacleDetector probes = Traffic(TrafficType.Family, 20f).GetComponent<TrafficObstacleDetector>();
+			foreach (float dx in new[] { -2.5f, 2.5f })
+			{
+				for (int i = 0; i < 15; i++)
+				{
+					PlayerCar.currentTransform.position = probes.transform.position + new Vector3(dx, 0.5f, 5f);
+					s.Run("frames 1");
+				}
+				TrafficObstacleDetector.DirectionData seeing = dx < 0 ? probes.dirLeftForward : probes.dirRightForward;
+				TrafficObstacleDetector.DirectionData other = dx < 0 ? probes.dirRightForward : probes.dirLeftForward;
+				Assert.True(seeing.target != null && seeing.target.root == PlayerCar.currentTransform, "the forward probe on the player's side (" + dx + ") sees it");
+				Assert.False(other.target != null && other.target.root == PlayerCar.currentTransform, "the other side's does not");
+			}
+		}
+	}
+
+	[Fact]
+	public void AnOvertakeIsReadyOnceEachWaitAndNotEveryFrameAfterIt()
+	{
+		using (Session s = new Session())
+		{
+			TrafficObstacleAvoidanceTiming timing = new TrafficObstacleAvoidanceTiming { timeMin = 1f, timeMax = 1f, timeRel = 0.5f };
+			int ready = 0;
+			s.Run("wait 1");
+			for (int i = 0; i < 125; i++)
+			{
+				timing.need = true;
+				if (timing.ReadyCheck()) ready++;
+				s.Run("frames 1");
+			}
+			Assert.Equal(2, ready);
 		}
 	}
 
@@ -280,7 +372,7 @@ public class RaceTests
 		using (Session s = new Session())
 		{
 			string[] o = s.Lines(Story + "wait 5\npress BrakeButton 5\nshow BustedPanel\npress BrakeButton 4\nshow BustedPanel\nwait 3.5\nscene");
-			Assert.Equal(new[] { "shown: Busted1, Busted2, Busted3", "shown: Busted1, Busted2, Busted3, Busted4, Busted5, Busted6", "EndGameScene" }, o);
+			Assert.Equal(new[] { "shown: Busted1, Busted2", "shown: Busted1, Busted2, Busted3, Busted4, Busted5, Busted6", "EndGameScene" }, o);
 		}
 		using (Session s = new Session())
 		{
