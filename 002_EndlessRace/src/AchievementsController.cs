@@ -22,17 +22,17 @@ public class AchievementsController : MonoBehaviour {
 
     private void Start() {
         float startTime = Time.time;
-        int num = (EndGameArgs.currentArgs.achievements != null)
+        int count = (EndGameArgs.currentArgs.achievements != null)
                       ? EndGameArgs.currentArgs.achievements.Length
                       : 0;
         Transform myTransform = transform;
-        animations = new AnimationDesc[num];
+        animations = new AnimationDesc[count];
 
         float duration = 0.0f;
-        if (num > 0) {
+        if (count > 0) {
             // The total animation time is split across the items. For example, 1 s over 4 items
             // gives 0.25 s each.
-            duration = animationTime / (float)num;
+            duration = animationTime / count;
         }
 
         for (int i = 0; i < animations.Length; i++) {
@@ -66,7 +66,7 @@ public class AchievementsController : MonoBehaviour {
             animations[i].panel.alpha = 0.0f;
         }
 
-        if (num > 0) {
+        if (count > 0) {
             this.table.Reposition();
         }
     }
@@ -77,11 +77,11 @@ public class AchievementsController : MonoBehaviour {
     /// </summary>
     private void Update() {
         float currentTime = Time.time;
-        bool result = false;
+        bool anyRunning = false;
 
         for (int i = 0; i < animations.Length; i++) {
             if (animations[i].active && animations[i].startTime <= currentTime) {
-                result = true;
+                anyRunning = true;
                 float time = currentTime - animations[i].startTime;
                 animations[i].panel.alpha = Tween.Apply(Tween.Linear, time, animations[i].startValue, animations[i].delta,
                                                         animations[i].duration);
@@ -91,7 +91,7 @@ public class AchievementsController : MonoBehaviour {
             }
         }
 
-        if (!result) {
+        if (!anyRunning) {
             enabled = false;
         }
     }

@@ -48,7 +48,7 @@ using UnityEngine;
 				return;
 			}
 
-			bool mem = bustedSoon;
+			bool wasBustedSoon = bustedSoon;
 
             // update bustedSoon
 			bustedSoon = PlayerCar.current.speed < lowSpeed || Player.lane.goingBack;
@@ -72,7 +72,7 @@ using UnityEngine;
 			}
 
 			// A slowdown that recovers reports step 0 so listeners can clear their warning.
-			if (mem && !bustedSoon) {
+			if (wasBustedSoon && !bustedSoon) {
 				if (onBusted != null) {
 					onBusted(0, false, false);
 				}

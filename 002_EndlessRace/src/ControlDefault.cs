@@ -27,7 +27,7 @@ public class ControlDefault : MonoBehaviour {
 		GetThrottleBrake(out throttle, out brake);
 	}
 
-	protected float sensivity { get { float index = Player.controllers.sensivity; return sensivityCoefficients[(int)index]; } }
+	protected float sensivity { get { return sensivityCoefficients[Player.controllers.sensivity]; } }
 	protected virtual void GetSteer(out float steer) {
 		// Example: sensivity 1, xFactor 1, tilt 0.8 gives 0.4 before clamping to -1..1.
 		float accelerometer = 0.5f*sensivity*accelCtrl.xFactor*Input.acceleration.x;

@@ -155,13 +155,11 @@ public class EndGameController : WindowObject
         {
             // The last list entry belongs only to competitions and the one before it only to
             // Heles; their parent rows are hidden for other types.
-            int i = list.Length - 1;
-            list[i].transform.parent.gameObject.SetActive(false);
+            list[list.Length - 1].transform.parent.gameObject.SetActive(false);
         }
         if (EndGameArgs.currentArgs.type != EndGameArgs.Type.Heles)
         {
-            int i = list.Length - 2;
-            list[i].transform.parent.gameObject.SetActive(false);
+            list[list.Length - 2].transform.parent.gameObject.SetActive(false);
         }
         // Setup ValueAnimations
         float time = Time.time;
@@ -195,7 +193,7 @@ public class EndGameController : WindowObject
                 }
                 // Apply animation
                 var timeFromStart = time - list[i].startTime;
-                list[i].label.text = ((int)Tween.Apply(Tween.Linear, timeFromStart, (float)list[i].startValue, (float)list[i].delta, list[i].duration)).ToString();
+                list[i].label.text = ((int)Tween.Apply(Tween.Linear, timeFromStart, list[i].startValue, list[i].delta, list[i].duration)).ToString();
                 // Disable itself if it worked long enough
                 if (timeFromStart >= list[i].duration)
                 {
@@ -217,7 +215,7 @@ public class EndGameController : WindowObject
                 total.startTime = time;
             }
             var timeFromStart = time - total.startTime;
-            total.label.text = ((int)Tween.Apply(Tween.Linear, timeFromStart, (float)total.startValue, (float)total.delta, total.duration)).ToString();
+            total.label.text = ((int)Tween.Apply(Tween.Linear, timeFromStart, total.startValue, total.delta, total.duration)).ToString();
             if (timeFromStart >= total.duration)
             {
                 total.enabled = false;
@@ -253,7 +251,7 @@ public class EndGameController : WindowObject
                 total2.startTime = Time.time;
             }
             var timeFromStart = time - total2.startTime;
-            total2.label.text = ((int)Tween.Apply(Tween.Linear, timeFromStart, (float)total2.startValue, (float)total2.delta, total2.duration)).ToString();
+            total2.label.text = ((int)Tween.Apply(Tween.Linear, timeFromStart, total2.startValue, total2.delta, total2.duration)).ToString();
             if (timeFromStart >= total2.duration)
             {
                 total2.enabled = false;
