@@ -6,7 +6,7 @@ public class AssistControlller : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        if (col.gameObject.layer == 8) 
+        if (col.gameObject.layer == (int)MyLayerIndex.PlayerCar) 
         {
             // If moves forward, switch on, otherwise, switch off
             Player.lane.allowPulling = Vector3.Dot(transform.forward, PlayerCar.current.velocity) > 0f ? state : !state;

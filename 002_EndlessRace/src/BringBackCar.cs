@@ -49,7 +49,7 @@ public class BringBackCar : MonoBehaviour
        
         // The ray starts one unit above the pivot so it can still hit ground level with the car.
         // On a miss the car's own up is used, so the tilt test below passes.
-        if (Physics.Raycast(PlayerCar.currentTransform.position + Vector3.up, -Vector3.up, out hit, Mathf.Infinity, 65536))
+        if (Physics.Raycast(PlayerCar.currentTransform.position + Vector3.up, -Vector3.up, out hit, Mathf.Infinity, (int)MyLayer.Road))
             normal = hit.normal;
         else
             normal = myUp;
@@ -131,7 +131,7 @@ public class BringBackCar : MonoBehaviour
 
                 // project on the ground
                 RaycastHit hit;
-                if (Physics.Raycast(newPosition + 1000 * Vector3.up, -Vector3.up, out hit, Mathf.Infinity, 65536))
+                if (Physics.Raycast(newPosition + 1000 * Vector3.up, -Vector3.up, out hit, Mathf.Infinity, (int)MyLayer.Road))
                     newPosition = hit.point;
                 else
                     Debug.Log("Couldn't project the point for respawning the player's car: " + newPosition);
@@ -142,7 +142,7 @@ public class BringBackCar : MonoBehaviour
                 
                 // check whether this point is actually available
                 if (!PlayerCar.currentRigidbody.SweepTest(newForward, out hit) ||
-                    hit.transform.gameObject.layer != 28)
+                    hit.transform.gameObject.layer != (int)MyLayerIndex.Obstacles)
                     break;
             }
         }
