@@ -57,23 +57,23 @@ public class FlurryController : MonoBehaviour
 			switch (scene)
 			{
 			case Scenes.GarageScene:
-				ViewModelGarage GarageViewModelX = ViewModel as ViewModelGarage;
+				ViewModelGarage garageViewModel = ViewModel as ViewModelGarage;
 				
-				GarageViewModelX.RootGarage.PlayerCarUI.OnBuyCar += OnCarBought;
-				GarageViewModelX.RootGarage.QuestsUI.OnRaceQuest += OnRaceQuest;
-				GarageViewModelX.RootGarage.CompetitionUI.OnRaceCompetition += OnRaceCompetition;
-				GarageViewModelX.RootGarage.FreeRunUI.OnRaceFreeRun += OnRaceFreeRun;
-				GarageViewModelX.RootGarage.UpgradeUI.onInstallUpgrade += OnUpgradePurchased;
-				GarageViewModelX.RootGarage.ModelSettings.OnItemPurchased += OnItemPurchasedFromStore;
-				GarageViewModelX.RootGarage.ModelSettings.OnButtonClickLogged += OnButtonClicked;
+				garageViewModel.RootGarage.PlayerCarUI.OnBuyCar += OnCarBought;
+				garageViewModel.RootGarage.QuestsUI.OnRaceQuest += OnRaceQuest;
+				garageViewModel.RootGarage.CompetitionUI.OnRaceCompetition += OnRaceCompetition;
+				garageViewModel.RootGarage.FreeRunUI.OnRaceFreeRun += OnRaceFreeRun;
+				garageViewModel.RootGarage.UpgradeUI.onInstallUpgrade += OnUpgradePurchased;
+				garageViewModel.RootGarage.ModelSettings.OnItemPurchased += OnItemPurchasedFromStore;
+				garageViewModel.RootGarage.ModelSettings.OnButtonClickLogged += OnButtonClicked;
 				
 				break;
 				
 			case Scenes.GameScene:
-				ViewModelGame GameViewModelX = ViewModel as ViewModelGame;
+				ViewModelGame gameViewModel = ViewModel as ViewModelGame;
 				
-				GameViewModelX.RootGame.ModelSettings.OnMoneyAdded += OnMoneyEarned;
-				GameViewModelX.RootGame.ModelSettings.OnButtonClickLogged +=  OnButtonClicked;
+				gameViewModel.RootGame.ModelSettings.OnMoneyAdded += OnMoneyEarned;
+				gameViewModel.RootGame.ModelSettings.OnButtonClickLogged +=  OnButtonClicked;
 				
                 CompetitionBase.onCompetitionEnd += OnCompetitionEnd;
 

@@ -36,10 +36,10 @@ public abstract class GameObjectController : MonoBehaviour {
 	}
 
 	public void AddChildGameObject(string path, GameObject parent) {
-		Object obj = Resources.Load(path, typeof(GameObject));
-		if (obj != null) {
+		Object prefab = Resources.Load(path, typeof(GameObject));
+		if (prefab != null) {
 			// Encapsulate it
-			GameObject child = (GameObject)Instantiate(obj, parent.transform.position, parent.transform.rotation);
+			GameObject child = (GameObject)Instantiate(prefab, parent.transform.position, parent.transform.rotation);
 			child.layer = parent.layer;
 			foreach (Transform _child in child.transform) {
 				_child.gameObject.layer = child.layer;

@@ -210,9 +210,9 @@ public class InfiniteTerrain : MonoBehaviour
     }
     void OnDestroy()
     {
-        foreach (GameObject obj in this._segmentsQueue)
+        foreach (GameObject segment in this._segmentsQueue)
         {
-            DestroyImmediate(obj);
+            DestroyImmediate(segment);
         }
         this._segmentsQueue = null;
         this.TerrainPrefabs = null;
@@ -231,15 +231,15 @@ public class InfiniteTerrain : MonoBehaviour
         currentSegmentIndex = -1;
 
         // Find current segment
-        foreach (GameObject obj in this._segmentsQueue)
+        foreach (GameObject segment in this._segmentsQueue)
         {
-            position = obj.transform.position.z;
+            position = segment.transform.position.z;
 
             // A segment covers its position plus or minus half a length; the lower bound is
             // inclusive and the upper one exclusive.
             if (position - halfOfTerrain <= playerPosition && playerPosition < position + halfOfTerrain)
             {
-                currentSegment = obj;             
+                currentSegment = segment;             
                 currentSegmentIndex = PositionToSegmentIndex(playerPosition);
 
                 break;

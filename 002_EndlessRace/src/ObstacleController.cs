@@ -64,9 +64,9 @@ public class ObstacleController : MonoBehaviour
                 // laneReverse.
                 if(componentLanes[c].reverse == laneReverse)
                 {
-                    for(int o_o = 0; o_o < excludePoints.Length; o_o++ )
+                    for(int i = 0; i < excludePoints.Length; i++ )
                     {
-                        componentLanes[c].excluded.Add(excludePoints[o_o]);
+                        componentLanes[c].excluded.Add(excludePoints[i]);
                     }
                     break;
                 }
