@@ -29,13 +29,13 @@ public class JumpWatcher : MonoBehaviour
         PlayerCar.current.onCollide += delegate(GameObject target, Collision col)
         {
             // While touching layer 16 the car counts as grounded, even with all wheels in the air.
-            if (col.gameObject.layer == 16)
+            if (col.gameObject.layer == (int)MyLayerIndex.Road)
                 colliding = true;
         };
 
         PlayerCar.current.onCollideBye += delegate(GameObject target, Collision col)
         {
-            if (col.gameObject.layer == 16)
+            if (col.gameObject.layer == (int)MyLayerIndex.Road)
                 colliding = false;
         };
 
