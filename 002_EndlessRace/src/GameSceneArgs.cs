@@ -102,7 +102,7 @@ public class GameSceneArgs : MonoBehaviour
 	public void Set(GameSceneArgs.Values vals)
 	{
 		// Clears the stack, then pushes, so index and capacity both become 1.
-		this.index = (this.capacity = 0);
+		this.index = this.capacity = 0;
 		this.Push(vals);
 	}
 
@@ -126,8 +126,7 @@ public class GameSceneArgs : MonoBehaviour
 		{
 			if (GameSceneArgs._Instance == null)
 			{
-				GameObject gameObject = new GameObject("GameSceneArgs");
-				gameObject.AddComponent<GameSceneArgs>();
+				new GameObject("GameSceneArgs").AddComponent<GameSceneArgs>();
 			}
 			return GameSceneArgs._Instance;
 		}

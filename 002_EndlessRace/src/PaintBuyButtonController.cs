@@ -21,7 +21,7 @@ public class PaintBuyButtonController : MonoBehaviour
 	{
 		if (ViewModel == null)
 		{
-			ViewModel = (FindObjectOfType(typeof(ViewModelGarage)) as ViewModelGarage);
+			ViewModel = FindObjectOfType(typeof(ViewModelGarage)) as ViewModelGarage;
 		}
 	}
 

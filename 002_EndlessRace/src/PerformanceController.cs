@@ -6,14 +6,12 @@ public class PerformanceController : MonoBehaviour
 {
     public override string ToString()
     {
-        StringBuilder b = new StringBuilder();
-        var t = GetType();
-        FieldInfo[] f = t.GetFields();
+        StringBuilder builder = new StringBuilder();
         {
-            foreach (FieldInfo field in f)
-                b.AppendFormat("| {0} {1} ", field.Name, field.GetValue(this));
+            foreach (FieldInfo field in GetType().GetFields())
+                builder.AppendFormat("| {0} {1} ", field.Name, field.GetValue(this));
         }
-        return b.ToString();
+        return builder.ToString();
     }
     
     
@@ -63,12 +61,10 @@ public class PerformanceController : MonoBehaviour
         DebugExt.Log("Load: " + CurrentPerfSetting);
         if(CurrentPerfSetting == null || MigrationVersion != CurrentPerfSetting.MigrationVersion)
         {
-            bool b = false;
             CurrentPerfSetting = PerformanceSettings[0];
             for (int i = 1; i < PerformanceSettings.Length; i++)
             {
-                b = PerformanceSettings[i].GpuId.GetDescriptionValue() == SystemInfo.graphicsDeviceName;
-                if (b)
+                if (PerformanceSettings[i].GpuId.GetDescriptionValue() == SystemInfo.graphicsDeviceName)
                 {
                     CurrentPerfSetting = PerformanceSettings[i];
                     break;
