@@ -130,7 +130,7 @@ public class PlayerCar : MonoBehaviour
 		RaycastHit hit;
 		// The ray starts 1 unit above the car pivot and looks up to 6.5 units for a ceiling on
 		// layer 17.
-		isTunnel = Physics.Raycast(currentTransform.position + Vector3.up, Vector3.up, out hit, tunnelCeilingHeight, 1 << 17);
+		isTunnel = Physics.Raycast(currentTransform.position + Vector3.up, Vector3.up, out hit, tunnelCeilingHeight, (int)MyLayer.Wall);
 	}
 	
 	public void ActivateControls(bool active, bool fullPassive = true)
@@ -164,7 +164,7 @@ public class PlayerCar : MonoBehaviour
 	/// <summary>
 	/// Turns off physics contacts between layers 8 and 26 globally, not only for this car.
 	/// </summary>
-	public void GoEthereal(bool ethereal) { isEthereal = ethereal; Physics.IgnoreLayerCollision(8, 26, ethereal); }
+	public void GoEthereal(bool ethereal) { isEthereal = ethereal; Physics.IgnoreLayerCollision((int)MyLayerIndex.PlayerCar, (int)MyLayerIndex.Traffic, ethereal); }
 	
 	public void Show(bool show)
 	{

@@ -73,7 +73,7 @@ public class PlayerSpawner : MonoBehaviour {
 
     void OnTrigger(GameObject target) {
         if (ethereal) {
-            if (target.layer == 26) {
+            if (target.layer == (int)MyLayerIndex.Traffic) {
                 triggering = true;
             }
         }
@@ -81,7 +81,7 @@ public class PlayerSpawner : MonoBehaviour {
 
     void OnTriggerBye(GameObject target) {
         if (ethereal) {
-            if (target.layer == 26) {
+            if (target.layer == (int)MyLayerIndex.Traffic) {
                 wentEthereal = Time.time;
                 triggering = false;
             }
