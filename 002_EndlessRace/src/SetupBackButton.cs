@@ -20,11 +20,11 @@ public class SetupBackButton : MonoBehaviour
 	/// </summary>
 	private void OnClick()
 	{
-		ReplacePanel component = (ReplacePanel)this.BackButton.GetComponent(typeof(ReplacePanel));
-		component.targetActivateMotionButton = this.targetActivateMotionButton;
-		component.targetDisabledPanel = this.targetDisabledPanel;
-		component.targetDisabledPanelActivateMotionButton = this.targetDisabledPanelActivateMotionButton;
-		component.targetDisabledButton = this.targetDisabledButton;
-		component.parentPanelToDisable = this.parentPanelToDisable;
+		ReplacePanel replacePanel = (ReplacePanel)this.BackButton.GetComponent(typeof(ReplacePanel));
+		replacePanel.targetActivateMotionButton = this.targetActivateMotionButton;
+		replacePanel.targetDisabledPanel = this.targetDisabledPanel;
+		replacePanel.targetDisabledPanelActivateMotionButton = this.targetDisabledPanelActivateMotionButton;
+		replacePanel.targetDisabledButton = this.targetDisabledButton;
+		replacePanel.parentPanelToDisable = this.parentPanelToDisable;
 	}
 }

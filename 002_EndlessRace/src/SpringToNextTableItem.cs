@@ -45,33 +45,32 @@ public class SpringToNextTableItem : MonoBehaviour
 		// when the item is missing.
 		if (this.target >= 0)
 		{
-			Transform transform = (this.target < this.table.childCount) ? this.table.GetChild(this.target) : null;
-			if (transform != null)
+			Transform item = (this.target < this.table.childCount) ? this.table.GetChild(this.target) : null;
+			if (item != null)
 			{
-				Vector3 position = transform.position;
-				Vector3 vector = this.myTransform.InverseTransformPoint(position);
+				Vector3 targetPosition = this.myTransform.InverseTransformPoint(item.position);
 				// The child's local x is negated so the panel moves opposite the item and brings
 				// it into view. y and z stay put, so the scroll is horizontal only.
-				vector.x *= -1f;
-				vector.y = this.myTransform.localPosition.y;
-				vector.z = this.myTransform.localPosition.z;
+				targetPosition.x *= -1f;
+				targetPosition.y = this.myTransform.localPosition.y;
+				targetPosition.z = this.myTransform.localPosition.z;
 				if (this.instant)
 				{
-					this.JumpTo(vector);
+					this.JumpTo(targetPosition);
 				}
 				else
 				{
 					// Uses the running spring when there is one, otherwise jumps straight to the
 					// target.
-					SpringPanel component = base.GetComponent<SpringPanel>();
-					if (component == null)
+					SpringPanel springPanel = base.GetComponent<SpringPanel>();
+					if (springPanel == null)
 					{
-						this.JumpTo(vector);
+						this.JumpTo(targetPosition);
 					}
 					else
 					{
-						component.target = vector;
-						component.enabled = true;
+						springPanel.target = targetPosition;
+						springPanel.enabled = true;
 					}
 				}
 			}
