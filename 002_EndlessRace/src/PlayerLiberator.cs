@@ -38,20 +38,20 @@ public class PlayerLiberator : MonoBehaviour {
     }
 
     void Push(GameObject target, float strenth) {
-        Rigidbody v = target.rigidbody;
+        Rigidbody body = target.rigidbody;
         Vector3 center = target.transform.position;
         Vector3 dP = center - PlayerCar.currentTransform.position;
         Vector3 forward = PlayerCar.currentTransform.forward;
         // The sign gives which side of the player the target is on, scaled by its mass so heavier
         // cars get a proportionally larger impulse.
-        float signY = Mathf.Sign(Vector3.Cross(forward, dP).y) * v.mass;
+        float signY = Mathf.Sign(Vector3.Cross(forward, dP).y) * body.mass;
         if (Mathf.Abs(signY) < 0.1f) signY = 1;
         // Push strength follows the throttle, so a car hit with no throttle is not pushed at all.
         float verticalCoef = PlayerCar.drivetain.carController.throttleInput;
         float speedCoef = 1;
         Vector3 force = strenth * verticalCoef * speedCoef * signY *
             (dP.y < 1 ? PlayerCar.currentTransform.right : PlayerCar.currentTransform.forward);
-        v.AddForce(force, ForceMode.Impulse);
+        body.AddForce(force, ForceMode.Impulse);
     }
 
 

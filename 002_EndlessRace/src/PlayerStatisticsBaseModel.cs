@@ -81,10 +81,10 @@ public class PlayerStatisticsBaseModel : SqliteDataAccessModel
 
 				bool found;
 
-				var obj = dbManager.QueryFirstRecord<EndlessRace.PlayerStatistics> (out found, query,
+				var record = dbManager.QueryFirstRecord<EndlessRace.PlayerStatistics> (out found, query,
 				                                                                    "Overall amount of money");
 
-				return found ? obj : null;
+				return found ? record : null;
 
 		}
 

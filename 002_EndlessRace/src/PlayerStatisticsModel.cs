@@ -37,8 +37,8 @@ public class PlayerStatisticsModel : PlayerStatisticsBaseModel
 			
 								if (_instance == null) {
 				
-										GameObject obj = new GameObject ("_PlayerStatistics");
-										_instance = obj.AddComponent< PlayerStatisticsModel > ();
+										GameObject go = new GameObject ("_PlayerStatistics");
+										_instance = go.AddComponent< PlayerStatisticsModel > ();
 								}
 						}
 

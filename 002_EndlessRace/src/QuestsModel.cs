@@ -126,9 +126,9 @@ public class QuestsModel : MonoBehaviour {
     /// </summary>
     public int UndoneGarageQuestsCount()
     {
-        QuestData _data = FindObjectOfType(typeof(QuestData)) as QuestData;
+        QuestData questData = FindObjectOfType(typeof(QuestData)) as QuestData;
         int result=0;
-        for (int i = 4; i > _data.quests[QuestLevel - 1].Count; --i)
+        for (int i = 4; i > questData.quests[QuestLevel - 1].Count; --i)
         {
             if (!Check(i))
             {
