@@ -18,8 +18,7 @@ public class PlayerCarBaseModel : SqliteDataAccessModel
 
 	public override void DropIndex() 
     {
-		string query;
-		query = "DROP INDEX IF EXISTS \"PlayerCar_Id\"";
+		string query = "DROP INDEX IF EXISTS \"PlayerCar_Id\"";
 		dbManager.Execute(query);
 	}
 
@@ -107,7 +106,7 @@ public class PlayerCarModel : PlayerCarBaseModel {
 			// Flags a bought car when the price of its next stage is below the money on hand, for
 			// a part not at its stage cap (20, 10, 5, 10). Flags an unbought car when its price is
 			// below that money. A null next-stage price means no further stage.
-			bool IsUpgradeAvailable =
+			bool isUpgradeAvailable =
 				(car.IsBought && enginePrice != default(StagePrice) && carBuyedStages.Engine < 20 && enginePrice.Engine < ViewModel.RootGarage.ModelSettings.Money) ||
 				(car.IsBought && transmissionPrice != default(StagePrice) && carBuyedStages.Transmission < 10 && transmissionPrice.Transmission < ViewModel.RootGarage.ModelSettings.Money) ||
 				(car.IsBought && bodyPrice != default(StagePrice) && carBuyedStages.Body < 5 && bodyPrice.Body < ViewModel.RootGarage.ModelSettings.Money) ||
@@ -119,7 +118,7 @@ public class PlayerCarModel : PlayerCarBaseModel {
 				Name = car.Name,
 				Type = car.Type,
 				IsSelected = ViewModel.RootGarage.ModelSettings.SelectedCarId == car.Id ? true : false,
-				IsUpgradeAvailable = IsUpgradeAvailable,
+				IsUpgradeAvailable = isUpgradeAvailable,
 				IsBought = car.IsBought,
 				Sprite = "button_car_"+car.Id+"_"+car.Name.ToLower()
 			});

@@ -299,14 +299,14 @@ public class ScreenshotModel : MonoBehaviour
         long size = 0;
         while (true)
         {
-            FileInfo t = new FileInfo(imagePath);
-            if (t.Exists)
+            FileInfo file = new FileInfo(imagePath);
+            if (file.Exists)
             {
-                if (size == t.Length)
+                if (size == file.Length)
                 {
                     yield break;
                 }
-                size = t.Length;
+                size = file.Length;
             }
 
             if (shareState == ShareStates.Gallery)
@@ -331,8 +331,7 @@ public class ScreenshotModel : MonoBehaviour
     public string ScreenshotPath(int count)
     {
         // Example: count 2 gives "<persistentDataPath>/MuscleRun_2.png".
-        string fileName = String.Format("{0}/MuscleRun_{1}.png", Application.persistentDataPath, count);
-        return fileName;
+        return String.Format("{0}/MuscleRun_{1}.png", Application.persistentDataPath, count);
     }
     #endregion
 
