@@ -168,14 +168,14 @@ public class TrackAIDriverController : MonoBehaviour
 		RaycastHit hit;
         // Casts from half a unit above to 1.5 below the lane point to find ground, then lifts the
         // car half a unit above the hit.
-        if (!Physics.Linecast(position + Vector3.up * 0.5F, position - Vector3.up * 1.5F, out hit, 65536)) {
+        if (!Physics.Linecast(position + Vector3.up * 0.5F, position - Vector3.up * 1.5F, out hit, (int)MyLayer.Road)) {
             Debug.LogWarning(this.gameObject + " : ground was not found, can't place a traffic car at lane " + laneIndex + (lanes.reverse ? "R" : string.Empty) + " and point " + p);
 			return null;
 		}
 		position = hit.point + Vector3.up * 0.5F;
 		// Skips the spawn when anything in those layers lies within 3 units, so cars are not
 		// stacked.
-		if (Physics.CheckSphere(position, 3.0F, -2080374528)) {
+		if (Physics.CheckSphere(position, 3.0F, (int)MyLayer.AnyCar)) {
 			return null;
 		}
 		
@@ -257,7 +257,7 @@ public class TrackAIDriverController : MonoBehaviour
             return;
         }
 
-        if (Physics.CheckSphere(position, 3.0F, -2080374528)) {
+        if (Physics.CheckSphere(position, 3.0F, (int)MyLayer.AnyCar)) {
             Debug.Log("No place for a new cop car");
             return;
         }

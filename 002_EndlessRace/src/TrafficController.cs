@@ -304,7 +304,7 @@ public class TrafficController : MonoBehaviour
 	void OnCollisionEnter(Collision col)
 	{
 		// if the car hits the terrain, disable wheel kinematic and stop
-		if (col.gameObject.layer == 8) {
+		if (col.gameObject.layer == (int)Layer.Player) {
 			wheels.kinematic = false;
 			motor.on = false;
 		}

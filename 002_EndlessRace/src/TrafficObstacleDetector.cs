@@ -37,7 +37,7 @@ public class TrafficObstacleDetector : MonoBehaviour
 		{
 			RaycastHit hit;
 			// Only colliders on layers 26 and 31 are hit.
-			if (Physics.Linecast (r0, r1, out hit, (1 << 26) | (1 << 31))) {
+			if (Physics.Linecast (r0, r1, out hit, (int)(MyLayer.Traffic | MyLayer.Runner))) {
 				obj = hit.transform;
 				d = hit.distance;
 			} else {
@@ -138,7 +138,7 @@ public class TrafficObstacleDetector : MonoBehaviour
 	void TestDirection (Vector3 r0, Vector3 r1, out Transform obj, out float d)
 	{
 		RaycastHit hit;
-		if (Physics.Linecast (r0, r1, out hit, (1 << 26) | (1 << 31))) {
+		if (Physics.Linecast (r0, r1, out hit, (int)(MyLayer.Traffic | MyLayer.Runner))) {
 			obj = hit.transform;
 			d = hit.distance;
 		} else {

@@ -55,7 +55,7 @@ public class TrafficWheels : MonoBehaviour {
             position += myTransform.forward * velocity * delta;
 
             RaycastHit hit;
-            if (Physics.Raycast(position + wheelRadius * Vector3.up, -Vector3.up, out hit, wheelRadius + suspensionDistance, 65536))
+            if (Physics.Raycast(position + wheelRadius * Vector3.up, -Vector3.up, out hit, wheelRadius + suspensionDistance, (int)MyLayer.Road))
             {
                 // While grounded, the rigidbody is kept asleep and the transform is moved
                 // directly.
