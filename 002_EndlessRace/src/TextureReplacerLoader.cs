@@ -36,7 +36,7 @@ public class TextureReplacerLoader : MonoBehaviour
         // selected car 3 skip index 4 and fill the 6 slots back to front with 7, 6, 5, 3, 2,
         // leaving the first slot 0.
         int arrayLength = CarTexReplacerToIndex - CarTexReplacerFromIndex + 1;
-        int[] array = new int[arrayLength];
+        int[] indexes = new int[arrayLength];
         for (int i = CarTexReplacerFromIndex; i <= CarTexReplacerToIndex; i++)
         {
             if (i == (selectedCarId + 1))
@@ -44,11 +44,11 @@ public class TextureReplacerLoader : MonoBehaviour
                 continue;
             }
             
-            array[arrayLength - 1] = i;
+            indexes[arrayLength - 1] = i;
             arrayLength--;
         }
         
-        return array;
+        return indexes;
     }
     
     private IEnumerator LoadTextureReplacers(int[] ignoreCarTexReplacerIndexes) 
@@ -63,12 +63,12 @@ public class TextureReplacerLoader : MonoBehaviour
             }
             
             Object replacerPrefab = Resources.Load("TextureReplacer/TextureReplacer_" + i);
-            GameObject rPrefab = Instantiate(replacerPrefab) as GameObject;
-            TexturesReplacer texReplacer = rPrefab.GetComponent<TexturesReplacer>();
+            GameObject replacerInstance = Instantiate(replacerPrefab) as GameObject;
+            TexturesReplacer texReplacer = replacerInstance.GetComponent<TexturesReplacer>();
             texReplacer.ReplaceTextures();
             // The instance is only needed to run the swap. Destroying it and unloading unused
             // assets frees the old textures before the next prefab loads.
-            Destroy(rPrefab);
+            Destroy(replacerInstance);
             yield return Resources.UnloadUnusedAssets();
         }
     }

@@ -108,9 +108,9 @@ public class TrackAIDriverController : MonoBehaviour
 	public bool AddCar (Transform car, TrafficController ctrl, int l, int p = 0)
 	{
 		TrafficLanes lane = null;
-		foreach (TrafficLanes l2 in gameObject.GetComponents<TrafficLanes>()) {	
-			if (l2.reverse == ctrl.lanes.reverse) {
-				lane = l2;
+		foreach (TrafficLanes candidate in gameObject.GetComponents<TrafficLanes>()) {	
+			if (candidate.reverse == ctrl.lanes.reverse) {
+				lane = candidate;
 				break;
 			}
 		}

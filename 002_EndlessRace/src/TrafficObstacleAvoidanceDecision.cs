@@ -98,12 +98,12 @@ public class TrafficObstacleAvoidanceDecision {
     public void Update (TrafficObstacleDetector.DirectionData frontTargetData)
     {
 		float curTime = Time.time;
-        Transform go = Utils.FindRigidParent(frontTargetData.target);
-        if (go != target) {
+        Transform frontTarget = Utils.FindRigidParent(frontTargetData.target);
+        if (frontTarget != target) {
             // A new front object replaces the current one only after targetTimeout, which stops
             // the decision flickering between objects.
             if (target == null || (curTime - targetTime) >= targetTimeout) {
-                target = go;
+                target = frontTarget;
                 if (target != null) {
 					decision = MakeDecision(frontTargetData);
                 }

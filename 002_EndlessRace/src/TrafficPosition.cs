@@ -58,18 +58,18 @@ public class TrafficPosition : MonoBehaviour
 				ChangePoint ();
 			}
 			if (lanes.IsExcludedPoint (lane, point)) {
-				System.Collections.Generic.List<int> la = new System.Collections.Generic.List<int> ();
+				System.Collections.Generic.List<int> openLanes = new System.Collections.Generic.List<int> ();
 				for (int i = 0; i < lanes.LanesCount; i++) {
 					if (!lanes.IsExcludedPoint (i, point)) {
-						la.Add (i);
+						openLanes.Add (i);
 					}
 				}
 				// With no open lane at this point the motor is switched off.
-				if (la.Count == 0) {
+				if (openLanes.Count == 0) {
 					motor.on = false;
 				} else {
 					int delta = 0;
-					foreach (int l in la) {
+					foreach (int l in openLanes) {
 						int vd = l - lane;
 						// Keeps the nearest open lane; on a tie the first one found wins.
 						if (delta == 0 || Mathf.Abs (delta) > Mathf.Abs (vd)) {

@@ -25,8 +25,8 @@ public class WheelsCameraController : BaseUpgradesCameraController
 		// Each pedestal needs children named LPointName and RPointName, or later reads throw.
 		LPoint = currentPedestal.transform.Find(LPointName);
 		RPoint = currentPedestal.transform.Find(RPointName);
-		float num = Mathf.DeltaAngle(LPoint.eulerAngles.y, base.Camera3d.transform.eulerAngles.y);
-		if (0f <= num && num <= 180f)
+		float yawFromLPoint = Mathf.DeltaAngle(LPoint.eulerAngles.y, base.Camera3d.transform.eulerAngles.y);
+		if (0f <= yawFromLPoint && yawFromLPoint <= 180f)
 		{
 			pedestalRotate.SetRotationDir(Vector3.up);
 		}
@@ -40,12 +40,12 @@ public class WheelsCameraController : BaseUpgradesCameraController
 	{
 		base.HandleRotateState();
 		// The gap is taken the short way round, so 359 against 1 gives 2.
-		float angle = Mathf.Abs(Mathf.DeltaAngle(LPoint.transform.rotation.eulerAngles.y, this.YCamAngle));
-		float angle2 = Mathf.Abs(Mathf.DeltaAngle(RPoint.transform.rotation.eulerAngles.y, this.YCamAngle));
-		base.SlowDownPedestalRotation(angle);
-		base.SlowDownPedestalRotation(angle2);
+		float leftAngle = Mathf.Abs(Mathf.DeltaAngle(LPoint.transform.rotation.eulerAngles.y, this.YCamAngle));
+		float rightAngle = Mathf.Abs(Mathf.DeltaAngle(RPoint.transform.rotation.eulerAngles.y, this.YCamAngle));
+		base.SlowDownPedestalRotation(leftAngle);
+		base.SlowDownPedestalRotation(rightAngle);
 		// Rotation stops once either side is within 1 degree of the camera yaw.
-		if (angle < 1f || angle2 < 1f)
+		if (leftAngle < 1f || rightAngle < 1f)
 		{
 			pedestalRotate.RotationSpeed = 0f;
 		}
