@@ -26,7 +26,7 @@ public class StartGame : MonoBehaviour
 
     public void PlayerAwake()
     {
-        car = Player.spawner.Spawn("Car_" + PlayerSettingsModel.Instance.SelectedCarId); ;
+        car = Player.spawner.Spawn("Car_" + PlayerSettingsModel.Instance.SelectedCarId);
         // Stops before the camera, timing or assist setup if the car failed to spawn.
         if (car == null)
         {

@@ -24,8 +24,7 @@ public class TintBuyButtonController : MonoBehaviour
 
 	private void OnClick()
 	{
-		string name = transform.parent.name;
-		ViewModel.RootGarage.TintUI.Table.SelectItem(int.Parse(name));
+		ViewModel.RootGarage.TintUI.Table.SelectItem(int.Parse(transform.parent.name));
 		ViewModel.RootGarage.TintUI.OnBuyTableItem();
 	}
 }

@@ -99,13 +99,11 @@ public class TopController : MonoBehaviour {
     public void Zero() {
         // Zero competitions
         for (int i = 0; i < compCount; i += 1) {
-            var c = new float[maxRecords];
-            SaveArray(c, compKey + i);
+            SaveArray(new float[maxRecords], compKey + i);
         }
 
         // Zero freeride
-        var f = new int[maxRecords];
-        SaveArray(f, freeKey);
+        SaveArray(new int[maxRecords], freeKey);
     }
 
     void LoadArray<T>(T[] arr, int count, string key) where T : System.IConvertible {

@@ -31,8 +31,7 @@ public class UILotteryController : MonoBehaviour
 		}
 		else
 		{
-			var startPos = LotteryScrollBar.scrollValue;
-			StartCoroutine(ScrollInTime(startPos,endPos));		
+			StartCoroutine(ScrollInTime(LotteryScrollBar.scrollValue,endPos));		
 		}
 	}
 

@@ -85,9 +85,7 @@ public class UITableAnimator : MonoBehaviour
 		// A startTime of 0 means idle. Any positive time means an animation is running.
 		if(startTime > float.Epsilon)
 		{
-			float nowTime = Time.time;
-			
-			float currentTime = nowTime - startTime;
+			float currentTime = Time.time - startTime;
 			
 			myTransform.position = Tween.Apply(Tween.BounceEaseOut, currentTime, startPosition, diffPosition, duration);
 			

@@ -25,8 +25,7 @@ public class WheelsBuyButtonController : MonoBehaviour
 	private void OnClick()
 	{
 		// The parent's name must parse as an int item index.
-		string name = transform.parent.name;
-		ViewModel.RootGarage.WheelsUI.Table.SelectItem(int.Parse(name));
+		ViewModel.RootGarage.WheelsUI.Table.SelectItem(int.Parse(transform.parent.name));
 		ViewModel.RootGarage.WheelsUI.OnBuyTableItem();
 	}
 }
