@@ -250,8 +250,8 @@ namespace EndlessRace.Contexts
         private void FillTable ()
         {
             Table.Clear();
-            List<CarWheels> t = _root.ModelCarWheels.QueryRecordsByColumnValue<CarWheels> ("CarId", _root.PlayerCarUI.SelectedCar.Id);
-            foreach (var record in t)
+            List<CarWheels> wheels = _root.ModelCarWheels.QueryRecordsByColumnValue<CarWheels> ("CarId", _root.PlayerCarUI.SelectedCar.Id);
+            foreach (var record in wheels)
             {
                 // Gold sets are added in this first pass so they head the list. Gold is detected
                 // by a case-sensitive "gold" in the back-left wheel name only.
@@ -275,7 +275,7 @@ namespace EndlessRace.Contexts
 
             // The complementary test adds every remaining record, so each record appears exactly
             // once.
-            foreach (var record in t)
+            foreach (var record in wheels)
             {
                 if (record.WheelBL.IndexOf ("gold") < 0)
                 {

@@ -34,11 +34,10 @@ namespace EndlessRace.Contexts
         {
             if (Table.SelectedItem != null && _root != null)
             {
-                var local = _root; 
                 if (Table.SelectedItem.IsActive)
                 {
-                    local.CompetitionUI.LoadCompetition(Table.SelectedItem.Id);
-                    local.CompetitionUI.Show();
+                    _root.CompetitionUI.LoadCompetition(Table.SelectedItem.Id);
+                    _root.CompetitionUI.Show();
                     // base.Hide skips this class's Hide, so the garage widgets stay hidden while
                     // the detail is open. CompetitionContext.Hide reopens this list.
                     base.Hide();
@@ -53,7 +52,7 @@ namespace EndlessRace.Contexts
                     }
                     else
                     {
-                        local.QuestsUI.Show();
+                        _root.QuestsUI.Show();
                         base.Hide();
                     }
                 }
@@ -93,9 +92,8 @@ namespace EndlessRace.Contexts
             Table.Add(new CompetitionItem{ IsStub = true });
            
             var list = _root.ModelCompetition.QueryAll<Competition>();
-            foreach (var obj in list)
+            foreach (var competitionRow in list)
             {
-                var competitionRow = obj;
                 // A competition is unlocked once its Id is below the quest level. The current
                 // level unlocks only when all its quests are done. With QuestLevel 3, Ids 1 and 2
                 // are active and 3 only after IsAllDone.
