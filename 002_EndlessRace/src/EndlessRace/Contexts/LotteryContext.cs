@@ -229,7 +229,7 @@ namespace EndlessRace.Contexts
             }
 
             // Recovery (4) gives (50 − 4 + 0.5) / 50 = 0.93.
-            UILotteryController.Instance.ScrollTo(((float)totalItemsCount - lastWonIdx + 0.5f) / totalItemsCount, false);
+            UILotteryController.Instance.ScrollTo((totalItemsCount - lastWonIdx + 0.5f) / totalItemsCount, false);
             // Refreshes availability here because the draw may have used the last ticket.
             OnLotteryCountChanged();
         }

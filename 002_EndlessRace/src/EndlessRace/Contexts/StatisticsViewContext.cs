@@ -53,11 +53,10 @@ namespace EndlessRace.Contexts
 		{
 			// Cleared first so repeated Show calls do not append duplicate rows.
 			this.StatisticsTable.Clear();
-			PlayerStatistics[] array = this._root.ModelStatistics.QueryAll<PlayerStatistics>().ToArray();
-			PlayerStatistics[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			PlayerStatistics[] statistics = this._root.ModelStatistics.QueryAll<PlayerStatistics>().ToArray();
+			for (int i = 0; i < statistics.Length; i++)
 			{
-				PlayerStatistics playerStatistics = array2[i];
+				PlayerStatistics playerStatistics = statistics[i];
 				StatisticsItem statisticsItem = new StatisticsItem();
 				statisticsItem.Description = playerStatistics.Key;
 				// Defaults to empty. Only Distance and Speed replace it below.

@@ -164,9 +164,9 @@ namespace EndlessRace.Contexts
 		private void UpdateStars()
 		{
 			CarBuyedStages carBuyedStages = this._root.ModelCarBuyedStages.QueryStages(this._root.PlayerCarUI.SelectedCar);
-			foreach (UpgradeSelectTableItem current in this.Table.Items)
+			foreach (UpgradeSelectTableItem item in this.Table.Items)
 			{
-				string name = current.Name;
+				string name = item.Name;
 				if (name != null)
 				{
 					if (!(name == "Engine"))
@@ -178,29 +178,25 @@ namespace EndlessRace.Contexts
 								if (name == "Suspension")
 								{
 									StagePrice stagePrice = this._root.ModelStagePrice.QueryStagePrice(this._root.PlayerCarUI.SelectedCar, carBuyedStages.Suspension + 1);
-									bool isAvailable = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Suspension < 10 && stagePrice.Suspension <= this._root.ModelSettings.Money;
-									current.IsAvailable = isAvailable;
+									item.IsAvailable = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Suspension < 10 && stagePrice.Suspension <= this._root.ModelSettings.Money;
 								}
 							}
 							else
 							{
 								StagePrice stagePrice = this._root.ModelStagePrice.QueryStagePrice(this._root.PlayerCarUI.SelectedCar, carBuyedStages.Body + 1);
-								bool isAvailable2 = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Body < 10 && stagePrice.Body <= this._root.ModelSettings.Money;
-								current.IsAvailable = isAvailable2;
+								item.IsAvailable = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Body < 10 && stagePrice.Body <= this._root.ModelSettings.Money;
 							}
 						}
 						else
 						{
 							StagePrice stagePrice = this._root.ModelStagePrice.QueryStagePrice(this._root.PlayerCarUI.SelectedCar, carBuyedStages.Transmission + 1);
-							bool isAvailable3 = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Transmission < 10 && stagePrice.Transmission <= this._root.ModelSettings.Money;
-							current.IsAvailable = isAvailable3;
+							item.IsAvailable = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Transmission < 10 && stagePrice.Transmission <= this._root.ModelSettings.Money;
 						}
 					}
 					else
 					{
 						StagePrice stagePrice = this._root.ModelStagePrice.QueryStagePrice(this._root.PlayerCarUI.SelectedCar, carBuyedStages.Engine + 1);
-						bool isAvailable4 = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Engine < 20 && stagePrice.Engine <= this._root.ModelSettings.Money;
-						current.IsAvailable = isAvailable4;
+						item.IsAvailable = this._root.PlayerCarUI.SelectedCar.IsBought && stagePrice != null && carBuyedStages.Engine < 20 && stagePrice.Engine <= this._root.ModelSettings.Money;
 					}
 				}
 			}
@@ -286,9 +282,9 @@ namespace EndlessRace.Contexts
 		/// </summary>
 		private void UselectAllItems()
 		{
-			foreach (UpgradeSelectTableItem current in this.Table.Items)
+			foreach (UpgradeSelectTableItem item in this.Table.Items)
 			{
-				current.IsSelected = false;
+				item.IsSelected = false;
 			}
 			this.UpdateStars();
 		}
