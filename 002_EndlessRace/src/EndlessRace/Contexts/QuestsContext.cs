@@ -145,18 +145,18 @@ namespace EndlessRace.Contexts
         /// </summary>
         public override void Show()
         {
-            var i1 = _root.ModelQuests.QuestLevel;
-            Quest1Name = Localization.Localize("LN" + i1+"_1");
-            Quest2Name = Localization.Localize("LN"+i1+"_2");
-            Quest3Name = Localization.Localize("LN"+i1+"_3");
-            Quest4Name =  Localization.Localize("LN"+i1+"_4");
+            var level = _root.ModelQuests.QuestLevel;
+            Quest1Name = Localization.Localize("LN" + level+"_1");
+            Quest2Name = Localization.Localize("LN"+level+"_2");
+            Quest3Name = Localization.Localize("LN"+level+"_3");
+            Quest4Name =  Localization.Localize("LN"+level+"_4");
 
             // Descriptions go through UnitsConverter so distances follow the chosen units.
             Quest1Description = 
-                UnitsConverter.instance.LocalizeKey("LSD"+i1+"_1");
-            Quest2Description = UnitsConverter.instance.LocalizeKey("LSD"+i1+"_2");
-            Quest3Description = UnitsConverter.instance.LocalizeKey("LSD"+i1+"_3");
-            Quest4Description = UnitsConverter.instance.LocalizeKey("LSD"+i1+"_4");
+                UnitsConverter.instance.LocalizeKey("LSD"+level+"_1");
+            Quest2Description = UnitsConverter.instance.LocalizeKey("LSD"+level+"_2");
+            Quest3Description = UnitsConverter.instance.LocalizeKey("LSD"+level+"_3");
+            Quest4Description = UnitsConverter.instance.LocalizeKey("LSD"+level+"_4");
 
             var green = new Color(0.612f,1f, 0f);
             var white = new Color(1f, 1f, 1f);
@@ -184,12 +184,12 @@ namespace EndlessRace.Contexts
         {
             if(IsActive)
             {
-                var i1 = _root.ModelQuests.QuestLevel;
+                var level = _root.ModelQuests.QuestLevel;
                 Quest1Description = 
-                    UnitsConverter.instance.LocalizeKey("LSD"+i1+"_1");
-                Quest2Description = UnitsConverter.instance.LocalizeKey("LSD"+i1+"_2");
-                Quest3Description = UnitsConverter.instance.LocalizeKey("LSD"+i1+"_3");
-                Quest4Description = UnitsConverter.instance.LocalizeKey("LSD"+i1+"_4");
+                    UnitsConverter.instance.LocalizeKey("LSD"+level+"_1");
+                Quest2Description = UnitsConverter.instance.LocalizeKey("LSD"+level+"_2");
+                Quest3Description = UnitsConverter.instance.LocalizeKey("LSD"+level+"_3");
+                Quest4Description = UnitsConverter.instance.LocalizeKey("LSD"+level+"_4");
             }
         }
     }

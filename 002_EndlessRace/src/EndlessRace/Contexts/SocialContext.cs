@@ -81,8 +81,8 @@ namespace EndlessRace.Contexts
             AndroidJavaObject launchActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaObject packageManager = launchActivity.Call<AndroidJavaObject>("getPackageManager");
             AndroidJavaObject appList = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
-            int num = appList.Call<int>("size");
-            for(int i =0; i< num; i++){
+            int count = appList.Call<int>("size");
+            for(int i =0; i< count; i++){
                 AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get",i);
                 string packageNew = appInfo.Get<string>("packageName");
                 if(packageNew.CompareTo(package) == 0)

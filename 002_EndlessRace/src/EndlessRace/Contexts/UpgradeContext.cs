@@ -12,7 +12,7 @@ namespace EndlessRace.Contexts
 	/// </summary>
 	public class UpgradeContext : BaseVisibilityContext
 	{
-		public delegate void OnInstallUpgrade(string car, string type, int i);
+		public delegate void OnInstallUpgrade(string car, string type, int level);
 
 		public enum Types
 		{
@@ -86,14 +86,14 @@ namespace EndlessRace.Contexts
 
 		/// <summary>
 		/// The stored stage is the next level to buy, counted from 1. Other types skip the switch
-		/// and leave num at -1. In that case the table is not rebuilt and no scroll happens.
+		/// and leave stage at -1. In that case the table is not rebuilt and no scroll happens.
 		/// </summary>
 		public void FillUpgradeTable(UpgradeContext.Types type, bool refilling)
 		{
 			CarBuyedStages carBuyedStages = null;
 			StagePrice stagePrice = null;
 			int price = 0;
-			int num = -1;
+			int stage = -1;
 			switch (type)
 			{
 			case UpgradeContext.Types.Engine:
@@ -105,8 +105,8 @@ namespace EndlessRace.Contexts
 				{
 					price = stagePrice.Engine;
 				}
-				num = carBuyedStages.Engine;
-				this.AddTableItems(type, this.EngineLvlCount, num, price);
+				stage = carBuyedStages.Engine;
+				this.AddTableItems(type, this.EngineLvlCount, stage, price);
 				break;
 			case UpgradeContext.Types.Suspension:
 				carBuyedStages = this._root.ModelCarBuyedStages.QueryStages(this._root.PlayerCarUI.SelectedCar);
@@ -115,8 +115,8 @@ namespace EndlessRace.Contexts
 				{
 					price = stagePrice.Suspension;
 				}
-				num = carBuyedStages.Suspension;
-				this.AddTableItems(type, this.SuspensionLvlCount, num, price);
+				stage = carBuyedStages.Suspension;
+				this.AddTableItems(type, this.SuspensionLvlCount, stage, price);
 				break;
 			case UpgradeContext.Types.Transmission:
 				carBuyedStages = this._root.ModelCarBuyedStages.QueryStages(this._root.PlayerCarUI.SelectedCar);
@@ -125,8 +125,8 @@ namespace EndlessRace.Contexts
 				{
 					price = stagePrice.Transmission;
 				}
-				num = carBuyedStages.Transmission;
-				this.AddTableItems(type, this.TransmissionLvlCount, num, price);
+				stage = carBuyedStages.Transmission;
+				this.AddTableItems(type, this.TransmissionLvlCount, stage, price);
 				break;
 			case UpgradeContext.Types.Body:
 				carBuyedStages = this._root.ModelCarBuyedStages.QueryStages(this._root.PlayerCarUI.SelectedCar);
@@ -135,23 +135,23 @@ namespace EndlessRace.Contexts
 				{
 					price = stagePrice.Body;
 				}
-				num = carBuyedStages.Body;
-				this.AddTableItems(type, this.BodyLvlCount, num, price);
+				stage = carBuyedStages.Body;
+				this.AddTableItems(type, this.BodyLvlCount, stage, price);
 				break;
 			}
-			if (num >= 0)
+			if (stage >= 0)
 			{
 				SpringToNextTableItem springToNextTableItem = UnityEngine.Object.FindObjectOfType(typeof(SpringToNextTableItem)) as SpringToNextTableItem;
 				// Converts the one-based stage to a zero-based row index. It is clamped to the
 				// last row, so Body stage 6 with 5 rows targets index 4.
-				num--;
-				if (num >= this.Table.Count)
+				stage--;
+				if (stage >= this.Table.Count)
 				{
-					num = this.Table.Count - 1;
+					stage = this.Table.Count - 1;
 				}
 				// The scroll is animated only on the first fill. A refill after a purchase jumps
 				// without animating.
-				springToNextTableItem.SetTarget(num, !refilling);
+				springToNextTableItem.SetTarget(stage, !refilling);
 			}
 			this._root.ModelPlayerCar.ReloadCarsInSelectMenu();
 		}
@@ -227,25 +227,25 @@ namespace EndlessRace.Contexts
 		public void OnInstallUpgradeStage()
 		{
 			this._root.ModelSettings.Money -= this.Table.SelectedItem.Price;
-			int num = this.Table.SelectedItem.LevelNum;
-			int num2 = num + 2;
+			int installedStage = this.Table.SelectedItem.LevelNum;
+			int boughtStage = installedStage + 2;
 			// Always true for rows built by AddTableItems, so the installed stage is always
 			// LevelNum + 1.
 			if (this.Table.SelectedItem.LevelNum < this.Table.SelectedItem.MaxLevel)
 			{
-				num++;
+				installedStage++;
 			}
 			if (this.onInstallUpgrade != null)
 			{
 				// Listeners receive the one-based level that was just bought.
 				this.onInstallUpgrade(this._root.PlayerCarUI.SelectedCar.Name, this.Table.SelectedItem.Type.ToString(), this.Table.SelectedItem.LevelNum + 1);
 			}
-			this._root.ModelCarBuyedStages.QueryUpdateBuyedStage(this._root.PlayerCarUI.UpgradableCar, this.SelectedUpgradableType, num2);
-			this._root.ModelCarInstalledUpgrades.QueryUpdateInstalledStage(this._root.PlayerCarUI.UpgradableCar, this.SelectedUpgradableType, num);
+			this._root.ModelCarBuyedStages.QueryUpdateBuyedStage(this._root.PlayerCarUI.UpgradableCar, this.SelectedUpgradableType, boughtStage);
+			this._root.ModelCarInstalledUpgrades.QueryUpdateInstalledStage(this._root.PlayerCarUI.UpgradableCar, this.SelectedUpgradableType, installedStage);
 			if (this.Table.SelectedItem.Type == UpgradeContext.Types.Engine)
 			{
 				// The hood follows the new stored Engine stage.
-				this._root.ModelCarHood.InstallHood(this._root.PlayerCarUI.SelectedCar, num2);
+				this._root.ModelCarHood.InstallHood(this._root.PlayerCarUI.SelectedCar, boughtStage);
 			}
 			// Runs after the stage writes, so the checks see the new stages.
 			this.CheckForAchievements();
