@@ -411,23 +411,23 @@ namespace EndlessRace.Contexts
                 OnRaceFreeRun( _root.PlayerCarUI.SelectedCarName, (isNight? "night" : "day") );
             }
 
-            var events = ViewModelGarage.Instance.RootGarage.ModelPlayerEvents.GetCurrentEvent();
+            var currentEvent = ViewModelGarage.Instance.RootGarage.ModelPlayerEvents.GetCurrentEvent();
             // The current quest, objective and completion state go into the scene args so the race
             // knows which free-ride objective applies.
-            GameSceneArgs.Instance.Set( new GameSceneArgs.Values(GameSceneArgs.RaceModes.Freeride, events.QuestId, events.ObjectiveId, events.IsCompleted, isNight) );
+            GameSceneArgs.Instance.Set( new GameSceneArgs.Values(GameSceneArgs.RaceModes.Freeride, currentEvent.QuestId, currentEvent.ObjectiveId, currentEvent.IsCompleted, isNight) );
 
             LoadingController.LoadLevel("GameScene", false);
         }
 
         public override void Show()
         {
-            var events = _root.ModelPlayerEvents.GetCurrentEvent();
+            var currentEvent = _root.ModelPlayerEvents.GetCurrentEvent();
             // The localization keys are 1-based. QuestId 0 with ObjectiveId 2 gives "LN1_3" and
             // "LSD1_3". The description goes through UnitsConverter so it can be rebuilt when the
             // units change.
-            QuestFreeRideName = Localization.Localize( "LN" + (events.QuestId + 1) + "_" + (events.ObjectiveId + 1) );
-            QuestFreeRideDescription = UnitsConverter.instance.LocalizeKey( "LSD" + (events.QuestId + 1) + "_" + (events.ObjectiveId + 1) );
-            QuestFreeRideColor = events.IsCompleted ? highlightColor : defaultColor;
+            QuestFreeRideName = Localization.Localize( "LN" + (currentEvent.QuestId + 1) + "_" + (currentEvent.ObjectiveId + 1) );
+            QuestFreeRideDescription = UnitsConverter.instance.LocalizeKey( "LSD" + (currentEvent.QuestId + 1) + "_" + (currentEvent.ObjectiveId + 1) );
+            QuestFreeRideColor = currentEvent.IsCompleted ? highlightColor : defaultColor;
 
             // Garage widgets that would overlap this screen are hidden. Hide restores the same
             // set.
@@ -475,17 +475,17 @@ namespace EndlessRace.Contexts
 
         private void UpdateVisual()
         {
-            var events = _root.ModelPlayerEvents.GetCurrentEvent();
-            QuestFreeRideName = Localization.Localize( "LN" + (events.QuestId + 1) + "_" + (events.ObjectiveId + 1) );
-            QuestFreeRideDescription = UnitsConverter.instance.LocalizeKey( "LSD" + (events.QuestId + 1) + "_" + (events.ObjectiveId + 1) );
-            QuestFreeRideColor = events.IsCompleted ? highlightColor : defaultColor;
+            var currentEvent = _root.ModelPlayerEvents.GetCurrentEvent();
+            QuestFreeRideName = Localization.Localize( "LN" + (currentEvent.QuestId + 1) + "_" + (currentEvent.ObjectiveId + 1) );
+            QuestFreeRideDescription = UnitsConverter.instance.LocalizeKey( "LSD" + (currentEvent.QuestId + 1) + "_" + (currentEvent.ObjectiveId + 1) );
+            QuestFreeRideColor = currentEvent.IsCompleted ? highlightColor : defaultColor;
 
-            // events.Id is the 1-based streak day. The matching day shows "TODAY" and every other
+            // currentEvent.Id is the 1-based streak day. The matching day shows "TODAY" and every other
             // day shows "DAY n".
-            LabelDay1 = events.Id == 1 ? Localization.Localize( "TODAY" ) : Localization.Localize( "DAY" ) + " 1";
-            LabelDay2 = events.Id == 2 ? Localization.Localize( "TODAY" ) : Localization.Localize( "DAY" ) + " 2";
-            LabelDay3 = events.Id == 3 ? Localization.Localize( "TODAY" ) : Localization.Localize( "DAY" ) + " 3";
-            LabelDay4 = events.Id == 4 ? Localization.Localize( "TODAY" ) : Localization.Localize( "DAY" ) + " 4";
+            LabelDay1 = currentEvent.Id == 1 ? Localization.Localize( "TODAY" ) : Localization.Localize( "DAY" ) + " 1";
+            LabelDay2 = currentEvent.Id == 2 ? Localization.Localize( "TODAY" ) : Localization.Localize( "DAY" ) + " 2";
+            LabelDay3 = currentEvent.Id == 3 ? Localization.Localize( "TODAY" ) : Localization.Localize( "DAY" ) + " 3";
+            LabelDay4 = currentEvent.Id == 4 ? Localization.Localize( "TODAY" ) : Localization.Localize( "DAY" ) + " 4";
 
             // The reward labels are fixed. The fourth day is X5.
             RewardDay1 = "X1";
@@ -493,10 +493,10 @@ namespace EndlessRace.Contexts
             RewardDay3 = "X3";
             RewardDay4 = "X5";
 
-            Day1BorderColor = events.Id == 1 ? highlightColor : defaultColor;
-            Day2BorderColor = events.Id == 2 ? highlightColor : defaultColor;
-            Day3BorderColor = events.Id == 3 ? highlightColor : defaultColor;
-            Day4BorderColor = events.Id == 4 ? highlightColor : defaultColor;
+            Day1BorderColor = currentEvent.Id == 1 ? highlightColor : defaultColor;
+            Day2BorderColor = currentEvent.Id == 2 ? highlightColor : defaultColor;
+            Day3BorderColor = currentEvent.Id == 3 ? highlightColor : defaultColor;
+            Day4BorderColor = currentEvent.Id == 4 ? highlightColor : defaultColor;
 
             // DailyEvents needs at least four entries. Indexes 0 to 3 are days 1 to 4, and a
             // shorter list throws here.
@@ -508,7 +508,7 @@ namespace EndlessRace.Contexts
             // Reapplies the toggle colours for the kept IsDay choice.
             UpdateDayNightColor();
 
-            IsQuestCompleted = events.IsCompleted;
+            IsQuestCompleted = currentEvent.IsCompleted;
         }
 
         private void UpdateDayNightColor()
@@ -524,8 +524,8 @@ namespace EndlessRace.Contexts
             // refreshed only while the screen is active.
             if(IsActive)
             {
-                var events = _root.ModelPlayerEvents.GetCurrentEvent();
-                QuestFreeRideDescription = UnitsConverter.instance.LocalizeKey( "LSD" + (events.QuestId + 1) + "_" + (events.ObjectiveId + 1) );
+                var currentEvent = _root.ModelPlayerEvents.GetCurrentEvent();
+                QuestFreeRideDescription = UnitsConverter.instance.LocalizeKey( "LSD" + (currentEvent.QuestId + 1) + "_" + (currentEvent.ObjectiveId + 1) );
             }
         }
 

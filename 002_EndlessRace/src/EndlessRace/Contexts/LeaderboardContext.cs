@@ -257,19 +257,19 @@ namespace EndlessRace.Contexts
 	        // not kept.
 	        LeaderboardTable.Clear();
 	        
-	        List<PlayerLeaderboardItem> list = PlayerLeaderboardModel.Instance.Leaderboard;
+	        List<PlayerLeaderboardItem> leaderboard = PlayerLeaderboardModel.Instance.Leaderboard;
 	        
-	        for(int i=0;i<list.Count;i++) {
+	        for(int i=0;i<leaderboard.Count;i++) {
 		        LeaderboardItem item = new LeaderboardItem();
 		        // Place is the 1-based list position, so the first entry in Leaderboard shows "1"
 		        // whatever its server rank.
 		        item.Place = (i+1)+"";
 		        // The local player's row is matched by id and gets the green background. The local
 		        // player info is queried once per row.
-		        item.Sprite = (list[i].Id==PlayGameServices.getLocalPlayerInfo().playerId) ? "achievement_bg_green" : "achievement_bg_grey";
-		        item.Name = list[i].Name;
-		        item.Score = list[i].Score.ToString();
-		        item.Avatar = list[i].AvatarTexture;
+		        item.Sprite = (leaderboard[i].Id==PlayGameServices.getLocalPlayerInfo().playerId) ? "achievement_bg_green" : "achievement_bg_grey";
+		        item.Name = leaderboard[i].Name;
+		        item.Score = leaderboard[i].Score.ToString();
+		        item.Avatar = leaderboard[i].AvatarTexture;
 		        
 		        LeaderboardTable.Add(item);
 	        }

@@ -54,7 +54,7 @@ namespace EndlessRace.Contexts
             if (q is QuestCash)
             {
                 var qc = q as QuestCash;
-                qc.onQuestCash += this.OnQuestCache;
+                qc.onQuestCash += this.OnQuestCash;
             }
 
             var sdQuestConverted = false;
@@ -140,7 +140,7 @@ namespace EndlessRace.Contexts
             }
         }
 
-        private void OnQuestCache(int index, int current, int target)
+        private void OnQuestCash(int index, int current, int target)
         {
             var item = this.GetItemById(index);
             if (item != null)
