@@ -126,9 +126,9 @@ public class FlurryController : MonoBehaviour
 		LogEvent(carName + " goes to freeride " + dayNight);
 	}
 	
-	void OnUpgradePurchased(string car, string type, int i)
+	void OnUpgradePurchased(string car, string type, int level)
 	{
-		LogEvent(car + " upgrade " + type + " to lvl " + i);
+		LogEvent(car + " upgrade " + type + " to lvl " + level);
 	}
 	
 	void OnQuestPassed(string name)

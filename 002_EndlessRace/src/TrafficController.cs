@@ -304,7 +304,7 @@ public class TrafficController : MonoBehaviour
 	void OnCollisionEnter(Collision col)
 	{
 		// if the car hits the terrain, disable wheel kinematic and stop
-		if (col.gameObject.layer == (int)Layer.Player) {
+		if (col.gameObject.layer == (int)MyLayerIndex.PlayerCar) {
 			wheels.kinematic = false;
 			motor.on = false;
 		}
